@@ -1,0 +1,6 @@
+namespace ObbeNex.HtmlHelper;
+
+public abstract class CHtmlWriterBase
+{
+	public abstract void WriteString(string Str);
+}

@@ -1,0 +1,7 @@
+namespace PelbeRen.Anrufmonitor.DocView
+{
+	public interface IAnruflistenWidgetStartApplicationWithData
+	{
+		void BehandleAnruflistenStart(CAnruflisteView pg);
+	}
+}

@@ -1,0 +1,10 @@
+using ObbeNex.Base;
+
+namespace PelbeRen.Base
+{
+
+	public interface IErinnerungErstellen
+	{
+		CErinnerungErstellenDaten GetErinnerungErstellenDaten();
+	}
+}

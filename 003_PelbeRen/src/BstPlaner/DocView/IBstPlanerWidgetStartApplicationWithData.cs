@@ -1,0 +1,7 @@
+namespace PelbeRen.BstPlaner.DocView
+{
+	public interface IBstPlanerWidgetStartApplicationWithData
+	{
+		void BehandleBstPlanerStart(CBstPlanerView pg);
+	}
+}

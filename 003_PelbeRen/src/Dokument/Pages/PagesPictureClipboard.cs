@@ -1,0 +1,26 @@
+using PelbeRen.Kunden.XMLElement;
+using PelbeRen.Base;
+using Microsoft.Maui.Controls;
+using PelbeRen.Dokument.XMLElement;
+using ObbeNex;
+using ObbeNex.Base;
+using PelbeRen.Pages;
+using ObbeNex.JobExecution;
+using ObbeNex.Pages;
+using static PelbeRen.Pages.CAssistentZugangManagerBase;
+using ObbeNex.DocView;
+using SkiaSharp;
+using SkiaSharp.Views.Maui;
+using SkiaSharp.Views.Maui.Controls;
+using PelbeRen.Dokument.DocView;
+using ObbeNex.CommonJobs;
+using ObbeNex.Controls;
+using ObbeNex.Application;
+using ObbeNex.XMLHelper;
+using PelbeRen.Aktennotizen.JobExecution;
+using ObbeNex.AcrIOReplacement;
+using PelbeRen.Dokument.Base;
+
+namespace PelbeRen.Dokument.Pages
+{
+}

@@ -1,0 +1,7 @@
+namespace PelbeRen.InterneMail.DocView
+{
+	public interface IInterneMailWidgetStartApplicationWithData
+	{
+		void BehandleInterneMailStart(CInterneMailView pg);
+	}
+}

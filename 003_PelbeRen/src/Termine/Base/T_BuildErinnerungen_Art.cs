@@ -1,0 +1,8 @@
+namespace PelbeRen.Termine.Base
+{
+	public enum T_BuildErinnerungen_Art
+	{
+		OnlyNext,
+		All
+	}
+}

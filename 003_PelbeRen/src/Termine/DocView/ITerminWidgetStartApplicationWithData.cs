@@ -1,0 +1,7 @@
+namespace PelbeRen.Termine.DocView
+{
+	public interface ITerminWidgetStartApplicationWithData
+	{
+		void BehandleTerminStart(CTerminView pg);
+	}
+}

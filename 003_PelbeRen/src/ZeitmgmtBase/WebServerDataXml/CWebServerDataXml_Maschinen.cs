@@ -1,0 +1,33 @@
+using PelbeRen.ZeitmgmtBase.XMLElement;
+using FenveLio.XMLElement;
+using ObbeNex.Download;
+using ObbeNex.XMLHelper;
+using System;
+using WebServerBase.WebServerDataXml;
+
+namespace PelbeRen.ZeitmgmtBase.WebServerDataXml
+{
+    /// <summary>
+    /// Sync payload for machines: the machine list plus file info, added after the base root
+    /// components.
+    /// </summary>
+    public class CWebServerDataXml_Maschinen : CWebServerDataXml
+    {
+        public XmlElementMaschinenItemArray m_Daten = new XmlElementMaschinenItemArray();
+        public XMLElementFileInfo m_XmlFileInfo = new XMLElementFileInfo();
+
+        public CWebServerDataXml_Maschinen(CDownloadTask _DownloadTask)
+            : base(_DownloadTask)
+        {
+            
+        }
+
+        public override void UpdateRootComponents(XmlElementRoot Root, bool bSave, int Version)
+        {
+            base.UpdateRootComponents(Root, bSave, Version);
+
+            Root.AddXmlElement(m_Daten);
+            Root.AddXmlElement(m_XmlFileInfo);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+
+namespace MFAnrufliste
+{
+    /// <summary>
+    /// SingleTop keeps a single instance on top, and the listed configuration changes are handled
+    /// without recreating the activity.
+    /// </summary>
+    [Activity(Theme = "@style/Maui.SplashTheme", MainLauncher = true, LaunchMode = LaunchMode.SingleTop, ConfigurationChanges = ConfigChanges.ScreenSize | ConfigChanges.Orientation | ConfigChanges.UiMode | ConfigChanges.ScreenLayout | ConfigChanges.SmallestScreenSize | ConfigChanges.Density)]
+    public class MainActivity : PlattformSpecific.Android.AndroidMainActivity
+    {
+        protected override void OnCreate(Bundle bundle)
+        {
+            // Registers the activity before base.OnCreate, so the shared context is already there
+            // when MAUI starts.
+            PlattformSpecific.Android.CGlobalContextVerwaltung_Android.AddActivity(this);
+
+            base.OnCreate(bundle);
+            // Sets the app's platform features only if none are set yet, so re-creating the
+            // activity does not replace them.
+            MFAnrufliste.Droid.Base.CSpecialAnruflisteFeatures_Android.InitGlobalBeiBedarf();
+        }
+    }
+}
