@@ -4,7 +4,6 @@ using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.Data;
 using ObbeNex.Pages;
-using ObbeNex.SharedClasses;
 using ObbeNex.Stammdaten;
 using PlattformSpecific;
 using System.Text;

@@ -124,8 +124,8 @@ namespace ObbeNex.AcrIOReplacement
             }
             catch (System.Exception execption)
             {
-                Base.CObject.TraceDebug(execption.Message);
-                Base.CObject.TraceDebug(execption.StackTrace);
+                CObject.TraceDebug(execption.Message);
+                CObject.TraceDebug(execption.StackTrace);
             }
             return Res;
         }

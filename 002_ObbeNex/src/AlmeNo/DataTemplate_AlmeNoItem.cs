@@ -11,19 +11,6 @@ using System;
 
 namespace ObbeNex.AlmeNo
 {
-    /// <summary>
-    /// Callbacks the list cells use; the clicked list item is passed to every tap handler.
-    /// </summary>
-    public interface IFotoDokuClicked
-    {
-        void OnImageClicked(XmlElement_ReSyncVonPC_FotoDoku_SingleItem Item);
-        void OnSkizzeClicked(XmlElement_ReSyncVonPC_FotoDoku_SingleItem Item);
-        void OnTextClicked(XmlElement_ReSyncVonPC_FotoDoku_SingleItem Item);
-        void OnSoundClicked(XmlElement_ReSyncVonPC_FotoDoku_SingleItem Item);
-        bool HasOptions();
-        void OnItemOption(XmlElement_ReSyncVonPC_FotoDoku_SingleItem xmlElement_ReSyncVonPC_FotoDoku_SingleItem);
-        PageBaseWithProgress GetMainParent();
-    }
     public class DataTemplate_AlmeNoItem
     {
         static int         ImageSize = 128;

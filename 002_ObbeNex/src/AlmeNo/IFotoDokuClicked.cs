@@ -3,6 +3,9 @@ using Microsoft.Maui;
 
 namespace ObbeNex.AlmeNo
 {
+    /// <summary>
+    /// Callbacks the list cells use; the clicked list item is passed to every tap handler.
+    /// </summary>
     public interface IFotoDokuClicked
     {
         /// <summary>

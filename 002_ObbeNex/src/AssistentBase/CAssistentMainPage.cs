@@ -48,12 +48,12 @@ namespace ObbeNex.AssistentBase
 			// The back and forward shortcuts both go through OnButtonClicked, so validation always
 			// runs before a move.
 			m_bHasToolbarOben = true;
-			m_ButtonLast = CCommon.CreateShortcutImage("links.png", null);
+			m_ButtonLast = CCommon.CreateShortcutImage("links.png", (Command)null);
 			m_ButtonLast.Command = new Command(() =>
 			{
 				OnButtonClicked(-1);
 			});
-			m_ButtonNext = CCommon.CreateShortcutImage("rechts.png", null);
+			m_ButtonNext = CCommon.CreateShortcutImage("rechts.png", (Command)null);
 			m_ButtonNext.Command = new Command(() =>
 			{
 				OnButtonClicked(1);
@@ -291,7 +291,7 @@ namespace ObbeNex.AssistentBase
 
 			AddAssistentContent(bIsHoriz);
 
-			VisualElement vwFocus = m_CurrentAssistentSchritt.GetFocusViewOnAppearing();
+			var vwFocus = m_CurrentAssistentSchritt.GetFocusViewOnAppearing();
 			if (vwFocus != null) {
 				// The delay lets the new content attach before focusing. Returning false stops the
 				// timer after one run.

@@ -42,7 +42,7 @@ namespace ObbeNex.Base
             if (warnings.Count > 0)
             {
 
-                CShortcutImage vw_warning = CCommon.CreateShortcutImage("warnung.png", null);
+                CShortcutImage vw_warning = CCommon.CreateShortcutImage("warnung.png", (Command)null);
                 vw_warning.BackgroundColor = Microsoft.Maui.Graphics.Colors.Transparent;
 
                 CLabel m_Label = CCommon.CreateTextLabel(warnings[0]);

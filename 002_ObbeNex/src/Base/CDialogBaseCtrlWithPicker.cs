@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Microsoft.Maui.Controls.Shapes;
+using ObbeNex.Controls;
 
 namespace ObbeNex.Base
 {

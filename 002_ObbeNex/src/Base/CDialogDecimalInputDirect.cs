@@ -1,3 +1,4 @@
+using ObbeNex.Controls;
 namespace ObbeNex.Base;
 
 /// <summary>

@@ -12,10 +12,12 @@ public class CDialogDoubleInputDirect : CDialogDecimalInputDirect
 
 	double?																	m_MinValue;
 	double?																	m_MaxValue;
+	bool																	m_bNegativErlaubt;
 
-	public CDialogDoubleInputDirect(string ValueTitle, string CurValue, string Einheit, string _Title = "Wert eingeben", bool bEmbedInCScrollView=false)
+	public CDialogDoubleInputDirect(string ValueTitle, string CurValue, string Einheit, string _Title = "Wert eingeben", bool bEmbedInCScrollView=false, bool bNegativErlaubt=true)
 		: base(ValueTitle, CurValue, Einheit, _Title, bEmbedInCScrollView)
 	{
+		m_bNegativErlaubt										= bNegativErlaubt;
 		OnNewStringValue										= OnNewStringValueFct;
 	}
 
@@ -52,6 +54,11 @@ public class CDialogDoubleInputDirect : CDialogDecimalInputDirect
 		if(!CSuccessResult.Success(Result))
 		{
 			return Result;
+		}
+
+		if(!m_bNegativErlaubt && NewValue < 0)
+		{
+			return CSuccessResult.Fehler("Der Wert darf nicht negativ sein.");
 		}
 
 		if(m_MinValue.HasValue && m_MaxValue.HasValue)

@@ -1,3 +1,4 @@
+using ObbeNex.Controls;
 namespace ObbeNex.Base;
 
 /// <summary>
@@ -21,7 +22,7 @@ public class CDialogDoubleInputDirectFormel : CDialogDoubleInputDirect
 	{
         bool FormelOK 											= CCommon.strtodFormel(Text, out NewValue, out string GetuerkteStelle);
 		if(!FormelOK)
-			return CCommon.GetFehler_WertEingabeFehlerhaft(GetuerkteStelle: GetuerkteStelle);
+			return CCommon.GetFehler_WertEingabeFehlerhaft(ZusatzFehler: GetuerkteStelle);
 
 		CRunden.RundeAufNachkommastellen(ref NewValue, AnzahlNachkommastellen());
 		return CSuccessResult.OK();

@@ -1,4 +1,5 @@
 using ObbeNex.Pages;
+using ObbeNex.Controls;
 
 namespace ObbeNex.Base;
 

@@ -14,6 +14,16 @@ namespace ObbeNex.Base
             Aspect = Microsoft.Maui.Aspect.AspectFit;
         }
 
+        /// <summary> Bild aus _ImgRes; ein Tippen führt cmd aus (null: ohne Aktion) </summary>
+        public CShortcutImage(string _ImgRes, Action cmd) : this()
+        {
+            SetShortcutImage(_ImgRes);
+            if (cmd != null)
+            {
+                Command = new Command(cmd);
+            }
+        }
+
         /// <summary> da der Konvertervorgang recht zeitaufwändig ist, wir hier "cached"</summary>
         public void SetShortcutImage(string _ImgRes)
         {

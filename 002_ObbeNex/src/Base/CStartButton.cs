@@ -33,7 +33,7 @@ namespace ObbeNex.Base
         /// <summary>
         /// A null enable check means the tile is always enabled.
         /// </summary>
-        public CStartButton( string _Bezeichnung, T_StartAction _StartAction, Func<bool>? _IsCurrentlyEnabled = null ) 
+        public CStartButton( string _Bezeichnung, T_StartAction _StartAction = null, Func<bool>? _IsCurrentlyEnabled = null ) 
         { 
             m_Bezeichnung_H = _Bezeichnung;
             m_StartAction = _StartAction;

@@ -1,4 +1,3 @@
-using ObbeNex.DB;
 
 using Debug = System.Diagnostics.Debug;
 namespace ObbeNex.Base

@@ -1,4 +1,3 @@
-using ObbeNex.DB;
 
 namespace ObbeNex.Base
 {

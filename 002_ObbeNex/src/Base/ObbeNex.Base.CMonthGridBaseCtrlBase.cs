@@ -498,7 +498,7 @@ namespace ObbeNex.Base
 			{
 				for (Col = 0; Col < m_Tabelle.Count; Col++)
 				{
-					CMyTabellenCell Cell = m_Tabelle.GetItem(Row, Col);
+					CTabelleItem Cell = m_Tabelle.GetItem(Row, Col);
 					if (Cell.GetCellRect().Contains((float)pt.X, (float)pt.Y))
 					{
 						return true;

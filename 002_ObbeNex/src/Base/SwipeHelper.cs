@@ -47,7 +47,7 @@ namespace ObbeNex.Base
         /// Each row's binding context becomes the command parameter through the "." binding, so fct
         /// receives the row item. Text is used only when no image name is given.
         /// </summary>
-        public static ISwipeItem CreateSwipeItemForListViewItem(string Text, string strImgRes, Action<object>  fct)
+        public static Microsoft.Maui.Controls.ISwipeItem CreateSwipeItemForListViewItem(string Text, string strImgRes, Action<object>  fct)
         {
             SwipeItemView vwSwipeItem= new SwipeItemView();
             if(string.IsNullOrEmpty(strImgRes)==false)
@@ -97,7 +97,7 @@ namespace ObbeNex.Base
         /// Builds a plain SwipeItem with an icon, binding the row item as the command parameter in
         /// the same way.
         /// </summary>
-        public static ISwipeItem CreateSwipeItemForListViewItem_Old(string Text, string strImgRes, Action<object>  fct)
+        public static Microsoft.Maui.Controls.ISwipeItem CreateSwipeItemForListViewItem_Old(string Text, string strImgRes, Action<object>  fct)
         {
             SwipeItem swipeitemFavorite = new SwipeItem();
             if(string.IsNullOrEmpty(strImgRes)==false)

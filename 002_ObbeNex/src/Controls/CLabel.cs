@@ -9,6 +9,11 @@ namespace ObbeNex.Controls
         {
         }
 
+        public CLabel(string _Text)
+        {
+            Text = _Text;
+        }
+
         /// <summary>
         /// Hides the base property without new behaviour; it is private, so outside callers still
         /// reach Label.FontAttributes.

@@ -33,7 +33,7 @@ namespace ObbeNex.Controls
                     // follow the old direction.
                     if(m_Grid.Children.Count > 0)
                     {
-                        ObbeNex.Base.CObject.ASSERT(false);
+                        CObject.ASSERT(false);
                     }
                 }
                 _Orientation = value;
@@ -89,7 +89,7 @@ namespace ObbeNex.Controls
         {
             foreach(View vw in vwArray)
             {
-                Add(vw, null);
+                Add(vw, (GridLength?)null);
             }
         }
         /// <summary>
@@ -122,7 +122,7 @@ namespace ObbeNex.Controls
             {
                 if (child is View vw)
                 {
-                    Add(vw, null);
+                    Add(vw, (GridLength?)null);
                 }
             }
         }
@@ -168,7 +168,7 @@ namespace ObbeNex.Controls
         }
         public void RemoveAt(int Index)
         {
-            Base.CObject.ASSERT(false);
+            CObject.ASSERT(false);
             // Rebuilds the grid from a copy without the removed child, so every remaining child
             // gets new tracks and any explicit GridLength is recomputed from its view.
             var ChildrenCopy = new List<Microsoft.Maui.IView>(m_Grid.Children);

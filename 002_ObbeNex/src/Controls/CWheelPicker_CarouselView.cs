@@ -41,7 +41,7 @@ namespace ObbeNex.Controls
 
             this.VerticalOptions = LayoutOptions.Center;
             this.HorizontalOptions = LayoutOptions.FillAndExpand;
-            this.ItemsLayout = LinearItemsLayout.Vertical;
+            this.ItemsLayout = (LinearItemsLayout)LinearItemsLayout.Vertical;
             // The insets leave ZusatzZeilen rows of about two font sizes each visible above and
             // below the current row.
             this.PeekAreaInsets = new Thickness(2 * ZusatzZeilen * CCommon.DefaultCtrlFontSize);

@@ -155,7 +155,7 @@ namespace ObbeNex.Controls
                     {
                         surface.Translate(rotated.Width, 0);
                         surface.RotateDegrees(90);
-                        Swap(ref OriginalGroesse.Width, ref OriginalGroesse.Height);
+                        OriginalGroesse = new SKSizeI(OriginalGroesse.Height, OriginalGroesse.Width);
                         surface.DrawBitmap(bitmap, new SKRect(0, 0, bmpWidth, bmpHeight), null);
                     }
                     return rotated;
@@ -167,7 +167,7 @@ namespace ObbeNex.Controls
                         // keeps the 270 degree rotation inside the canvas.
                         surface.Translate(0, rotated.Height);
                         surface.RotateDegrees(270);
-                        Swap(ref OriginalGroesse.Width, ref OriginalGroesse.Height);
+                        OriginalGroesse = new SKSizeI(OriginalGroesse.Height, OriginalGroesse.Width);
                         surface.DrawBitmap(bitmap, new SKRect(0, 0, bmpWidth, bmpHeight), null);
                     }
                     return rotated;

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SkiaSharp.Views.Maui.Controls;
-using ObbeNex.Forms;
 using Microsoft.Maui.Controls.Shapes;
 
 namespace ObbeNex.Controls

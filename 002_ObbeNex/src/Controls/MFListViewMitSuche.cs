@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Layouts;
-using ObbeNex.Forms;
 
 namespace ObbeNex.Controls
 {

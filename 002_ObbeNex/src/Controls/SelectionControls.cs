@@ -115,7 +115,7 @@ public abstract class CTabHeaderCtrlItem_ListViewForSelection<T> : CTabHeaderCtr
     protected CSuccessResult? m_LoadingSuccess;
     protected CLabelCurrentSelections? m_LabelCurrentSelections;
     protected PageBaseWithProgress m_Parent;
-    public CTabHeaderCtrlItem_ListViewForSelection(PageBaseWithProgress _Parent, string _Title, string _IconID) : base(_Title, _IconID)
+    public CTabHeaderCtrlItem_ListViewForSelection(PageBaseWithProgress _Parent, string _Title, string _IconID = null) : base(_Title, _IconID)
     {
         m_Parent = _Parent;
         m_LabelCurrentSelections = new CLabelCurrentSelections(this);
@@ -354,7 +354,7 @@ public abstract class CTabHeaderCtrlItem_ListViewMitSuche<T> : CTabHeaderCtrlIte
     public MFListViewMitSuche<T> m_MFListViewMitSuche;
     public string? m_InitialerFilter;
 
-    public CTabHeaderCtrlItem_ListViewMitSuche(string _Title, string _IconID) : base(_Title, _IconID)
+    public CTabHeaderCtrlItem_ListViewMitSuche(string _Title, string _IconID = null) : base(_Title, _IconID)
     {
     }
 
@@ -506,7 +506,7 @@ public abstract class CTabHeaderCtrlItem_StammdatenListView<T> : CTabHeaderCtrlI
     protected IStammdatenBase? m_Stammdaten;
     protected CSuccessResult? m_ResultLadenStammdaten;
 
-    public CTabHeaderCtrlItem_StammdatenListView(string _Title, string _IconID) : base(_Title, _IconID)
+    public CTabHeaderCtrlItem_StammdatenListView(string _Title, string _IconID = null) : base(_Title, _IconID)
     {
     }
 

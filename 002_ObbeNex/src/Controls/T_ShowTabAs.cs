@@ -6,5 +6,5 @@ namespace ObbeNex.Controls
     /// <summary>
     /// None shows the tab with neither text nor icon.
     /// </summary>
-    public enum T_ShowTabAs { None, Text, Icon }
+    public enum T_ShowTabAs { None, Text, Icon, IconAndText, Tabs }
 }

@@ -224,7 +224,7 @@ namespace ObbeNex.Data
     #region ProfileData Implementations
     public class CAppPropertyBool : CAppProperty<bool>
     {
-        public CAppPropertyBool(CAppProperties _Parent, string _Key, bool _Default) : base(_Parent, _Key, _Default)
+        public CAppPropertyBool(CAppProperties _Parent, string _Key, bool _Default = false) : base(_Parent, _Key, _Default)
         {
         }
 

@@ -71,8 +71,8 @@ namespace ObbeNex.DocView
             }
         }
 
-        public CFrameContent_ActionList(Pages.PageBaseWithProgress _Parent, IEnumerable<CFrameContent_ActionListItem> _Actions, string _FrameTitle = "", string _Zusatztext = null)
-            : base(_Parent, _FrameTitle)
+        public CFrameContent_ActionList(Pages.PageBaseWithProgress _Parent, IEnumerable<CFrameContent_ActionListItem> _Actions, string Titel = "", string _Zusatztext = null)
+            : base(_Parent, Titel)
         {
             // The sequence is enumerated both here and when building, so it has to allow repeated
             // enumeration.

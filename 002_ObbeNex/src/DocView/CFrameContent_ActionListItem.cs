@@ -2,7 +2,7 @@ namespace ObbeNex.DocView
 {
     public class CFrameContent_ActionListItem
     {
-        public CFrameContent_ActionListItem(string _Title, string _Bez, Action _Action, bool _bUseReadOnlyEntryForContent = false)
+        public CFrameContent_ActionListItem(string _Title, string _Bez, Action _Action = null, bool _bUseReadOnlyEntryForContent = false)
         {
             m_Title = _Title;
             m_Bez = _Bez;

@@ -13,6 +13,10 @@ namespace ObbeNex.DocView
 
         public Stream OpenStreamForRead(string _Filename);
 
+        /// <summary>
+        /// The result object carries success or failure, so callers check it instead of catching
+        /// exceptions.
+        /// </summary>
         public Task<CSuccessResult> LadeStammdaten();
         public string GetDatenstand();
     }

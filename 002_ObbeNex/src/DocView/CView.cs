@@ -270,7 +270,7 @@ namespace ObbeNex.DocView
                 /// The flag is cleared before the timer is started, so the update is scheduled only
                 /// once even if the page appears again.
                 /// </summary>
-                protected void AnwendenDoAktualisierungInOnAppAppearing(long WarteZeitInMilliSeconds)
+                protected void AnwendenDoAktualisierungInOnAppAppearing(long WarteZeitInMilliSeconds = 250)
                 {
                         if(m_bDoAktualisierungInOnAppAppearing)
                         {

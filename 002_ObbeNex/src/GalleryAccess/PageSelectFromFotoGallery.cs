@@ -1,6 +1,5 @@
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.Document;
 using ObbeNex.DocView;
 using ObbeNex.GalleryAccess;
 using ObbeNex.Pages;

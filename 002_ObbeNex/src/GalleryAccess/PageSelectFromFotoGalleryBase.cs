@@ -17,13 +17,13 @@ namespace ObbeNex.GalleryAccess
 		protected CTabHeaderCtrlItem_Gallerie m_TabGallerie = null;
 		protected PlattformSpecific.GalleryAccess.CGalleryDirectoryItemBase m_MainItem = null;
 		public CShowGallerieContent m_MainContentItem = null;
-		public PlattformSpecific.GalleryAccess.ISelectFromFotoGallery m_SelectFromFotoGallery = null;
+		public ISelectFromFotoGallery m_SelectFromFotoGallery = null;
 
         protected abstract void BuildGallery_CanBlock();
 
 		public bool m_bMultiSelect = true;
 
-        public PageSelectFromFotoGalleryBase(PlattformSpecific.GalleryAccess.ISelectFromFotoGallery _SelectFromFotoGallery, string _Title)
+        public PageSelectFromFotoGalleryBase(ISelectFromFotoGallery _SelectFromFotoGallery, string _Title)
 			: base(null)
 		{
 			m_ToolbarOben.m_bHasMenuOption = true;

@@ -11,11 +11,8 @@ using Microsoft.UI.Xaml.Input;
 #endif
 
 using static ObbeNex.Base.CCommon;
-using static ObbeNex.Base.CoDrawObjektBase;
 
 using ObbeNex.Base;
-using static ObbeNex.DocView.CDocViewForSkiaBase;
-using static ObbeNex.DocView.CDelayedLockTouchStorageUpdater;
 using System.Xml.Linq;
 
 namespace ObbeNex.Gestures

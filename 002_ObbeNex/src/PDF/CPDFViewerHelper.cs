@@ -1,6 +1,5 @@
 using ObbeNex.Base;
 using ObbeNex.DocView;
-using ObbeNex.BelleVia.ELSANIA.App;
 using ObbeNex.Pages;
 using PlattformSpecific;
 using PlattformSpecific.NotificationImpl;

@@ -6,9 +6,7 @@ using ObbeNex.Pages;
 
 using PlattformSpecific.PDF;
 using SkiaSharp;
-using ObbeNex.Dialoge;
 using PlattformSpecific.NotificationImpl;
-using ObbeNex.BelleVia.ELSANIA.App;
 
 namespace ObbeNex.PDF
 {

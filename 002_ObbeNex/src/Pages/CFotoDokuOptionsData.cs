@@ -5,16 +5,6 @@ using ObbeNex.DocView;
 
 namespace ObbeNex.Pages;
 
-/// <summary>
-/// The numeric values of these members are stored as integers in the app properties, so reordering
-/// them changes the meaning of saved settings.
-/// </summary>
-public enum T_FotoDokuOption_Mode
-{
-  Originalgroesse,
-  BeiBedarfVerkleinern
-}
-
 public class CFotoDokuOption_ModeItem
 {
   public string m_Name;

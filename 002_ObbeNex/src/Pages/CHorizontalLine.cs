@@ -3,7 +3,6 @@ using Microsoft.Maui.Graphics;
 using ObbeNex.Base;
 using ObbeNex.DocView;
 using ObbeNex.Controls;
-using PlattformSpecific.Toast;
 
 namespace ObbeNex.Pages
 {

@@ -1,11 +1,7 @@
-using ObbeNex.Konfiguration;
-using ObbeNex.BelleVia.ELSANIA.Konfiguration.XMLHelper;
-using ObbeNex.TabBase;
 using System;
 using System.Collections.Generic;
 
 using Microsoft.Maui.Controls;
-using ObbeNex.Pages.ELSANIADialogs;
 
 namespace ObbeNex.Pages
 {

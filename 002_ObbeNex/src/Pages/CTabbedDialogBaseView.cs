@@ -8,18 +8,6 @@ using System.Threading.Tasks;
 namespace ObbeNex.Pages
 {
     /// <summary>
-    /// A tab of a dialog or wizard that checks its input before saving or moving on.
-    /// </summary>
-    public interface ITabbedDialogBaseTab
-    {
-        public abstract CTabHeaderCtrlItem GetTab();
-        public abstract CDialogSuccessResult HasData();
-
-        //Keine Daten mit OK wird durch  NeedData=false  simuliert
-        public bool NeedData();
-    }
-    
-    /// <summary>
     /// Result of a tab check: success or error, plus whether the tab holds data.
     /// </summary>
     public class CDialogSuccessResult

@@ -17,6 +17,10 @@ namespace ObbeNex.Pages
     /// </summary>
     public delegate void T_DoDatenaktualisierung(CancellationTokenSource cancelSrc);
 
+    /// <summary>
+    /// The numeric values of these members are stored as integers in the app properties, so
+    /// reordering them changes the meaning of saved settings.
+    /// </summary>
     public enum T_FotoDokuOption_Mode
     {
         Originalgroesse,

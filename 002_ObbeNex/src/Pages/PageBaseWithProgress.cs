@@ -11,9 +11,6 @@ using Microsoft.Maui.Layouts;
 using ObbeNex.ValueConverter;
 using System.Threading.Tasks;
 using PlattformSpecific.NotificationImpl;
-using ObbeNex.Views;
-using ObbeNex.Controls.QRScanner;
-using ObbeNex.Devices.QRScanner;
 using PlattformSpecific;
 
 namespace ObbeNex.Pages

@@ -14,7 +14,7 @@ namespace ObbeNex.Pages
     {
         internal readonly CStackLayout m_MainPageContainer;         // mein Haupt-Container der da ist von oben nach unten Margin Daten Buttons
         internal readonly CProgressControl m_CtrlProgressContainer;
-        internal readonly CDialogMenuCtrl m_Menu;
+        internal CDialogMenuCtrl m_Menu;
         internal readonly CToolbarWithMenuAndTitle m_ToolbarOben;  // Haupttoolbar mit Button links und rechts, und Titel Text
         internal readonly CToolbarUnten m_ToolbarUnten;    // Haupttoolbar mit Button unten
         internal readonly CDialogVerwaltung m_DialogVerwaltung;         // Modale Darstellung von Ansichten

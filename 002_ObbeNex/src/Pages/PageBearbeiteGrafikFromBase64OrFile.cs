@@ -5,7 +5,6 @@ using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.Gestures;
 using ObbeNex.AlmeNo;
-using ObbeNex.PlattformSpecific;
 using SkiaSharp;
 using SkiaSharp.Views.Maui;
 using System;

@@ -2,7 +2,6 @@ using Microsoft.Maui.Controls;
 using ObbeNex.AcrIOReplacement;
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.PlattformSpecific;
 using System;
 using System.Collections.Generic;
 using SkiaSharp;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Microsoft.Maui.Controls;
 using PlattformSpecific;
 using PlattformSpecific.NotificationImpl;
-using ObbeNex.Base.Helper;
 using ObbeNex.Controls;
 using ObbeNex.DocView;
 using ObbeNex.HTMLDateien;

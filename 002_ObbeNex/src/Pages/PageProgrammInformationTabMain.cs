@@ -6,10 +6,8 @@ using Microsoft.Maui.ApplicationModel;
 using PlattformSpecific;
 using PlattformSpecific.NotificationImpl;
 using ObbeNex.App;
-using ObbeNex.Base.Helper;
 using ObbeNex.Controls;
 using ObbeNex.DocView;
-using ObbeNex.AWSTranscribe;
 
 namespace ObbeNex.Pages
 {

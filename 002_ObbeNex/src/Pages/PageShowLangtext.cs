@@ -6,18 +6,11 @@ using Microsoft.Maui.Layouts;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Storage;
 using PlattformSpecific;
-using PlattformSpecific.Toast;
-using PlattformSpecific.Layout;
-using PlattformSpecific.InAppDialog;
-using PlattformSpecific.Speech2Text;
 using Microsoft.Maui.Media;
 using ObbeNex.DocView;
-using ObbeNex.DocViewUwh;
 using ObbeNex.Controls;
 using ObbeNex.Pages;
-using ObbeNex.XMLZugriff;
 using ObbeNex.Base;
-using ObbeNex.Base.Helper;
 using ObbeNex.XMLHelper;
 
 namespace ObbeNex.Pages

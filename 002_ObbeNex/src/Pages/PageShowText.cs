@@ -2,7 +2,6 @@ using Microsoft.Maui;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Controls;
 using PlattformSpecific;
-using PlattformSpecific.Toast;
 using ObbeNex.DocView;
 using ObbeNex.Base;
 using ObbeNex.Controls;

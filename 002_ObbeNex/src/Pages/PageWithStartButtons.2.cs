@@ -139,7 +139,7 @@ namespace ObbeNex.Pages
             AddHorizontalLine();
         }
 
-        public void AddFlatStartButton(string Bezeichnung, Action StartAction, Microsoft.Maui.Controls.ImageSource IconImageSrc, params CFlatStartButtonAction[] actions)
+        public void AddFlatStartButton(string Bezeichnung, Action StartAction, Microsoft.Maui.Controls.ImageSource IconImageSrc = null, params CFlatStartButtonAction[] actions)
         {
             AddFlatStartButton(new CFormattedString(Bezeichnung), StartAction, IconImageSrc, actions);
         }

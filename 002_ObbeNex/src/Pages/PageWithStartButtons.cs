@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using Microsoft.Maui;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Controls;
-using PlattformSpecific.String;
 using System.Runtime.CompilerServices;
 using ObbeNex.Controls;
 using ObbeNex.App;

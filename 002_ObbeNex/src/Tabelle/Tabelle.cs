@@ -32,7 +32,7 @@ namespace ObbeNex.Tabelle
 
         public Microsoft.Maui.Graphics.Color m_FGColor;
         public Microsoft.Maui.Graphics.Color m_BGColor;
-        public T_HatchStyle m_BGHatchStyle = T_HatchStyle.STYLE_NONE;
+        public T_HatchStyle m_BGHatchStyle = T_HatchStyle.STYLE_LEER;
         /// <summary>
         /// Number of columns this cell covers to the right; 1 means no merge. Values running past
         /// the last column are clipped during layout.
@@ -503,7 +503,7 @@ namespace ObbeNex.Tabelle
                                 SKRect rectCell = GetCellRect(Row, Col, TabItem);
                                 canvas.DrawRect(rectCell, DrawPaint);
                             }
-                            else if (TabItem.m_BGHatchStyle != T_HatchStyle.STYLE_NONE)
+                            else if (TabItem.m_BGHatchStyle != T_HatchStyle.STYLE_LEER)
                             {
                                 SKRect rectCell = GetCellRect(Row, Col, TabItem);
                                 rectCell.Inflate(-LineStrokeWidthInPixel, -LineStrokeWidthInPixel);

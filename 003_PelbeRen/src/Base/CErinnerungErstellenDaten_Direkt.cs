@@ -6,7 +6,6 @@ using PelbeRen.Termine.XMLElement;
 using PelbeRen.Termine.ClassHelper;
 using ObbeNex.Base;
 using ObbeNex.DocView;
-using ObbeNex.DocView.XmlElement;
 using ObbeNex.Pages;
 using ObbeNex.XMLHelper;
 using PelbeRen.InterneMail.Base;

@@ -9,8 +9,6 @@ using ObbeNex.Base;
 using ObbeNex.Download;
 using ObbeNex.AlmeNo;
 using ObbeNex.Pages;
-using ObbeNex.Resources.i18n;
-using PlattformSpecific.Setting;
 using WebServerBase.Assistenten;
 
 namespace PelbeRen.FotoDoku
@@ -209,7 +207,7 @@ namespace PelbeRen.FotoDoku
 								string Content, ContentType;
 								// In manual mode the image is always rendered through the marking
 								// path, even with no markings; otherwise only when markings exist.
-								bool UseMarkierung = (CFotoDokuOptions.Current.m_Local.m_Mode == T_FotoDokuOption_Mode.Manuell || XmlSingleItem.m_Markierungen.Count > 0);
+								bool UseMarkierung = (CFotoDokuOptions.Current.m_Local.m_Mode == T_FotoDokuOption_Mode.BeiBedarfVerkleinern || XmlSingleItem.m_Markierungen.Count > 0);
 								if (UseMarkierung)
 									DidSucceed = ObbeNex.Controls.ImageWithZoom.GetImageMitMarkierungAsBase64(XmlSingleItem.m_Markierungen, XmlSingleItem.m_ImageFilename, CFotoDokuOptions.Current, out Content, out ContentType);
 								else

@@ -5,6 +5,7 @@ using ObbeNex.AcrIOReplacement;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.DocView;
+using ObbeNex.Pages;
 using Microsoft.Maui.Controls;
 
 namespace PelbeRen.Konfiguration

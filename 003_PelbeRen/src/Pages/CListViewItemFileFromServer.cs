@@ -11,7 +11,7 @@ namespace PelbeRen.Pages
     {
         public XmlElement_Dateiliste_Item m_Item;
 
-        public CListViewItemFileFromServer(XmlElement_Dateiliste_Item _Item) : base(null)
+        public CListViewItemFileFromServer(XmlElement_Dateiliste_Item _Item) : base((MFFSFile)null)
         {
             m_Item = _Item;
         }

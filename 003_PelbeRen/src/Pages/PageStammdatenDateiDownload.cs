@@ -50,8 +50,8 @@ namespace PelbeRen.Pages
 		//keine Schattenmarkierung für Item
 		protected override void InitItemLabel(CLabel lbl)
 		{
-			lbl.SetBinding(Label.TextColorProperty, nameof(CListViewItemFile.m_DisplayName_Color));
-			lbl.SetBinding(Label.FontAttributesProperty, nameof(CListViewItemFile.m_DisplayName_FontAttribute));
+			lbl.SetBinding(Label.TextColorProperty, nameof(CListViewItemFileFromServer.m_DisplayName_Color));
+			lbl.SetBinding(Label.FontAttributesProperty, nameof(CListViewItemFileFromServer.m_DisplayName_FontAttribute));
 		}
 
 		internal List<XmlElement_Dateiliste_Item> m_Dateiliste = new List<XmlElement_Dateiliste_Item>();

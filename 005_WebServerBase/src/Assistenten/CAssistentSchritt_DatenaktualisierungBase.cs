@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.Help;
 using WebServerBase.Datenaktualisierung;
 using static WebServerBase.CWebServer;
 using ObbeNex.Download;

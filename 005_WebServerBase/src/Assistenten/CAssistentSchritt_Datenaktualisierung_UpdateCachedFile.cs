@@ -1,7 +1,6 @@
 using ObbeNex.AssistentBase;
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.Help;
 using System;
 using System.Collections.Generic;
 using Microsoft.Maui.Devices;

@@ -45,8 +45,8 @@ namespace WebServerBase.Base
         /// </summary>
         protected async override void OnItemSelected(CFrameContent_ListView_StringData Item)
         {
-            await CNachladenDateiTaskHelper.Starte(m_Parent, () =>{
-                return CSonstigeDateienverwaltung.DownloadAndExecuteFile(m_Parent, Item.m_Data, m_CacheType);
+            await CNachladenDateiTaskHelper.Starte(m_ParentPage, () =>{
+                return CSonstigeDateienverwaltung.DownloadAndExecuteFile(m_ParentPage, Item.m_Data, m_CacheType);
             });
         }
     }

@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading.Tasks;
 using ObbeNex.AcrIOReplacement;
 using ObbeNex.Base;
-using ObbeNex.AlmeNoV2;
 using ObbeNex.Pages;
 
 namespace WebServerBase.Base

@@ -77,7 +77,7 @@ namespace WebServerBase.Datenaktualisierung
         {
             var DocumentFolder = GetDocumentFolder();
             ObbeNex.AcrIOReplacement.MFFSFile[] Dateien =
-                CPathHelper.GetFilesNow(DocumentFolder);
+                CPathHelper.GetFilesNow(DocumentFolder).ToArray();
             CFilesystemDateiliste FSDateiliste = new CFilesystemDateiliste(Dateien);
 
             foreach (var FSDatei in FSDateiliste.m_Dateien)

@@ -1,7 +1,6 @@
 using ObbeNex.AcrIOReplacement;
 using ObbeNex.Base;
 using PlattformSpecific.Download;
-using PlattformSpecific.XmlService;
 using WebServerBase.Assistenten;
 using WebServerBase.Base;
 using WebServerBase.DownloadTask;

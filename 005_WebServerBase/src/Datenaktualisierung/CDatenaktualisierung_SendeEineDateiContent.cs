@@ -2,7 +2,6 @@ using ObbeNex.AcrIOReplacement;
 using ObbeNex.Base;
 using ObbeNex.Download;
 using PlattformSpecific.Download;
-using PlattformSpecific.XmlService;
 using System.Text;
 using WebServerBase.Assistenten;
 using WebServerBase.Base;

@@ -2,7 +2,6 @@ using ObbeNex.AcrIOReplacement;
 using ObbeNex.Base;
 using ObbeNex.Download;
 using PlattformSpecific.Download;
-using PlattformSpecific.XmlService;
 using WebServerBase.Assistenten;
 using WebServerBase.Base;
 using WebServerBase.DownloadTask;
@@ -82,7 +81,7 @@ namespace WebServerBase.Datenaktualisierung
         {
             var DocumentFolder = GetDocumentFolder();
             MFFSFile[] Dateien =
-                CPathHelper.GetFilesNow(DocumentFolder);
+                CPathHelper.GetFilesNow(DocumentFolder).ToArray();
             CFilesystemDateiliste FSDateiliste = new CFilesystemDateiliste(Dateien);
 
             bool bHasFiles = false;

@@ -32,7 +32,7 @@ namespace WebServerBase.Zugriffsrechte
 			CFotoDokuOptionsData FotoDokuOptionsVomServer = new CFotoDokuOptionsData(new CAppProperties(""), "");
 			// Any value other than the exact text "Datengröße reduzieren", including an empty
 			// string, selects the original size.
-			FotoDokuOptionsVomServer.m_Mode = m_strDatengroesseReduzieren.CompareTo(m_PropReduziereFotoGroesse.m_Value) == 0 ? T_FotoDokuOption_Mode.Datengroesse_Reduzieren :  T_FotoDokuOption_Mode.Original;
+			FotoDokuOptionsVomServer.m_Mode = m_strDatengroesseReduzieren.CompareTo(m_PropReduziereFotoGroesse.m_Value) == 0 ? T_FotoDokuOption_Mode.BeiBedarfVerkleinern :  T_FotoDokuOption_Mode.Originalgroesse;
 			FotoDokuOptionsVomServer.m_JPGQuality = m_PropReduziereFotoGroesse_Qualitaet.m_Value;
 			FotoDokuOptionsVomServer.m_MaxBreiteHoehe = m_PropReduziereFotoGroesse_MaxBreiteHoehe.m_Value;
 

@@ -1,5 +1,6 @@
 using ObbeNex;
 using ObbeNex.Base;
+using ObbeNex.Data;
 
 namespace WebServerBase.Zugriffsrechte
 {

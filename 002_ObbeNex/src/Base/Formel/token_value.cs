@@ -14,6 +14,7 @@ namespace ObbeNex.Base.Formel
         /// </summary>
         KOMMENT1 = ';', KOMMENT2 = (char)9,
         FCTARGTRENNUNG = ',',
+        OEFFNENRUNDEKLAMMER = '(', SCHLIESSENRUNDEKLAMMER = ')', OEFFNENECKIGEKLAMMER = '[', SCHLIESSENECKIGEKLAMMER = ']',
         GRAD = '°',
         ZWEIERPOTENZ = '²',
         DREIERPOTENZ = '³',

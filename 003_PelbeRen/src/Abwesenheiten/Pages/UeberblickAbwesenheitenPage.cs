@@ -215,13 +215,13 @@ namespace PelbeRen.Abwesenheiten.Pages
 			{
 				var item = DataJePerson.Value;
 
-				CTabellenSpalte Spalte1 = new CTabellenSpalte(DataJePerson.Key, T_TableTextAusrichtung.LINKS);
+				CTabellenSpalte Spalte1 = new CTabellenSpalte(DataJePerson.Key, T_TableTextAusrichtung.Links);
 				item.m_Tabelle.Add(Spalte1);
-				CTabellenSpalte SpalteLetztesJahr = new CTabellenSpalte(string.Format("{0}", heute.Jahr - 1), T_TableTextAusrichtung.RECHTS);
+				CTabellenSpalte SpalteLetztesJahr = new CTabellenSpalte(string.Format("{0}", heute.Jahr - 1), T_TableTextAusrichtung.Rechts);
 				item.m_Tabelle.Add(SpalteLetztesJahr);
-				CTabellenSpalte SpalteDiesesJahr = new CTabellenSpalte(string.Format("{0}", heute.Jahr), T_TableTextAusrichtung.RECHTS);
+				CTabellenSpalte SpalteDiesesJahr = new CTabellenSpalte(string.Format("{0}", heute.Jahr), T_TableTextAusrichtung.Rechts);
 				item.m_Tabelle.Add(SpalteDiesesJahr);
-				CTabellenSpalte SpalteNaechsteJahr = new CTabellenSpalte(string.Format("{0}", heute.Jahr + 1), T_TableTextAusrichtung.RECHTS);
+				CTabellenSpalte SpalteNaechsteJahr = new CTabellenSpalte(string.Format("{0}", heute.Jahr + 1), T_TableTextAusrichtung.Rechts);
 				item.m_Tabelle.Add(SpalteNaechsteJahr);
 
 				// The header cells open all records of the person, or of the person in that year.

@@ -3,7 +3,6 @@ using PelbeRen.Anrufmonitor.DownloadTask;
 using PelbeRen.Base;
 using PelbeRen.Datenaktualisierung;
 using ObbeNex.Base;
-using ObbeNex.Settings;
 using WebServerBase.Assistenten;
 using WebServerBase.Datenaktualisierung;
 using WebServerBase.MFApp;

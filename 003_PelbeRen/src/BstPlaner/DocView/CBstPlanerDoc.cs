@@ -8,6 +8,7 @@ using PelbeRen.Termine.Base;
 using PelbeRen.ZeitmgmtBase.Base;
 using ObbeNex.Base;
 using ObbeNex.Pages;
+using ObbeNex.DocView;
 using WebServerBase.Zugriffsrechte;
 
 namespace PelbeRen.BstPlaner.DocView

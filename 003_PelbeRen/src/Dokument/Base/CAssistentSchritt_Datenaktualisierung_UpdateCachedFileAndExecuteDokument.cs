@@ -1,6 +1,7 @@
 using PelbeRen.Dokument.Datenaktualisierung;
 using ObbeNex.AssistentBase;
 using ObbeNex.Base;
+using ObbeNex.AcrIOReplacement;
 using WebServerBase.Assistenten;
 using WebServerBase.Datenaktualisierung;
 

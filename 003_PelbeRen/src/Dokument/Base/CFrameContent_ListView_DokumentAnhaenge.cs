@@ -38,16 +38,16 @@ namespace PelbeRen.Dokument.Base
                                                       + Doc.GetProjektFilesExtension());
                 if (File.Exists)
                 {
-                    await Doc.OpenDocument(m_Parent, File);
+                    await Doc.OpenDocument(m_ParentPage, File);
                     // Return here so an existing local file is never downloaded again.
                     return;
                 }
             }
 
-            await WebServerBase.Base.CNachladenDateiTaskHelper.Starte(m_Parent,
+            await WebServerBase.Base.CNachladenDateiTaskHelper.Starte(m_ParentPage,
                 new WebServerBase.Base.CNachladenDateiTaskHelper.T_CreateTask(() =>
                 {
-                    return CDokumentAnhangDateienverwaltung.DownloadAndExecuteFile(m_Parent, Item.m_Data);
+                    return CDokumentAnhangDateienverwaltung.DownloadAndExecuteFile(m_ParentPage, Item.m_Data);
                 }));
         }
     }

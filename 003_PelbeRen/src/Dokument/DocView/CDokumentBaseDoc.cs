@@ -7,7 +7,6 @@ using ObbeNex.AcrIOReplacement;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.DocView;
-using ObbeNex.JobExecution;
 using ObbeNex.Pages;
 using ObbeNex.XMLHelper;
 using Microsoft.Maui.Controls;

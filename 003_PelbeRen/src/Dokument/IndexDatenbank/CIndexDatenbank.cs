@@ -1,6 +1,5 @@
 using ObbeNex;
 using ObbeNex.DocView;
-using ObbeNex.Application;
 using System.Collections.Generic;
 using ObbeNex.XMLHelper;
 using ObbeNex.AcrIOReplacement;

@@ -1,10 +1,8 @@
 using PelbeRen.Dokument.DocView;
 using PelbeRen.Pages;
 using PelbeRen.ZeitmgmtBase.XMLElement;
-using ObbeNex.Application;
 using ObbeNex.Base;
 using ObbeNex.DocView;
-using ObbeNex.JobExecution;
 using ObbeNex.Pages;
 using System.Collections.Generic;
 using static PelbeRen.Pages.CAssistentZugangManagerBase;

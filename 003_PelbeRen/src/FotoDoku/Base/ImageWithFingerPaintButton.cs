@@ -2,7 +2,6 @@ using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.AlmeNo;
 using ObbeNex.Pages;
-using ObbeNex.SKIASupport;
 using SkiaSharp;
 using SkiaSharp.Views.Maui;
 

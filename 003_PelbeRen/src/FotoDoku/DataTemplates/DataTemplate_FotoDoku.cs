@@ -5,7 +5,6 @@ using PelbeRen.FotoDoku.XmlElement;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.Pages;
-using ObbeNex.Resources.i18n;
 using ObbeNex.ValueConverter;
 
 

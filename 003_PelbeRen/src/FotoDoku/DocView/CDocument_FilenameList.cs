@@ -2,10 +2,8 @@ using PelbeRen.Dokument.Base;
 using ObbeNex.DocView;
 using ObbeNex.Pages;
 using ObbeNex.XMLHelper;
-using ObbeNex.AlmeNoFileList;
 using UIReplacement;
 using ObbeNex;
-using ObbeNex.Android22;
 using ObbeNex.Base;
 using WebServerBase.Zugriffsrechte;
 

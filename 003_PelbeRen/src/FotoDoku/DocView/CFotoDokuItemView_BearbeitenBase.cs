@@ -6,7 +6,6 @@ using ObbeNex.Controls;
 using ObbeNex.DocView;
 using UIReplacement;
 using Microsoft.Maui.Controls;
-using ObbeNex.Android22;
 using ObbeNex.Base;
 using System.Threading.Tasks;
 using System.Linq;
@@ -298,7 +297,7 @@ namespace PelbeRen.FotoDoku.DocView
         internal static void AppendInfoReduziertesBild(ref System.Text.StringBuilder sb, SKSizeI OriginalSize, string Dateiname)
         {
             // Bildgröße Anzeigen, falls evtl reduziert aber nur wenn die Option aktiv ist, sonst wird es erst doppelt geladen, verzögert die Anzeige
-            if (CFotoDokuOptions.Current.m_Local.m_Mode == T_FotoDokuOption_Mode.Reduziert)
+            if (CFotoDokuOptions.Current.m_Local.m_Mode == T_FotoDokuOption_Mode.BeiBedarfVerkleinern)
             {
                 using (System.IO.Stream Stream = ObbeNex.AcrIOReplacement.MFFSFileSystem.GetFile(Dateiname).OpenRead())
                 {

@@ -1,6 +1,5 @@
 using Microsoft.Maui.Controls;
 using PelbeRen.FotoDoku.XmlElement;
-using ObbeNex.Android22;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.AlmeNo;

@@ -1,5 +1,4 @@
 using ObbeNex.Base;
-using ObbeNex.BusyBox;
 using ObbeNex.Pages;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;

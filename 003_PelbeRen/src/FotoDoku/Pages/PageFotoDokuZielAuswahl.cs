@@ -3,6 +3,7 @@ using PelbeRen.FotoDoku.DocView;
 using PelbeRen.FotoDoku.XmlElement;
 using PelbeRen.FotoDoku.XmlElement.Base;
 using ObbeNex.Base;
+using ObbeNex.AcrIOReplacement;
 using ObbeNex.Pages;
 using WebServerBase.Zugriffsrechte;
 using PelbeRen.FotoDoku.XmlElement.XmlElement_Result;

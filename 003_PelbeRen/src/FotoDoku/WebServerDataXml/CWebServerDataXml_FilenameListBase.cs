@@ -1,6 +1,5 @@
 using PelbeRen;
 using ObbeNex.XMLHelper;
-using ObbeNex.XMLHelper.XMLSerialize;
 using System;
 using WebServerBase.WebServerDataXml;
 

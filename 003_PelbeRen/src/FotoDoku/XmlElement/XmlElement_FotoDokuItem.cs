@@ -2,7 +2,6 @@ using PelbeRen.FotoDoku.WebServerDataXml;
 using ObbeNex.AcrIOReplacement;
 using ObbeNex.Base;
 using ObbeNex.Download;
-using ObbeNex.Tools;
 using ObbeNex.XMLHelper;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using PelbeRen.FotoDoku.XmlElement;
 using ObbeNex.XMLHelper;
-using ObbeNex.XMLHelper.XMLSerialize;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Controls;
 using System;

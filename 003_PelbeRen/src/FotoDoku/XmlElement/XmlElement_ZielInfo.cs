@@ -1,5 +1,4 @@
 using ObbeNex.Base;
-using ObbeNex.BusyBox;
 using ObbeNex.XMLHelper;
 using System;
 using System.Linq;

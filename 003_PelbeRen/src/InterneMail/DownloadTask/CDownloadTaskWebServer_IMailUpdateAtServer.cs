@@ -75,7 +75,7 @@ namespace PelbeRen.InterneMail.DownloadTask
                         ObbeNex.Controls.CSKImageDataFromStream? TempImage = null;
                         // With intelligent scaling a rescaled image is sent; if that yields
                         // nothing the original file is sent.
-                        if (CFotoDokuOptions.Current.m_Local.m_Mode == T_FotoDokuOption_Mode.IntelligentesSkalierung)
+                        if (CFotoDokuOptions.Current.m_Local.m_Mode == T_FotoDokuOption_Mode.BeiBedarfVerkleinern)
                         {
                             using (System.IO.Stream ImageStream = TempFile.OpenRead())
                                 TempImage = ObbeNex.Controls.ImageWithZoom.GetSKDataFromStream(ImageStream, CFotoDokuOptions.Current, out SkiaSharp.SKSizeI DummySize);
@@ -107,7 +107,7 @@ namespace PelbeRen.InterneMail.DownloadTask
                             {
                                 bool bReadOK;
                                 string InsertBase64, filenameExt;
-                                if (CFotoDokuOptions.Current.m_Local.m_Mode == T_FotoDokuOption_Mode.IntelligentesSkalierung)
+                                if (CFotoDokuOptions.Current.m_Local.m_Mode == T_FotoDokuOption_Mode.BeiBedarfVerkleinern)
                                     bReadOK = ObbeNex.Controls.ImageWithZoom.GetImageMitMarkierungAsBase64(new List<CDrawingObjectPath>(), LokaleBilder[ImageIndex], CFotoDokuOptions.Current, out InsertBase64, out filenameExt);
                                 else
                                     bReadOK = CFileHelper.GetFileContentAsBase64(LokaleBilder[ImageIndex], out InsertBase64, out filenameExt);

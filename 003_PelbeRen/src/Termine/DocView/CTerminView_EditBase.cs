@@ -7,7 +7,6 @@ using PelbeRen.ZeitmgmtBase.Base;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.DocView;
-using ObbeNex.Interface;
 using ObbeNex.Pages;
 using WebServerBase.Zugriffsrechte;
 

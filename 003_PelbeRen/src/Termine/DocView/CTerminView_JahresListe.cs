@@ -2,7 +2,6 @@ using PelbeRen.Controls;
 using PelbeRen.ZeitmgmtBase.DocView;
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.Interface;
 using ObbeNex.Pages;
 using PlattformSpecific;
 using WebServerBase.Zugriffsrechte;

@@ -1,7 +1,7 @@
 using PelbeRen.Termine.Pages;
 using PelbeRen.Termine.XMLElement;
 using ObbeNex.Base;
-using ObbeNex.Interface;
+using ObbeNex.Pages;
 using WebServerBase.Zugriffsrechte;
 
 namespace PelbeRen.Termine.DocView;

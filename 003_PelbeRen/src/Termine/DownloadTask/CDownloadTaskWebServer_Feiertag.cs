@@ -5,8 +5,6 @@ using ObbeNex.Base;
 using ObbeNex.Download;
 using ObbeNex.DocView;
 using ObbeNex.XMLHelper;
-using ObbeNex.Helper.MFHelper;
-using ObbeNex.MessengerGCM;
 
 using WebServerBase.WebServerDataXml;
 using WebServerBase.DownloadTask;

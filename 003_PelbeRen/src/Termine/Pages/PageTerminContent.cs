@@ -10,7 +10,6 @@ using ObbeNex.Pages;
 using ObbeNex.DocView;
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.Helper.MFHelper;
 
 using WebServerBase.Zugriffsrechte;
 

@@ -3,7 +3,6 @@ using PelbeRen.ZeitmgmtBase.Binding;
 using PelbeRen.ZeitmgmtBase.DocView;
 using PelbeRen.ZeitmgmtBase.Pages;
 using PelbeRen.ZeitmgmtBase.XMLElement;
-using ObbeNex.Pages.DataPicker;
 using Microsoft.Maui.Layouts;
 using ObbeNex.Controls;
 using ObbeNex.Base;
@@ -16,7 +15,6 @@ using SkiaSharp;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;
 using ObbeNex.DataTemplates;
-using ObbeNex.XMLHelper.CloudID;
 
 namespace PelbeRen.ZeitmgmtBase.DataTemplates
 {

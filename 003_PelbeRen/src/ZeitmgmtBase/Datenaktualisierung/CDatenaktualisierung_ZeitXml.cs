@@ -13,7 +13,6 @@ using PelbeRen.ZeitmgmtBase.WebServerDataXml;
 using PelbeRen.ZeitmgmtBase.Unterbrechung;
 using PelbeRen.ZeitmgmtBase.ZeitErfassung;
 using PelbeRen.Zeitmgmt.Eigenbeleg;
-using static ObbeNex.XMLHelper.CXMLBaseData;
 using PelbeRen.Base;
 
 

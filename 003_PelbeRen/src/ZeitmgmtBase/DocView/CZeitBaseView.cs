@@ -8,7 +8,6 @@ using ObbeNex.Pages;
 using PelbeRen.ZeitmgmtBase.Pages;
 using System.Threading.Tasks;
 using PelbeRen.ZeitmgmtBase.Base;
-using ObbeNex.Pages.DataPicker;
 
 namespace PelbeRen.ZeitmgmtBase.DocView
 {

@@ -3,7 +3,6 @@ using PelbeRen.ZeitmgmtBase.DocView;
 using PelbeRen.ZeitmgmtBase.XMLElement;
 using ObbeNex.Base;
 using ObbeNex.Pages;
-using ObbeNex.Signature;
 using ObbeNex.XMLHelper;
 
 namespace PelbeRen.ZeitmgmtBase.Pages

@@ -2,7 +2,6 @@ using PelbeRen.ZeitmgmtBase.DocView;
 using PelbeRen.ZeitmgmtBase.XMLElement;
 using ObbeNex.Base;
 using ObbeNex.Controls;
-using ObbeNex.Extensions;
 using ObbeNex.XMLHelper;
 using System.Collections.Generic;
 

@@ -10,7 +10,6 @@ using ObbeNex.Base;
 using ObbeNex.DocView;
 using ObbeNex.Pages;
 using ObbeNex.XMLHelper;
-using PlattformSpecific.Globals;
 using PlattformSpecific.NotificationImpl;
 using WebServerBase.Zugriffsrechte;
 

@@ -1,4 +1,3 @@
-using PlattformSpecific.AppSettings;
 using PlattformSpecific.NotificationImpl;
 using System;
 using PelbeRen.AppSettings;

@@ -105,12 +105,12 @@ public abstract class CStdZettelView_EditBase : CTabbedDialogBaseView_AssistentM
 
   protected virtual CTabHeaderCtrlItem_Zeiten CreateTabZeiten()
   {
-    return new CTabHeaderCtrlItem_Zeiten((ITabbedDialogBase) this);
+    return new CTabHeaderCtrlItem_Zeiten(this);
   }
 
   protected virtual CTabHeaderCtrlItem_Stundenart CreateTabStundenart()
   {
-    return new CTabHeaderCtrlItem_Stundenart((ITabbedDialogBase) this);
+    return new CTabHeaderCtrlItem_Stundenart(this);
   }
 
   /// <summary>
@@ -119,22 +119,22 @@ public abstract class CStdZettelView_EditBase : CTabbedDialogBaseView_AssistentM
   /// </summary>
   protected virtual CTabHeaderCtrlItem_Baustelle CreateTabBaustelle()
   {
-    return new CTabHeaderCtrlItem_Baustelle((ITabbedDialogBase) this, this.m_TabStundenart);
+    return new CTabHeaderCtrlItem_Baustelle(this, this.m_TabStundenart);
   }
 
   protected virtual CTabHeaderCtrlItem_Leistung CreateTabLeistung()
   {
-    return new CTabHeaderCtrlItem_Leistung((ITabbedDialogBase) this);
+    return new CTabHeaderCtrlItem_Leistung(this);
   }
 
   protected virtual CTabHeaderCtrlItem_Mitarbeiter CreateTabMitarbeiter()
   {
-    return new CTabHeaderCtrlItem_Mitarbeiter((ITabbedDialogBase) this);
+    return new CTabHeaderCtrlItem_Mitarbeiter(this);
   }
 
   protected virtual CTabHeaderCtrlItem_GPS CreateTabGPS()
   {
-    return new CTabHeaderCtrlItem_GPS((ITabbedDialogBase) this);
+    return new CTabHeaderCtrlItem_GPS(this);
   }
 
   protected virtual void AddTabStundenart(IList<ITabbedDialogBaseTab> Array)

@@ -6,7 +6,6 @@ using System;
 using PelbeRen.ZeitmgmtBase.XMLElement;
 using PelbeRen.ZeitmgmtBase.DocView;
 using PelbeRen.ZeitmgmtStdZettel.XMLElement;
-using ObbeNex.Files;
 using Microsoft.Maui.Controls;
 using WebServerBase.Zugriffsrechte;
 

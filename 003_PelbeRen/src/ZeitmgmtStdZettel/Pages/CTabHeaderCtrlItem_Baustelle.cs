@@ -7,7 +7,6 @@ using System.IO;
 using PelbeRen.ZeitmgmtBase.XMLElement;
 using PelbeRen.ZeitmgmtBase.DocView;
 using PelbeRen.ZeitmgmtStdZettel.XMLElement;
-using ObbeNex.Files;
 using Microsoft.Maui.Controls;
 using WebServerBase.Zugriffsrechte;
 using PelbeRen.ZeitmgmtBase.Base;
@@ -141,7 +140,7 @@ namespace PelbeRen.ZeitmgmtStdZettel.Pages
                     },
                     buttonUeblich,
                     m_Parent,
-                    T_ShowTabAs.AsTabs);
+                    T_ShowTabAs.Tabs);
 
                 Parent.Add(radio.GetMainView());
             }
@@ -157,7 +156,7 @@ namespace PelbeRen.ZeitmgmtStdZettel.Pages
         {
             if (m_bAllesAnzeigen != bAlles)
             {
-                OnSelectAll(T_SelectAll.NoAll);
+                OnSelectAll(T_SelectAll.DeselectAll);
                 m_bAllesAnzeigen = bAlles;
                 m_Data.Clear();
                 m_Data.AddRange(m_bAllesAnzeigen && m_HabeAlleBaustellenZugriff ? ListeGesamt : ListeImBau);

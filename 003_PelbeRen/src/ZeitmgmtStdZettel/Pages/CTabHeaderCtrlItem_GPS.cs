@@ -1,3 +1,4 @@
+using ObbeNex;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.Pages;

@@ -9,7 +9,6 @@ using System.Text;
 using PelbeRen.ZeitmgmtBase.XMLElement;
 using PelbeRen.ZeitmgmtBase.DocView;
 using PelbeRen.ZeitmgmtStdZettel.XMLElement;
-using ObbeNex.Files;
 using Microsoft.Maui.Controls;
 using ObbeNex.XMLHelper;
 using PlattformSpecific.NotificationImpl;

@@ -548,7 +548,7 @@ public class CTabHeaderCtrlItem_Zeiten : CTabHeaderCtrlItem_GridValueInput
         {
             // A value near zero opens the input empty instead of showing 0.
             double num = Math.Abs(CurValue);
-            string text = ((num < 0.001) ? "" : CCommon.FormatLocale_OhneNullenAmEnde(CurValue, 2, H2H1: false));
+            string text = ((num < 0.001) ? "" : CCommon.FormatLocale_OhneNullenAmEnde(CurValue, 2, TausenderGruppierung: false));
             CDialogDoubleInputDirect cDialogDoubleInputDirect = new CDialogDoubleInputDirect(Text, text, Einheit, "Wert eingeben", bNegativErlaubt: false);
             cDialogDoubleInputDirect.OnNewValue += delegate(object? o, double e)
             {

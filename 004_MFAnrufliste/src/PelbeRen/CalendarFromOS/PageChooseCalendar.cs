@@ -57,7 +57,7 @@ namespace PelbeRen.CalendarFromOS
                 {
                     if (xaktI.m_BaseCalendar.IstAehnlich(xaktC))
                     {
-                        xaktI.SetCheck(T_SelectAll.SELECTED);
+                        xaktI.SetCheck(T_SelectAll.SelectAll);
                     }
                 }
             }
@@ -110,7 +110,7 @@ namespace PelbeRen.CalendarFromOS
         {
             if (_Item is CBaseCalendarListViewData W)
             {
-                W.SetCheck(T_SelectAll.TOGGLE);
+                W.SetCheck(T_SelectAll.ToggleAll);
                 m_OkCancelHelper.SetModified(true);
             }
         }

@@ -1,0 +1,31 @@
+using Android.Content;
+using Android.OS;
+
+namespace PlattformSpecific.Android
+{
+	/// <summary>
+	/// Entry points of the platform layer for the application class and for intents to other apps.
+	/// </summary>
+	public static class Component
+	{
+		/// <summary>
+		/// Called by the application class before the MAUI app is built; a given context becomes the
+		/// last context until an activity opens.
+		/// </summary>
+		public static void Initialize(Context context, Bundle bundle)
+		{
+			CGlobalContextVerwaltung_Android.AddContext(context);
+		}
+
+		/// <summary>
+		/// An intent for another app's action; it starts a new task, because the caller may not be an
+		/// activity.
+		/// </summary>
+		public static Intent CreateIntentForOtherApp(string Action)
+		{
+			Intent intent = new Intent(Action);
+			intent.AddFlags(ActivityFlags.NewTask);
+			return intent;
+		}
+	}
+}
