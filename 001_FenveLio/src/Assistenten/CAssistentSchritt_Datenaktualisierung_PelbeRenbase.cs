@@ -38,7 +38,7 @@ namespace FenveLio.Assistenten
         {
             // A failing test writes "keine Verbindung" only when no other test is still running,
             // so a later success can still be recorded.
-            if (Verbindungstest.m_Status == T_DatenaktualisierungStatus.OK)
+            if (Verbindungstest.m_Status == T_DatenaktualisierungStatus.Abgeschlossen)
                 SetNowAllgemeineVerbindung(Verbindungstest.GetSuccessUrl());
             else
             {

@@ -31,7 +31,7 @@ namespace FenveLio.Datenaktualisierung
         /// Completes only after the wizard page reports it has closed, so callers awaiting this see
         /// the page gone and OnCompleted already run.
         /// </summary>
-        virtual public async Task Starten(PageBaseWithProgress Parent, bool _bResetAll,bool _bIgnoreMeteredOderAusgeschaltet)
+        virtual public async Task Starten(PageBaseWithProgress Parent, bool _bResetAll,bool _bIgnoreMeteredOderAusgeschaltet = false)
         {
             var completionSource = new TaskCompletionSource<bool>();
             var Aktualisierung = new CAssistentMainPage_AktualisierungDirect(this,_bResetAll,_bIgnoreMeteredOderAusgeschaltet,GetTitle());
@@ -157,9 +157,9 @@ namespace FenveLio.Datenaktualisierung
 			foreach(CDatenaktualisierungBase a in Liste)
 			{
 				T_DatenaktualisierungNetworkTyp NetworkTyp = a.GetDatenaktualisierungNetworkTyp();
-				if (NetworkTyp == T_DatenaktualisierungNetworkTyp.Ausgeschaltet)
+				if (NetworkTyp == T_DatenaktualisierungNetworkTyp.Never)
 					++CountGenerellAusgeschaltet;
-				if (NetworkTyp == T_DatenaktualisierungNetworkTyp.Metered)
+				if (NetworkTyp == T_DatenaktualisierungNetworkTyp.NotMetered)
 					++CountMetered;
 			}
 		}

@@ -1,4 +1,3 @@
-using FenveLio.Shortcut;
 using FenveLio.XMLElement;
 using ObbeNex.DocView;
 using ObbeNex.Download;

@@ -2,7 +2,6 @@ using FenveLio.XMLElement;
 using ObbeNex.Download;
 using ObbeNex.XMLHelper;
 using System;
-using WebServerBase.DownloadComplexData;
 using WebServerBase.WebServerDataXml;
 
 namespace FenveLio.WebServerDataXml

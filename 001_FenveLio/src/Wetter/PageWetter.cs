@@ -1,4 +1,3 @@
-using FenveLio.Pages.Main;
 using ObbeNex.AssistentBase;
 using ObbeNex.Base;
 using ObbeNex.Controls;
@@ -8,7 +7,6 @@ using ObbeNex.Stammdaten;
 using PlattformSpecific;
 using System.Text;
 using System.Threading.Tasks;
-using WebClient.Dtos;
 using WebServerBase.Datenaktualisierung;
 
 namespace FenveLio.Wetter

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using WebServerBase.Datenaktualisierung;
-using static WebServerBase.CWebServer;
 using ObbeNex.Download;
 using Microsoft.Maui.Networking;
 using System.Threading;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using Microsoft.Maui.Devices;
 using WebServerBase.Datenaktualisierung;
 using System.Threading.Tasks;
-using WebServerBase.Dokumente;
 
 namespace WebServerBase.Assistenten
 {

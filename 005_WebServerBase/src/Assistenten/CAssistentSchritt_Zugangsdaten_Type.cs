@@ -37,7 +37,7 @@ namespace WebServerBase.Assistenten
         return CSuccessResult.Fehler(strError);
       
       // None means the user has not chosen a type yet.
-      if (m_TypeEingabe.m_Typ == Zugangsdaten.T_VerbindungsTyp.None)
+      if (m_TypeEingabe.m_Typ == Zugangsdaten.T_VerbindungsTyp.Unbekannt)
         return CSuccessResult.Fehler("Bitte einen Verbindungstyp wählen");
 
       return await base.CanLeave();

@@ -84,6 +84,15 @@ namespace WebServerBase.Base
             }
         }
 
+        /// <summary>
+        /// Month files asked for in one request once the server supports bulk transfer
+        /// (m_bSupportBulkTransferTermineBstPlanerAbwesenheiten); batching happens only above 1.
+        /// </summary>
+        public static class CSuppotBulkDownload
+        {
+            public const int BstPlaner = 12;
+        }
+
         public static CServerSchnittstelleDaten Current => _Current.Value;
         /// <summary>
         /// Loads the stored values on first access, so the flags survive an app restart without

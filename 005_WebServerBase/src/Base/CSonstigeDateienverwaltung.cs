@@ -121,7 +121,7 @@ namespace WebServerBase.Base
 
         public override string GetStatus()
         {
-            string Ret = m_Status == WebServerBase.Datenaktualisierung.T_DatenaktualisierungStatus.Wartestellung ? "warte auf Server-Check" : base.GetStatus();
+            string Ret = m_Status == WebServerBase.Datenaktualisierung.T_DatenaktualisierungStatus.WarteAufStart ? "warte auf Server-Check" : base.GetStatus();
             Ret += "\n";
             Ret += CFileHelper.GetFilename(m_Dokument);
 
@@ -133,7 +133,7 @@ namespace WebServerBase.Base
         /// </summary>
         protected override bool CanStartTaskNow()
         {
-            if (m_Status != WebServerBase.Datenaktualisierung.T_DatenaktualisierungStatus.Wartestellung && m_Status != WebServerBase.Datenaktualisierung.T_DatenaktualisierungStatus.Cancelled)
+            if (m_Status != WebServerBase.Datenaktualisierung.T_DatenaktualisierungStatus.WarteAufStart && m_Status != WebServerBase.Datenaktualisierung.T_DatenaktualisierungStatus.Cancelled)
                 return false;
 
             if (m_Update.IstRunningOderWartestellung())

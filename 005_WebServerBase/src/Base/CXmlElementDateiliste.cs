@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ObbeNex.Base;
-using WebServerBase.XMLBase;
 using WebServerBase.XMLElement;
 
 namespace WebServerBase.Base

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using PlattformSpecific.Download;
 using ObbeNex.Download;
 using WebServerBase.Assistenten;
+using WebServerBase.DownloadTask;
 using ObbeNex.Base;
 
 namespace WebServerBase.Datenaktualisierung

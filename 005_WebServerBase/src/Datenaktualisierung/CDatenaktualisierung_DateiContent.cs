@@ -7,7 +7,6 @@ using System.Text;
 using System.Threading.Tasks;
 using WebServerBase.Assistenten;
 using WebServerBase.Base;
-using WebServerBase.Dokumente;
 using WebServerBase.DownloadTask;
 using WebServerBase.WebServerDataXml;
 

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Text;
 using WebServerBase.Assistenten;
 using WebServerBase.Base;
-using WebServerBase.Dokumente;
 using WebServerBase.DownloadTask;
 using WebServerBase.XMLElement;
 

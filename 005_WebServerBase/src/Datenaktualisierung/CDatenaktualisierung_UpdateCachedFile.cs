@@ -5,7 +5,6 @@ using WebServerBase.Assistenten;
 using WebServerBase.Base;
 using WebServerBase.DownloadTask;
 using WebServerBase.XMLElement;
-using XmlWebServiceErgebnises;
 
 
 namespace WebServerBase.Datenaktualisierung

@@ -6,8 +6,6 @@ using WebServerBase.DownloadTask;
 using WebServerBase.XMLElement;
 using WebServerBase.Zugangsdaten;
 using WebServerBase.Zugriffsrechte;
-using XmlWebServiceErgebnises;
-using XmlWebServiceErgebnises.InternalXSD;
 
 namespace WebServerBase.Datenaktualisierung
 {

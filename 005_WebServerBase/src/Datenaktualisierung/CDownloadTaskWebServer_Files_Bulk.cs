@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using WebServerBase.Assistenten;
 using WebServerBase.Base;
-using WebServerBase.Dokumente;
 using WebServerBase.DownloadTask;
 using WebServerBase.WebServerDataXml;
 

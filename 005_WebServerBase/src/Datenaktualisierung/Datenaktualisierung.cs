@@ -17,6 +17,8 @@ namespace WebServerBase.Datenaktualisierung
     {
         Never, Always, NotMetered,
         FirstValue = 0, LastValue = 2,
+        // Default names used by the area list; aliases of the three stored values above.
+        LoginNoEncrypt = Always, LoginMitPassword = Always, NoLogin = NotMetered,
     }
 
     /// <summary>
@@ -31,6 +33,11 @@ namespace WebServerBase.Datenaktualisierung
         BeendetDaAusgeschaltet,
         Fehler,
         Abgeschlossen,
-        Cancelled
+        Cancelled,
+        // Other names for the states above (same values, so comparisons and switches stay right).
+        Erfolgreich = Abgeschlossen,
+        Error = Fehler,
+        Ready = WarteAufStart,
+        OutdatedNoErrorMessage = ZugangsRechtFehlt
     }
 }

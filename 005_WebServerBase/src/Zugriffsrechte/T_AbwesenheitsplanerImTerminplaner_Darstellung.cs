@@ -11,6 +11,11 @@ namespace WebServerBase.Zugriffsrechte
         Keine = 0,
         AlleEigene = 1,
         WennImPlanerAnzeigen = 2,
-        Alle = 3
+        Alle = 3,
+        // Names the appointment planner uses; aliases of the values above.
+        NichtImTerminplanerAnzeigen = Keine,
+        AbsenzenNurBeiBetroffenerPersonImTerminplanerAnzeigen = AlleEigene,
+        AbsenzenNachEinstellungAnzeigen = WennImPlanerAnzeigen,
+        AlleAbsenzenInTerminplanerAnzeigen = Alle
     }
 }

@@ -44,10 +44,20 @@ namespace Microsoft.Maui
 
 namespace Microsoft.Maui.Controls.Compatibility.Hosting
 {
-	/// <summary>UseMauiCompatibility: registers the Xamarin.Forms compatibility renderers; none are used here.</summary>
+	/// <summary>
+	/// UseMauiCompatibility: switches on the compatibility layouts (Compatibility.Grid and others throw
+	/// until it is on), as the package does through MAUI's internal CompatibilityCheck; no renderers are
+	/// registered here.
+	/// </summary>
 	public static class AppHostBuilderExtensions
 	{
-		public static MauiAppBuilder UseMauiCompatibility(this MauiAppBuilder builder) => builder;
+		public static MauiAppBuilder UseMauiCompatibility(this MauiAppBuilder builder)
+		{
+			typeof(Microsoft.Maui.Controls.Grid).Assembly.GetType("Microsoft.Maui.Controls.Hosting.CompatibilityCheck")
+				.GetMethod("UseCompatibility", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+				.Invoke(null, null);
+			return builder;
+		}
 	}
 }
 
