@@ -1,9 +1,8 @@
 using PelbeRen.InterneMail.DocView;
-using PelbeRen.InterneMail.XmlElement;
+using PelbeRen.InterneMail.XMLElement;
 using PelbeRen.Kunden.XMLElement;
 using PelbeRen.Termine.DocView;
 using PelbeRen.Termine.XMLElement;
-using PelbeRen.Termine.ClassHelper;
 using ObbeNex.Base;
 using ObbeNex.DocView;
 using ObbeNex.Pages;

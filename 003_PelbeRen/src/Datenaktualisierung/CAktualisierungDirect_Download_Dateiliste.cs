@@ -4,7 +4,6 @@ using PlattformSpecific.NotificationImpl;
 using WebServerBase.Assistenten;
 using WebServerBase.Base;
 using WebServerBase.Datenaktualisierung;
-using WebServerBase.Sonstige;
 using WebServerBase.XMLElement;
 using System.Collections.Generic;
 using ObbeNex.Base;

@@ -22,6 +22,14 @@ namespace PelbeRen.Datenaktualisierung
         }
 
         /// <summary>
+        /// Never sent: the step is marked done when created and is never started.
+        /// </summary>
+        public override string GetCommand()
+        {
+            return "";
+        }
+
+        /// <summary>
         /// Allowed on any network.
         /// </summary>
         protected override CDatenaktualisierungNetworkProperty GetNetwork()

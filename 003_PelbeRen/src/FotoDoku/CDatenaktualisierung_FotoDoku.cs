@@ -3,7 +3,6 @@ using PelbeRen.Datenaktualisierung;
 using PelbeRen.FotoDoku.DocView;
 using PelbeRen.FotoDoku.DownloadTask;
 using PelbeRen.FotoDoku.XmlElement;
-using PelbeRen.FotoDoku.XMLWebServerResult;
 using ObbeNex;
 using ObbeNex.Base;
 using ObbeNex.Download;
@@ -67,12 +66,12 @@ namespace PelbeRen.FotoDoku
 			/// </summary>
 			bool ChangeFehlermeldung(XmlElement_FotoDokuItem Item, string Fehlermeldung)
 			{
-				if ((Item.m_XmlStatusSync.Value == (int)XmlElement_FotoDokuItem.enSyncMode.Fehler) && (Item.m_XmlSyncFehlermeldung.Value.CompareTo(Fehlermeldung) == 0))
+				if ((Item.m_XmlStatusSync.Value == XmlElement_FotoDokuItem.StatusSync_Error) && (Item.m_XmlSyncFehlermeldung.Value.CompareTo(Fehlermeldung) == 0))
 				{
 					return false;
 				}
 
-				Item.m_XmlStatusSync.Value = (int)XmlElement_FotoDokuItem.enSyncMode.Fehler;
+				Item.m_XmlStatusSync.Value = XmlElement_FotoDokuItem.StatusSync_Error;
 				Item.m_XmlSyncFehlermeldung.Value = Fehlermeldung;
 				return true;
 			}
@@ -280,7 +279,7 @@ namespace PelbeRen.FotoDoku
 
 				// Clears any earlier error so the list shows no error text for a now synced entry.
 				Item.m_XmlSyncFehlermeldung.Value = "";
-				Item.m_XmlStatusSync.Value = (int)XmlElement_FotoDokuItem.enSyncMode.Ok;
+				Item.m_XmlStatusSync.Value = XmlElement_FotoDokuItem.StatusSync_Ok;
 				return true;
 			}
 

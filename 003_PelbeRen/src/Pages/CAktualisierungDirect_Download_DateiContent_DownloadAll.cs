@@ -7,7 +7,6 @@ using ObbeNex;
 using ObbeNex.Base;
 using ObbeNex.DocView;
 
-using WebServerBase.Abfragen.Download;
 using WebServerBase.Assistenten;
 using WebServerBase.Datenaktualisierung;
 using WebServerBase.XMLElement;

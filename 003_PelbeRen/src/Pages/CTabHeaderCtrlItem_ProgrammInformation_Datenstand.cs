@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using PelbeRen.Base;
 using PelbeRen.Termine;
-using PelbeRen.Update;
 
 using ObbeNex.Base;
 using ObbeNex.Controls;

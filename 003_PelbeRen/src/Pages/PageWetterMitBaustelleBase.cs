@@ -1,4 +1,3 @@
-using AppMMBau.Wetter;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using FenveLio.Wetter;

@@ -1,4 +1,3 @@
-using AppMMBau.Wetter;
 using PelbeRen.ZeitmgmtStdZettel.Pages;
 using ObbeNex.Base;
 using ObbeNex.Controls;
@@ -10,7 +9,6 @@ using PelbeRen.ZeitmgmtBase.XMLElement;
 using Microsoft.Maui.Controls;
 using Microsoft.Maui.Devices.Sensors;
 using System.Collections.Generic;
-using WebServerBase.Wetter;
 
 namespace PelbeRen.Pages
 {
@@ -21,7 +19,7 @@ namespace PelbeRen.Pages
 	class CTabHeaderCtrlItem_BaustellenWahl : CTabHeaderCtrlItem_Baustelle
 	{
 		CWaehleBaustelle m_WaehleBaustelle;
-		public CTabHeaderCtrlItem_BaustellenWahl(CWaehleBaustelle _Parent) : base(_Parent)
+		public CTabHeaderCtrlItem_BaustellenWahl(CWaehleBaustelle _Parent) : base(_Parent, null)
 		{
 			m_WaehleBaustelle = _Parent;
 		}

@@ -8,7 +8,6 @@ using WebServerBase.Datenaktualisierung;
 using WebServerBase.DownloadTask;
 using PelbeRen.Abwesenheiten.WebServerDataXml;
 using PelbeRen.Abwesenheiten.XMLElement;
-using WebServerBase.StreamToObject;
 
 namespace PelbeRen.Abwesenheiten.Datenaktualisierung
 {
@@ -29,7 +28,7 @@ namespace PelbeRen.Abwesenheiten.Datenaktualisierung
     {
         public CSupportBulkDownload_Abwesenheiten()
         {
-            m_SupportBulkDownload = TSupportBulkDownload.SB_Abwesenheiten;
+            m_SupportBulkDownload = WebServerBase.Base.CServerSchnittstelleDaten.CSuppotBulkDownload.BstPlaner;
         }
         CAbwesenheitenDoc_Bulk Find(List<CAbwesenheitenDoc_Bulk>  AbwesenheitenDocArray, T_Datum Datum)
         {

@@ -6,6 +6,7 @@ using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.DocView;
 using Microsoft.Maui.Controls;
+using PelbeRen.Termine.Base;
 
 namespace PelbeRen.Abwesenheiten.DocView;
 

@@ -6,8 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using WebServerBase.MFApp;
-using WebServerBase.Runtime;
 
 namespace PelbeRen.Anrufmonitor.Base
 {

@@ -2,7 +2,6 @@ using Microsoft.Maui.Controls;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.DataTemplates;
-using WebServerBase.Anrufmonitor;
 
 namespace PelbeRen.Anrufmonitor.DataTemplates
 {

@@ -5,8 +5,6 @@ using PelbeRen.Datenaktualisierung;
 using ObbeNex.Base;
 using WebServerBase.Assistenten;
 using WebServerBase.Datenaktualisierung;
-using WebServerBase.MFApp;
-using WebServerBase.Runtime;
 using WebServerBase.Zugriffsrechte;
 namespace PelbeRen.Anrufmonitor.Datenaktualisierung
 {

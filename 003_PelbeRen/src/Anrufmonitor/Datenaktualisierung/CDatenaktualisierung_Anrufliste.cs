@@ -9,16 +9,9 @@ using ObbeNex.Controls;
 using ObbeNex.Pages;
 using ObbeNex.XMLHelper;
 using WebServerBase.Assistenten;
-using WebServerBase.Assistenten.AssistentButtons;
 using WebServerBase.Datenaktualisierung;
 using WebServerBase.DownloadTask;
-using WebServerBase.MFApp;
 using WebServerBase.Pages;
-using WebServerBase.Pages.DialogPages;
-using WebServerBase.Runtime;
-using WebServerBase.Settings;
-using WebServerBase.Settings.ToolSettings;
-using WebServerBase.StartApplication;
 using WebServerBase.Zugriffsrechte;
 
 namespace PelbeRen.Anrufmonitor.Datenaktualisierung

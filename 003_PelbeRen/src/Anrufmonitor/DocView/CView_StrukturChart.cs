@@ -8,10 +8,7 @@ using ObbeNex.Controls;
 using ObbeNex.DocView;
 using ObbeNex.Pages;
 using WebServerBase.Assistenten;
-using WebServerBase.Assistenten.AssistentButtons;
 using WebServerBase.Datenaktualisierung;
-using WebServerBase.Runtime;
-using WebServerBase.StartApplication;
 using WebServerBase.Zugriffsrechte;
 
 

@@ -13,7 +13,6 @@ using Microsoft.Maui.Controls;
 using System;
 using System.Collections.Generic;
 using WebServerBase.Zugriffsrechte;
-using static PelbeRen.Pages.CAssistentZugangManagerBase;
 
 namespace PelbeRen.Dokument.DocView
 {

@@ -58,7 +58,7 @@ namespace PelbeRen.Dokument.DocView
         private void OnAufraumen()
         {
             PageDokumentDateiListenAufraeumen page = new PageDokumentDateiListenAufraeumen();
-            CDocumentTyp[] Array = CDocumentTypArray.GetArrayOhneTrenner();
+            CDocumentTyp[] Array = CDocumentTypArray.GetArrayOhneTrenner().ToArray();
 
             foreach (CDocumentTyp curDoc in Array)
             {
@@ -79,7 +79,7 @@ namespace PelbeRen.Dokument.DocView
         /// </summary>
         public override string GetDatenstandTime()
         {
-            CDocumentTyp[] Array = CDocumentTypArray.GetArrayOhneTrenner();
+            CDocumentTyp[] Array = CDocumentTypArray.GetArrayOhneTrenner().ToArray();
             foreach (CDocumentTyp curDoc in Array)
             {
                 CDatenstandInfo DatenstandInfo = CInfoUeberDatenstand.GetDatenstandInfoFromDocTyp(curDoc);

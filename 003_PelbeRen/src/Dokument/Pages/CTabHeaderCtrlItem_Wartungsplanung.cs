@@ -7,12 +7,10 @@ using ObbeNex;
 using ObbeNex.Base;
 using PelbeRen.Pages;
 using ObbeNex.Pages;
-using static PelbeRen.Pages.CAssistentZugangManagerBase;
 using ObbeNex.DocView;
 using SkiaSharp;
 using ObbeNex.Controls;
 using ObbeNex.XMLHelper;
-using PelbeRen.Aktennotizen.JobExecution;
 using ObbeNex.AcrIOReplacement;
 using PelbeRen.Dokument.IndexDatenbank;
 

@@ -6,7 +6,6 @@ using ObbeNex;
 using ObbeNex.Base;
 using PelbeRen.Pages;
 using ObbeNex.Pages;
-using static PelbeRen.Pages.CAssistentZugangManagerBase;
 using ObbeNex.DocView;
 using SkiaSharp;
 using SkiaSharp.Views.Maui;
@@ -14,7 +13,6 @@ using SkiaSharp.Views.Maui.Controls;
 using PelbeRen.Dokument.DocView;
 using ObbeNex.Controls;
 using ObbeNex.XMLHelper;
-using PelbeRen.Aktennotizen.JobExecution;
 using ObbeNex.AcrIOReplacement;
 using PelbeRen.Dokument.Base;
 

@@ -5,7 +5,6 @@ using System;
 using System.Threading.Tasks;
 using WebServerBase.Assistenten;
 using WebServerBase.Datenaktualisierung;
-using WebServerBase.ServerPost;
 
 namespace PelbeRen.FotoDoku.Datenaktualisierung
 {
@@ -71,7 +70,7 @@ namespace PelbeRen.FotoDoku.Datenaktualisierung
         {
             // With main access the update is skipped, and this status tells the user why instead
             // of an error text.
-            if (m_Status == T_DatenaktualisierungStatus.OutdatedNoErrorMessage)
+            if (m_Status == T_DatenaktualisierungStatus.ZugangsRechtFehlt)
             {
                 return "nicht ausgeführt da Hauptzugang aktiv";
             }

@@ -2,7 +2,6 @@ using PelbeRen.Dokument.Base;
 using ObbeNex.DocView;
 using ObbeNex.Pages;
 using ObbeNex.XMLHelper;
-using UIReplacement;
 using ObbeNex;
 using ObbeNex.Base;
 using WebServerBase.Zugriffsrechte;

@@ -1,5 +1,4 @@
 using PelbeRen.Dokument.Base;
-using PelbeRen.FotoDoku.XmlElement.Base;
 using ObbeNex.Base;
 using ObbeNex.DocView;
 using ObbeNex.Pages;

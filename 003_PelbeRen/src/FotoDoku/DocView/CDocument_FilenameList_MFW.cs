@@ -1,11 +1,9 @@
 using PelbeRen.Dokument.Base;
-using PelbeRen.Dokument.XMLDocument;
 using ObbeNex.Base;
 using ObbeNex.Pages;
 using WebServerBase.Zugriffsrechte;
 using WebServerBase.XMLElement;
 using WebServerBase.DownloadTask;
-using PelbeRen.FotoDoku.XmlElement.Base;
 
 namespace PelbeRen.FotoDoku.DocView;
 /// <summary>

@@ -4,7 +4,6 @@ using PelbeRen.FotoDoku.XmlElement;
 using ObbeNex;
 using ObbeNex.DocView;
 using ObbeNex.XMLHelper;
-using UIReplacement;
 
 namespace PelbeRen.FotoDoku.DocView
 {
@@ -52,7 +51,7 @@ namespace PelbeRen.FotoDoku.DocView
             int nCount = 0;
             foreach (XmlElement_FotoDokuItem Item in Liste)
             {
-                if(Item.m_XmlStatusSync.Value != (int)T_StatusSync.erfolgreich)
+                if(Item.m_XmlStatusSync.Value != XmlElement_FotoDokuItem.StatusSync_Ok)
                 {
                     nCount++;
                 }
@@ -71,7 +70,7 @@ namespace PelbeRen.FotoDoku.DocView
             base.DoneSaveTo(_Filename, TmpFile);
             int nCount = GetCountNotSync(m_FotoDoku.GetList());
 
-            PelbeRen.Base.CInfoUeberNochNichtSynchronisiert.SetValue(Base.CInfoUeberNochNichtSynchronisiert.Current.m_PropFotoDoku, nCount);
+            PelbeRen.Base.CInfoUeberNochNichtSynchronisiert.SetValue(PelbeRen.Base.CInfoUeberNochNichtSynchronisiert.Current.m_PropFotoDoku, nCount);
         }
     }
 }

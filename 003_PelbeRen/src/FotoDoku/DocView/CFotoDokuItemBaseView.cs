@@ -3,7 +3,6 @@ using PelbeRen.FotoDoku.XmlElement;
 using ObbeNex.Controls;
 using ObbeNex.DocView;
 using ObbeNex.Pages;
-using UIReplacement;
 using Microsoft.Maui.Controls;
 using ObbeNex.Base;
 using System.Threading.Tasks;

@@ -1,4 +1,3 @@
-using PelbeRen.FotoDoku.Controls;
 using PelbeRen.FotoDoku.XmlElement;
 using ObbeNex.AlmeNo;
 using static PelbeRen.FotoDoku.DocView.CFotoDokuItemBaseView;

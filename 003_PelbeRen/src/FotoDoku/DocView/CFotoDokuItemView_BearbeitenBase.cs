@@ -4,7 +4,6 @@ using PelbeRen.FotoDoku.XmlElement;
 using ObbeNex;
 using ObbeNex.Controls;
 using ObbeNex.DocView;
-using UIReplacement;
 using Microsoft.Maui.Controls;
 using ObbeNex.Base;
 using System.Threading.Tasks;
@@ -362,11 +361,11 @@ namespace PelbeRen.FotoDoku.DocView
         public override async Task<CSuccessResult> SaveItem()
         {
             // falls offline gespeichert auf Fehler darf, soll hier ListFehlerhafteSyncs akutalisiert werden
-            if (m_Item.m_XmlStatusSync.Value == (int)T_StatusSync.Fehler)
+            if (m_Item.m_XmlStatusSync.Value == XmlElement_FotoDokuItem.StatusSync_Error)
             {
                 // Bei neuem Eintrag wieder als nicht synchroniert merken und evtl Fehlermeldung löschen
                 m_Item.m_XmlSyncFehlermeldung.Value = @"";
-                m_Item.m_XmlStatusSync.Value = (int)T_StatusSync.nichtErfolgreich;
+                m_Item.m_XmlStatusSync.Value = XmlElement_FotoDokuItem.StatusSync_Pending;
 
             }
 

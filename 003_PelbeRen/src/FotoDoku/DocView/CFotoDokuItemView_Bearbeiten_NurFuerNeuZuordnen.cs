@@ -5,7 +5,6 @@ using ObbeNex.Controls;
 using ObbeNex.AlmeNo;
 using ObbeNex.Pages;
 using System;
-using UIReplacement;
 
 namespace PelbeRen.FotoDoku.DocView
 {

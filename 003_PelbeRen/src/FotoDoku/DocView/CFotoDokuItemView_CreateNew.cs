@@ -1,5 +1,4 @@
 using Microsoft.Maui.Controls;
-using PelbeRen.FotoDoku.Controls;
 using PelbeRen.FotoDoku.XmlElement;
 using ObbeNex.AlmeNo;
 using static PelbeRen.FotoDoku.DocView.CFotoDokuItemBaseView;

@@ -231,7 +231,7 @@ namespace PelbeRen.FotoDoku.DocView
 
         protected override CDatenstandInfo GetDatenstandInfo()
         {
-            return Base.CInfoUeberDatenstand.Current.m_PropFotoDoku;
+            return PelbeRen.Base.CInfoUeberDatenstand.Current.m_PropFotoDoku;
         }
 
         protected override int GetCountNotSync()

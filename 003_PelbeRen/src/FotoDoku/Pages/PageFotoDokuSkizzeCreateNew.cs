@@ -1,6 +1,5 @@
 using PelbeRen.FotoDoku.DocView;
 using PelbeRen.FotoDoku.XmlElement;
-using PelbeRen.FotoDoku.XmlElement.Base;
 using ObbeNex.Base;
 namespace PelbeRen.FotoDoku.Pages;
 /// <summary>

@@ -1,6 +1,5 @@
 using PelbeRen.FotoDoku.DocView;
 using PelbeRen.FotoDoku.XmlElement;
-using PelbeRen.FotoDoku.XmlElement.Base;
 namespace PelbeRen.FotoDoku.Pages;
 /// <summary>
 /// Edits an existing sketch item; all the behaviour comes from PageFotoDokuSkizzeEditorBase.

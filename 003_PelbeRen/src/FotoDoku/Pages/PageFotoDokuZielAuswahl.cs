@@ -1,12 +1,11 @@
 using PelbeRen.Dokument.Base;
 using PelbeRen.FotoDoku.DocView;
 using PelbeRen.FotoDoku.XmlElement;
-using PelbeRen.FotoDoku.XmlElement.Base;
 using ObbeNex.Base;
 using ObbeNex.AcrIOReplacement;
 using ObbeNex.Pages;
 using WebServerBase.Zugriffsrechte;
-using PelbeRen.FotoDoku.XmlElement.XmlElement_Result;
+using WebServerBase.XMLElement;
 using ObbeNex.DocView;
 
 namespace PelbeRen.FotoDoku.Pages;

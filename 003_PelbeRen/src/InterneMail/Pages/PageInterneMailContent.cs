@@ -1,7 +1,6 @@
 using PelbeRen.Dokument.Pages;
 using PelbeRen.Dokument.XMLElement;
 using PelbeRen.InterneMail.DocView;
-using PelbeRen.InterneMail.Globals;
 using PelbeRen.InterneMail.XMLElement;
 using PelbeRen.Kunden.Pages;
 using ObbeNex.Base;

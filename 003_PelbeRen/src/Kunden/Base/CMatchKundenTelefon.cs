@@ -23,7 +23,7 @@ namespace PelbeRen.Kunden.Base
         a = TelefonNummerComperator.IstTelefonnummer(args[i]);
         switch (a)
         {
-          case T_MatchResult.MatchResult_Identical:
+          case T_MatchResult.MatchResult_Equal:
             return a;
 
           case T_MatchResult.MatchResult_Similar:
@@ -66,7 +66,7 @@ namespace PelbeRen.Kunden.Base
       T_MatchResult result = MatchTelefon_H(Kunde, TelefonNummerComperator);
       switch (result)
       {
-        case T_MatchResult.MatchResult_Identical:
+        case T_MatchResult.MatchResult_Equal:
           return new Anrufmonitor.Base.CMatchTelefonResult(Kunde, null, result);
 
         case T_MatchResult.MatchResult_Similar:
@@ -80,7 +80,7 @@ namespace PelbeRen.Kunden.Base
         result = MatchTelefon_H(xmlElementAnsprechpartner, TelefonNummerComperator);
         switch (result)
         {
-          case T_MatchResult.MatchResult_Identical:
+          case T_MatchResult.MatchResult_Equal:
             return new Anrufmonitor.Base.CMatchTelefonResult(Kunde, xmlElementAnsprechpartner, result);
 
           case T_MatchResult.MatchResult_Similar:

@@ -42,7 +42,7 @@ namespace PelbeRen.Kunden.Base
           {
             switch (matchTelefonResult.MatchResult)
             {
-              case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Identical:
+              case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Equal:
                 TreffnerMenge.Add(matchTelefonResult);
                 break;
               case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Similar:
@@ -72,7 +72,7 @@ namespace PelbeRen.Kunden.Base
         Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult result = TelefonNummerComperator.IstTelefonnummer(args[i]);
         switch (result)
         {
-          case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Identical:
+          case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Equal:
             return result;
           case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Similar:
             similar = true;
@@ -103,7 +103,7 @@ namespace PelbeRen.Kunden.Base
       Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult result = MatchTelefon_H(Kunde, TelefonNummerComperator);
       switch (result)
       {
-        case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Identical:
+        case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Equal:
           return new Anrufmonitor.Base.CMatchTelefonResult(Kunde, null, result);
         case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Similar:
           similarResult = new Anrufmonitor.Base.CMatchTelefonResult(Kunde, null, result);
@@ -115,7 +115,7 @@ namespace PelbeRen.Kunden.Base
         result = MatchTelefon_H(AP, TelefonNummerComperator);
         switch (result)
         {
-          case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Identical:
+          case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Equal:
             return new Anrufmonitor.Base.CMatchTelefonResult(Kunde, AP, result);
           case Anrufmonitor.Base.CTelefonNummerComperator.T_MatchResult.MatchResult_Similar:
             // The first similar result is kept, and it carries no contact person.

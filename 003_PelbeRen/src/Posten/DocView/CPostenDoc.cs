@@ -2,7 +2,6 @@ using System;
 using PelbeRen.DocView;
 using PelbeRen.Konfiguration;
 using PelbeRen.Posten.Pages;
-using PelbeRen.Posten.Sonderfunktionen;
 using PelbeRen.Posten.XMLElement;
 using ObbeNex.Base;
 using ObbeNex.DocView;

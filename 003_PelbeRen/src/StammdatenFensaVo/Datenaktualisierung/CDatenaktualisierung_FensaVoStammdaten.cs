@@ -4,6 +4,7 @@ using PelbeRen.StammdatenFensaVo.DocView;
 using PelbeRen.StammdatenFensaVo.DownloadTask;
 using ObbeNex.Base;
 using WebServerBase.Assistenten;
+using FenveLio.Datenaktualisierung;
 
 namespace PelbeRen.StammdatenFensaVo.Datenaktualisierung
 {

@@ -16,7 +16,7 @@ namespace PelbeRen.Termine.Base
 	{
 		public T_Datum m_DatumStart = T_Datum.Now;
 		public T_Datum m_DatumEnde = T_Datum.Now;
-		public int m_ArtWiederholung = XmlElementTermin.m_WiederholungArtMonatlich;
+		public int m_ArtWiederholung = XmlElementTermin.ARTWIEDERKEHREND_MONATLICH;
 		public bool m_bWiederholung;
 
 		CGridValueInput m_InputGrid;
@@ -135,30 +135,30 @@ namespace PelbeRen.Termine.Base
 		{
 			switch (ArtWiederholung)
 			{
-				case XmlElementTermin.m_WiederholungArtTaeglich:
+				case XmlElementTermin.ARTWIEDERKEHREND_TAEGLICH:
 					Datum.Incr();
 					break;
-				case XmlElementTermin.m_WiederholungArtWochentag:
+				case XmlElementTermin.ARTWIEDERKEHREND_WOCHENTAGS:
 					Datum.Incr();
 					while (!Datum.IstWochentag())
 					{
 						Datum.Incr();
 					}
 					break;
-				case XmlElementTermin.m_WiederholungArtWochenende:
+				case XmlElementTermin.ARTWIEDERKEHREND_WOCHENENDEN:
 					Datum.Incr();
 					while (!Datum.IstWochenende())
 					{
 						Datum.Incr();
 					}
 					break;
-				case XmlElementTermin.m_WiederholungArtWoechentlich:
+				case XmlElementTermin.ARTWIEDERKEHREND_WOECHENTLICH:
 					Datum.Add(7);
 					break;
-				case XmlElementTermin.m_WiederholungArt14taeglich:
+				case XmlElementTermin.ARTWIEDERKEHREND_ZWEI_WOECHENTLICH:
 					Datum.Add(14);
 					break;
-				case XmlElementTermin.m_WiederholungArtMonatlich:
+				case XmlElementTermin.ARTWIEDERKEHREND_MONATLICH:
 					// Only month and year change, so day 31 stepped into a month with fewer days
 					// is left as is; e.g. 31.01. becomes 31.02.
 					Datum.Monat = Datum.Monat + 1;
@@ -168,7 +168,7 @@ namespace PelbeRen.Termine.Base
 						Datum.Jahr = Datum.Jahr + 1;
 					}
 					break;
-				case XmlElementTermin.m_WiederholungArtJaehrlich:
+				case XmlElementTermin.ARTWIEDERKEHREND_JAEHRLICH:
 					Datum.Jahr = Datum.Jahr + 1;
 					break;
 				// Unknown types assert and fall back to yearly so the caller's loop still

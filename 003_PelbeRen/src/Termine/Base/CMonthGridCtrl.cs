@@ -1,5 +1,4 @@
 using PelbeRen.Base;
-using PelbeRen.PlanerSoftware.Base;
 using PelbeRen.Termine.DocView;
 using PelbeRen.Termine.Pages;
 using PelbeRen.Termine.XMLElement;

@@ -14,7 +14,7 @@ class CSupportBulkDownload_Termin : CSupportBulkDownload
 {
 	public CSupportBulkDownload_Termin()
 	{
-		m_SupportBulkDownload = CDatenaktualisierungSupport.E_SupportBulkDownload.Termine;
+		m_SupportBulkDownload = WebServerBase.Base.CServerSchnittstelleDaten.CSuppotBulkDownload.BstPlaner;
 	}
 
 	private CTerminDoc_Bulk? Find(List<CTerminDoc_Bulk> TerminDocArray, T_Datum Datum)

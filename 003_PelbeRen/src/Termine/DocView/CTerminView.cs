@@ -4,7 +4,6 @@ namespace PelbeRen.Termine.DocView
     using PelbeRen.CalendarFromOS;
     using PelbeRen.InterneMail.Pages;
     using PelbeRen.Nutzer.XMLElement;
-    using PelbeRen.Strings;
     using PelbeRen.Termine.Base;
     using PelbeRen.Termine.XMLElement;
     using ObbeNex.Base;

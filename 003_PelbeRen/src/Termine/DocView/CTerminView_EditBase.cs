@@ -1,8 +1,6 @@
-using PelbeRen.SpecialFeatures.ConditionalStringEvaluation.BedingungErfuelltView;
 using PelbeRen.Termine.Base;
 using PelbeRen.Termine.Pages;
 using PelbeRen.Termine.XMLElement;
-using PelbeRen.Zeitmgmt.DocView;
 using PelbeRen.ZeitmgmtBase.Base;
 using ObbeNex.Base;
 using ObbeNex.Controls;

@@ -1,4 +1,3 @@
-using PelbeRen.Controls;
 using PelbeRen.ZeitmgmtBase.DocView;
 using ObbeNex.Base;
 using ObbeNex.Controls;

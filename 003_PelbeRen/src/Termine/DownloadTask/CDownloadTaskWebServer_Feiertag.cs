@@ -10,7 +10,6 @@ using WebServerBase.WebServerDataXml;
 using WebServerBase.DownloadTask;
 
 using FenveLio.DownloadTask;
-using FenveLio.Controller;
 
 using PelbeRen.Termine.XMLElement;
 using PelbeRen.Termine.WebServerDataXml;

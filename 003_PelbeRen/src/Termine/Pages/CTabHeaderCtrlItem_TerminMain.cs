@@ -27,7 +27,7 @@ namespace PelbeRen.Termine.Pages
         public int m_ArtWiederholung = 4;
         public int m_Kategorie = XmlElementTermin.TERMINTYP_NORMALER_TERMIN;
         public int m_Status = XmlElementTermin.STATUS_FEST;
-        public CTabHeaderCtrlItem_TerminMain(PageBaseWithProgress _Parent) : base(_Parent, "Zeitraum")
+        public CTabHeaderCtrlItem_TerminMain(PageBaseWithProgress _Parent) : base(_Parent, "Zeitraum", null)
         {
             AddInput("Start", GetTextDatum, OnClickedDatum);
             AddInput("Uhrzeit", GetTextUhrzeit, OnClickedUhrzeit);

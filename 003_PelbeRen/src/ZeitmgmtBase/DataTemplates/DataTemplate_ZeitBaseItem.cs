@@ -1,5 +1,4 @@
 using PelbeRen.ZeitmgmtBase.Base;
-using PelbeRen.ZeitmgmtBase.Binding;
 using PelbeRen.ZeitmgmtBase.DocView;
 using PelbeRen.ZeitmgmtBase.Pages;
 using PelbeRen.ZeitmgmtBase.XMLElement;

@@ -10,10 +10,8 @@ using PelbeRen.ZeitmgmtBase.DocView;
 using ObbeNex.XMLHelper;
 using ObbeNex.Pages;
 using PelbeRen.ZeitmgmtBase.WebServerDataXml;
-using PelbeRen.ZeitmgmtBase.Unterbrechung;
-using PelbeRen.ZeitmgmtBase.ZeitErfassung;
-using PelbeRen.Zeitmgmt.Eigenbeleg;
 using PelbeRen.Base;
+using FenveLio.Datenaktualisierung;
 
 
 namespace PelbeRen.ZeitmgmtBase.Datenaktualisierung

@@ -149,6 +149,8 @@ namespace PelbeRen.ZeitmgmtBase.Pages
                         Orientation = StackOrientation.Horizontal,
                         Padding = new Thickness(0),
                         Spacing = 0,
+                    };
+                    Ctrl.Add(
                         new CBoxView
                         {
                             BackgroundColor = GetRowColBkColor(Row, Col),
@@ -160,7 +162,7 @@ namespace PelbeRen.ZeitmgmtBase.Pages
                             BackgroundColor = GetRowColBkColor(Row, Col),
                             WidthRequest = 4
                         }
-                    };
+                    );
                     // Cell (Row, Col) goes to grid column 2*Col+1 and row 2*Row+1, between the
                     // separator lines.
                     m_DataContent.Add(Ctrl.GetMainView(), 2 * Col + 1, 2 * Row + 1);

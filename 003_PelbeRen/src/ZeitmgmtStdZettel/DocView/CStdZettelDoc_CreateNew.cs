@@ -1,8 +1,3 @@
-using PelbeRen.Base.JobAnlage;
-using PelbeRen.DBase;
-using PelbeRen.DBase.DocView;
-using PelbeRen.ZeitmgmtStdZettel.Globals;
-using PelbeRen.ZeitmgmtStdZettel.JobAnlage;
 using PelbeRen.ZeitmgmtStdZettel.Pages;
 using PelbeRen.ZeitmgmtStdZettel.XMLElement;
 using ObbeNex.Base;

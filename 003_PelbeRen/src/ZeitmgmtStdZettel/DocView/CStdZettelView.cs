@@ -1,15 +1,12 @@
 using PlattformSpecific.NotificationImpl;
 using System;
-using PelbeRen.AppSettings;
 using PelbeRen.Base;
 using PelbeRen.Pages;
-using PelbeRen.Tasker;
 using PelbeRen.ZeitmgmtBase.DocView;
 using PelbeRen.ZeitmgmtBase.Pages;
 using PelbeRen.ZeitmgmtStdZettel.DownloadTask;
 using PelbeRen.ZeitmgmtStdZettel.Datenaktualisierung;
 using PelbeRen.ZeitmgmtStdZettel.Pages;
-using PelbeRen.ZeitmgmtStdZettel.Tasker;
 using PelbeRen.ZeitmgmtStdZettel.XMLElement;
 using ObbeNex.Base;
 using ObbeNex.DocView;

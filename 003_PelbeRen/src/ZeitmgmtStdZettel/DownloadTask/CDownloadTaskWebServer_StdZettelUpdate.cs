@@ -3,7 +3,6 @@ using PelbeRen.ZeitmgmtBase.DownloadTask;
 using PelbeRen.ZeitmgmtBase.WebServerDataXml;
 using PelbeRen.ZeitmgmtBase.XMLElement;
 using PelbeRen.ZeitmgmtStdZettel.DocView;
-using PelbeRen.ZeitmgmtStdZettel.Job;
 using PelbeRen.ZeitmgmtStdZettel.WebServerDataXml;
 using PelbeRen.ZeitmgmtStdZettel.XMLElement;
 using ObbeNex.Base;

@@ -6,7 +6,6 @@ using PelbeRen.ZeitmgmtStdZettel.DocView;
 using PelbeRen.ZeitmgmtStdZettel.XMLElement;
 using ObbeNex.Base;
 using ObbeNex.Pages;
-using static PelbeRen.ZeitmgmtStdZettel.Base.CStdZettelTextConst;
 
 namespace PelbeRen.ZeitmgmtStdZettel.Pages
 {

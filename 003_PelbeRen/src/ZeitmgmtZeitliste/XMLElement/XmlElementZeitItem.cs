@@ -21,7 +21,7 @@ public class XmlElementZeitItem : XmlElementZeitItemBase
 
   public override void AddBaustellenFilter(CFilterItemArray filter, bool bOnlyAktiv)
   {
-    int ID = CSeriennummernHelper.Current.GetBaustellenItemZuID(m_XmlBaustelle.Value);
+    XmlElementBaustellenItem? ID = CSeriennummernHelper.Current.GetBaustellenItemZuID(m_XmlBaustelle.Value);
     base.AddBaustellenFilter_H(ID, filter, bOnlyAktiv);
   }
 

@@ -1,4 +1,3 @@
-using PelbeRen.Termine.DataTemplates;
 using ObbeNex.Base;
 using ObbeNex.Controls;
 using ObbeNex.DataTemplates;

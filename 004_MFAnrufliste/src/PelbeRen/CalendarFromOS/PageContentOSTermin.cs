@@ -1,5 +1,4 @@
 using PelbeRen.Termine.Base;
-using PelbeRen.Termine.DataTemplates;
 using ObbeNex.Controls;
 using ObbeNex.DocView;
 using System.Collections.Generic;
