@@ -707,15 +707,15 @@ class CKommandos
 	}
 
 	/// <summary>
-	/// One group of items; photo (D/DT) and sound (S/ST) base64 go to files, the item keeps the
-	/// file name instead.
+	/// One group of items, each a SIT element directly in the posted IT; photo (D/DT) and sound
+	/// (S/ST) base64 go to files, the item keeps the file name instead.
 	/// </summary>
 	string FotoDokuAdd(CAnfrage Anfrage)
 	{
 		string Ordner = FotoDokuOrdner(Anfrage);
 		var Gruppe = LeseXmlFeld(Anfrage, "Doku");
 		var Doku = m_Daten.Lade(Ordner + "/Doku.xml");
-		foreach (var Item in El(Gruppe, "SIT")?.Elements() ?? Enumerable.Empty<XElement>())
+		foreach (var Item in Gruppe.Elements().Where(e => e.Name.LocalName.Equals("SIT", StringComparison.OrdinalIgnoreCase)))
 		{
 			var Eintrag = Umbenannt(Item, "IT");
 			foreach (var (Daten, Typ) in new[] { ("D", "DT"), ("S", "ST") })

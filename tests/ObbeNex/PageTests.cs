@@ -10,9 +10,8 @@ namespace Tests.ObbeNex
 		[Fact]
 		public void PageShowTextShowsItsTextWhenItAppears()
 		{
-			string Ordner = Directory.CreateTempSubdirectory().FullName;
 			var Ui = new CUiThread();
-			CEssentials.Einstecken(new CHostApp { m_Name = "Test", m_Paket = "test" }, Ordner, Ordner);
+			global::Tests.WebServerBase.CAppUmgebung.Einrichten();
 			var Dienste = global::ObbeNex.MauiProgramBase.CreateMauiAppBase<Application>().Services;
 			var Kontext = new MauiContext(Dienste);
 			var App = (Application)Dienste.GetService(typeof(IApplication));
