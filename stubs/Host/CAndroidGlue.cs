@@ -30,6 +30,9 @@ namespace Host
 			m_GeraetOrdner = GeraetOrdner;
 			m_DataRoot = Path.Combine(GeraetOrdner, "apps");
 			m_PackageName = App.m_Paket ?? App.m_Name;
+			// The device's own providers: its call log and calendar, files of the device folder.
+			RegisterProvider(Android.Provider.CallLog.Authority, new CGeraetProvider(CGeraetProvider.AnruflisteOrdner(GeraetOrdner)));
+			RegisterProvider(CGeraetProvider.KalenderAuthority, new CGeraetProvider(CGeraetProvider.KalenderOrdner(GeraetOrdner)));
 			CHostAusgabe.m_VorAbholen = NeueBenachrichtigungen;
 		}
 
@@ -37,9 +40,24 @@ namespace Host
 
 		public override string GetExternalStorageDir() => Directory.CreateDirectory(Path.Combine(m_GeraetOrdner, "external")).FullName;
 
-		/// <summary>Another app's activity (or this app's, SingleTop) through the phone; none found throws, as Android does.</summary>
+		/// <summary>Notifications are off for the packages listed in the device folder's notifications_off.txt (one a line).</summary>
+		public override bool AreNotificationsEnabled(Context ctx)
+		{
+			string Datei = Path.Combine(m_GeraetOrdner, "notifications_off.txt");
+			return !File.Exists(Datei) || !File.ReadAllLines(Datei).Any(z => z.Trim() == m_PackageName);
+		}
+
+		/// <summary>
+		/// Another app's activity (or this app's, SingleTop) through the phone; none found throws, as Android does.
+		/// The system settings screens ("android.settings.*") are the phone's own: it shows that one opened.
+		/// </summary>
 		public override void StartActivity(Context from, Intent intent)
 		{
+			if (intent.Action != null && intent.Action.StartsWith("android.settings."))
+			{
+				CHostAusgabe.SystemAnfrage("settings " + intent.Action + " " + string.Join(", ", Nachricht(intent, "intent").Extras.Select(e => e.Key + "=" + e.Value)));
+				return;
+			}
 			CHostNachricht N = Nachricht(intent, "intent");
 			if (CInstallierteApps.FuerNachricht(N).Count == 0)
 				throw new ActivityNotFoundException("No Activity found to handle " + intent);
@@ -203,7 +221,8 @@ namespace Host
 	public static class CAndroidApp
 	{
 		public static CHostApp Erstellen(string Name, string Paket, Func<Android.App.Application> Application, Func<Activity> LauncherActivity,
-			Dictionary<string, Func<ContentProvider>> Provider = null, Dictionary<string, Func<BroadcastReceiver>> Receiver = null, IEnumerable<string> IntentActions = null)
+			Dictionary<string, Func<ContentProvider>> Provider = null, Dictionary<string, Func<BroadcastReceiver>> Receiver = null, IEnumerable<string> IntentActions = null,
+			Func<Android.Appwidget.AppWidgetProvider> Widget = null)
 		{
 			var App = new CHostApp { m_Name = Name, m_Paket = Paket };
 			Android.App.Application Anwendung = null;
@@ -240,8 +259,14 @@ namespace Host
 				App.m_BroadcastActions.AddRange(Receiver.Keys);
 				App.m_OnBroadcast = N =>
 				{
-					if (Receiver.TryGetValue(N.Action ?? "", out var Neu))
-						Neu().OnReceive(Anwendung, CHostAndroidSystem.Intent(N));
+					if (!Receiver.TryGetValue(N.Action ?? "", out var Neu))
+						return;
+					var NM = AndroidSystem.Current.GetSystemService(Anwendung, Context.NotificationService) as NotificationManager;
+					var Vorher = NM?.ActiveNotifications;
+					Neu().OnReceive(Anwendung, CHostAndroidSystem.Intent(N));
+					// A receiver's work goes on in the background (Task.Run); give it time to post its notification.
+					CHostWidget.Warten(() => NM == null || NM.ActiveNotifications.Any(n => !Vorher.TryGetValue(n.Key, out var Alt) || Alt != n.Value), TimeSpan.FromSeconds(10));
+					CAppProzess.m_Aktuell.m_Ui.BisRuhig(TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(5));
 				};
 			}
 			if (Provider != null)
@@ -251,6 +276,12 @@ namespace Host
 			}
 			if (IntentActions != null)
 				App.m_IntentActions.AddRange(IntentActions);
+			if (Widget != null)
+			{
+				var W = new CHostWidget(Widget, () => Anwendung);
+				App.m_Widget = W.Befehl;
+				App.m_NachZeile = W.NachZeile;
+			}
 			return App;
 		}
 

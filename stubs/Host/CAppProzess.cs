@@ -125,6 +125,7 @@ namespace Host
 				CKanal.Zeile("!! " + ex);
 			}
 			Beruhigen();
+			m_App.m_NachZeile?.Invoke();
 			if (m_Vorne && m_Fenster != null && !m_Beendet && !CKanal.m_AnderesAppVorne)
 				CKanal.Zeile(CSeitenansicht.Zeichnen(this));
 			else
@@ -164,6 +165,12 @@ namespace Host
 		{
 			switch (N.Art)
 			{
+				case "widget":
+					if (m_App.m_Widget != null)
+						m_App.m_Widget(N.Extras.TryGetValue("befehl", out string Befehl) ? Befehl : "");
+					else
+						CKanal.Zeile($"   ({m_App.m_Name} has no widget)");
+					break;
 				case "broadcast":
 					if (m_App.m_OnBroadcast != null)
 						m_App.m_OnBroadcast(N);
@@ -171,13 +178,17 @@ namespace Host
 						CKanal.Zeile($"   ({m_App.m_Name} has no receiver for {N.Action})");
 					break;
 				default:
+					bool WarVorne = m_Vorne;
 					m_Vorne = true;
 					if (m_Fenster == null)
 						ActivityStarten(N);
 					else
 					{
-						((IWindow)m_Fenster).Resumed();
-						((IWindow)m_Fenster).Activated();
+						if (!WarVorne)
+						{
+							((IWindow)m_Fenster).Resumed();
+							((IWindow)m_Fenster).Activated();
+						}
 						if (N.Action != "android.intent.action.MAIN")
 						{
 							if (m_App.m_OnNewIntent != null)

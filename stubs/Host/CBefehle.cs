@@ -12,6 +12,7 @@ namespace Host
 @"app commands:
   show                       print the screen again
   tap TEXT | #n              tap a button, image button, tappable label/frame, list row, toolbar/menu/tab item, checkbox, picker
+  doubletap TEXT | #n        tap twice (an element with a double-tap gesture)
   type FIELD = TEXT          type into a field (FIELD: #n, its placeholder, the label before it); pickers/dates/times/switches too
   type TEXT                  type into the first field on the page
   enter [FIELD]              press the keyboard's enter (Entry.Completed / search)
@@ -50,6 +51,16 @@ namespace Host
 				case "tap":
 				case "t":
 					Tippen(Rest);
+					break;
+				case "doubletap":
+					CKnoten D = Finde(Rest, k => k.m_DoppelTippen != null);
+					if (D == null)
+						Melden("nothing to double-tap: " + Rest);
+					else
+					{
+						CKanal.Zeile($"(double tap {D.m_Art}: {D.GesamtText()})");
+						D.m_DoppelTippen();
+					}
 					break;
 				case "type":
 					Eingeben(Rest);

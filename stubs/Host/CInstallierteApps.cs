@@ -35,6 +35,10 @@ namespace Host
 		public List<string> m_IntentActions = new List<string>();
 		/// <summary>Authorities of the app's content providers.</summary>
 		public List<string> m_ProviderAuthorities = new List<string>();
+		/// <summary>The phone's "widget ..." command for the app's home-screen widget (null: the app has none).</summary>
+		public Action<string> m_Widget;
+		/// <summary>Runs in the app process after each handled line (a widget refresh the app pushed).</summary>
+		public Action m_NachZeile;
 	}
 
 	/// <summary>
@@ -59,15 +63,16 @@ namespace Host
 			if (!m_EingebauteDa)
 			{
 				m_EingebauteDa = true;
-			//	Registrieren(CAndroidApp.Erstellen("MFAnrufliste", <package>,
-			//		() => new MFAnrufliste.MainApplication(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer),
-			//		() => new MFAnrufliste.MainActivity(),
-			//		Receiver: new() { ["android.intent.action.PHONE_STATE"] = () => new <IncomingCallReceiver>() }));
-			//	Registrieren(CAndroidApp.Erstellen("PelbeRen", <package>,
-			//		() => new <PelbeRen MainApplication>(IntPtr.Zero, Android.Runtime.JniHandleOwnership.DoNotTransfer),
-			//		() => new <PelbeRen MainActivity>(),
-			//		Provider: new() { [PlattformSpecific.Android.CKundensucheMitTelNrBase.Authority] = () => new <its provider>() },
-			//		IntentActions: new[] { <the StarteKundeMitTelNr action>, <the DoActionPelbeRen action> }));
+				Registrieren(CAndroidApp.Erstellen("MFAnrufliste", "de.belnera.MFAnrufliste",
+					() => new MFAnrufliste.MainApplication(IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer),
+					() => new MFAnrufliste.MainActivity(),
+					Receiver: new() { ["android.intent.action.PHONE_STATE"] = () => new MFAnrufliste.Droid.BroadCastReceivers.IncomingCallReceiver() },
+					Widget: () => new MFAnrufliste.Android.Widget.HandyAnruflistenWidget()));
+				Registrieren(CAndroidApp.Erstellen("PelbeRen", "de.belnera.PelbeRen",
+					() => new DraneZo.MainApplication(IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer),
+					() => new DraneZo.MainActivity(),
+					Provider: new() { [PlattformSpecific.Android.IPC.CKundensucheMitTelNrBase.Authority] = () => new DraneZo.CKundensucheMitTelNr() },
+					IntentActions: new[] { PlattformSpecific.Android.IPC.CStartApplicationWithData_StarteKundeMitTelNrBase.Action, PlattformSpecific.CPlattformSpecific.m_IntentActionPelbeRen }));
 			}
 			return m_Apps;
 		}

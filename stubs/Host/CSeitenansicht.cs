@@ -16,11 +16,13 @@ namespace Host
 		public List<CKnoten> m_Kinder = new List<CKnoten>();
 		public int m_Nr;
 		public Action m_Tippen;
+		/// <summary>A gesture that needs two taps (e.g. a double tap that switches the trace on).</summary>
+		public Action m_DoppelTippen;
 		public Action<string> m_Eingeben;
 		/// <summary>A list or list row: shown with its rows/children indented.</summary>
 		public bool m_Liste;
 
-		public bool Bedienbar => m_Tippen != null || m_Eingeben != null;
+		public bool Bedienbar => m_Tippen != null || m_Eingeben != null || m_DoppelTippen != null;
 
 		public CKnoten Hinzu(CKnoten Kind)
 		{
@@ -374,8 +376,12 @@ namespace Host
 			}
 			if (E is View Vw && K.m_Tippen == null && Aktiv)
 				K.m_Tippen = Gesten(Vw);
+			if (E is View Vd && Aktiv)
+				K.m_DoppelTippen = Gesten(Vd, 2);
 			if (K.m_Tippen != null && K.m_Art == null)
 				K.m_Art = "tap";
+			if (K.m_DoppelTippen != null && K.m_Art == null)
+				K.m_Art = "double tap";
 			return K;
 		}
 
@@ -406,12 +412,12 @@ namespace Host
 			((IView)Feld).IsFocused = false;
 		}
 
-		/// <summary>A tap on the view's tap gesture (one tap), or null when it has none.</summary>
-		static Action Gesten(View V)
+		/// <summary>A tap on the view's tap gesture (one tap, or Anzahl taps), or null when it has none.</summary>
+		static Action Gesten(View V, int Anzahl = 1)
 		{
 			if (V == null)
 				return null;
-			var Taps = V.GestureRecognizers.OfType<TapGestureRecognizer>().Where(t => t.NumberOfTapsRequired <= 1).ToList();
+			var Taps = V.GestureRecognizers.OfType<TapGestureRecognizer>().Where(t => Math.Max(t.NumberOfTapsRequired, 1) == Anzahl).ToList();
 			if (Taps.Count == 0)
 				return null;
 			return () =>
@@ -586,9 +592,28 @@ namespace Host
 				case FileImageSource F: return "image " + F.File;
 				case UriImageSource U: return "image " + U.Uri;
 				case FontImageSource FI: return "icon " + FI.Glyph;
+				case StreamImageSource SI when Ressourcenname(SI) is string R: return "image " + R;
 				case null: return null;
 				default: return "image";
 			}
+		}
+
+		/// <summary>The resource of ImageSource.FromResource (kept by its stream function), e.g. "menu.png"; null for other streams.</summary>
+		static string Ressourcenname(StreamImageSource Quelle)
+		{
+			// FromResource -> FromStream(() => assembly.GetManifestResourceStream(resource)) -> token => Task.Run(stream): two closures deep.
+			string Name = null;
+			object Ziel = Quelle.Stream?.Target;
+			for (int Tiefe = 0; Tiefe < 3 && Ziel != null && Name == null; Tiefe++)
+			{
+				FieldInfo[] Felder = Ziel.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				Name = Felder.Where(f => f.FieldType == typeof(string)).Select(f => f.GetValue(Ziel) as string).FirstOrDefault(n => !string.IsNullOrEmpty(n));
+				Ziel = Felder.Select(f => f.GetValue(Ziel)).OfType<Delegate>().FirstOrDefault()?.Target;
+			}
+			if (Name == null)
+				return null;
+			int Bilder = Name.LastIndexOf(".Images.", StringComparison.Ordinal);
+			return Bilder >= 0 ? Name.Substring(Bilder + 8) : Name;
 		}
 
 		static string Kurz(string Text, int Max)

@@ -18,8 +18,10 @@ namespace Host
   apps                       the installed apps and which run
   start APP                  start the app from the launcher (or bring it to the front)
   home                       the home screen (the app in front goes to the background)
-  call NUMBER                an incoming call: the phone-state broadcast to the apps that listen
-  widget [update | tap N]    the home-screen widget (needs the Android stand-ins; not yet)
+  call NUMBER                an incoming call: a new row in the device's call log, then the phone-state
+                             broadcast (ringing, the number) to the apps that listen
+  widget [update]            place the apps' home-screen widgets, send them the update broadcast, show the rows
+  widget tap N               tap widget row #N (0: the widget's title), as the launcher does
   quit                       end every app and the phone
   help                       this text and the app commands
 everything else goes to the app in front.";
@@ -44,10 +46,17 @@ everything else goes to the app in front.";
 			m_GeraetOrdner = Directory.CreateDirectory(GeraetOrdner).FullName;
 		}
 
-		public static int Main(string GeraetOrdner)
+		/// <summary>StartApp (may be null): the app started from the launcher before the first command.</summary>
+		public static int Main(string GeraetOrdner, string StartApp = null)
 		{
 			var T = new CTelefon(GeraetOrdner);
 			Console.WriteLine("phone stand-in; device folder " + T.m_GeraetOrdner + "; installed: " + string.Join(", ", CInstallierteApps.Alle().Select(a => a.m_Name)) + " (help)");
+			if (StartApp != null)
+			{
+				lock (T.m_Lock)
+					T.Befehl("start " + StartApp);
+				T.WartenBisFertig();
+			}
 			while (true)
 			{
 				Console.Write((T.m_Vorne?.m_Name ?? "home") + "> ");
@@ -95,6 +104,12 @@ everything else goes to the app in front.";
 					InDenHintergrund();
 					return true;
 				case "call":
+					if (Rest.Length == 0)
+					{
+						Console.WriteLine("usage: call NUMBER");
+						return true;
+					}
+					CGeraetProvider.AnrufEintragen(m_GeraetOrdner, Rest);
 					Zustellen(new CHostNachricht
 					{
 						Art = "broadcast",
@@ -103,7 +118,11 @@ everything else goes to the app in front.";
 					}, null);
 					return true;
 				case "widget":
-					Console.WriteLine("(the widget needs the Android stand-ins of stubs/Platform: AppWidgetProvider, RemoteViews; not plugged in yet)");
+					List<CHostApp> MitWidget = CInstallierteApps.Alle().Where(a => a.m_Widget != null).ToList();
+					if (MitWidget.Count == 0)
+						Console.WriteLine("(no installed app has a widget)");
+					foreach (CHostApp A in MitWidget)
+						Zustellen(new CHostNachricht { Art = "widget", Ziel = A.m_Name, Extras = { ["befehl"] = Rest } }, null);
 					return true;
 			}
 			if (m_Vorne == null || !m_Laufend.TryGetValue(m_Vorne, out CKind Kind))

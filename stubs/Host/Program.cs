@@ -2,24 +2,28 @@
 namespace Host
 {
 	/// <summary>
-	/// Start of the phone stand-in. Without arguments it is the phone (CTelefon); the phone starts
-	/// itself again with "--app NAME --geraet FOLDER" for each app process (CAppProzess).
-	/// "--geraet FOLDER" sets the device folder (apps' data, clipboard, position; default ./Geraet).
+	/// Start of the phone stand-in: "[APP] [--geraet FOLDER]" is the phone (CTelefon), starting APP
+	/// from the launcher when given; the phone starts itself again with "--app NAME --geraet FOLDER"
+	/// for each app process (CAppProzess). "--geraet FOLDER" sets the device folder (apps' data, call
+	/// log, calendar, clipboard, position; default ./Geraet).
 	/// </summary>
 	public static class CHostStart
 	{
 		public static int Main(string[] args)
 		{
 			string App = null;
+			string StartApp = null;
 			string Geraet = Environment.GetEnvironmentVariable("HOST_GERAET") ?? Path.Combine(Environment.CurrentDirectory, "Geraet");
-			for (int I = 0; I < args.Length - 1; I++)
+			for (int I = 0; I < args.Length; I++)
 			{
-				if (args[I] == "--app")
-					App = args[I + 1];
-				else if (args[I] == "--geraet")
-					Geraet = args[I + 1];
+				if (args[I] == "--app" && I + 1 < args.Length)
+					App = args[++I];
+				else if (args[I] == "--geraet" && I + 1 < args.Length)
+					Geraet = args[++I];
+				else if (!args[I].StartsWith("--"))
+					StartApp = args[I];
 			}
-			return App != null ? CAppProzess.Main(App, Geraet) : CTelefon.Main(Geraet);
+			return App != null ? CAppProzess.Main(App, Geraet) : CTelefon.Main(Geraet, StartApp);
 		}
 	}
 }

@@ -89,6 +89,7 @@ namespace Android.App
 		/// <summary>Posts or replaces the notification with this id.</summary>
 		public void Notify(int id, Notification notification) { lock (this) m_Active[id] = notification; }
 		public void Cancel(int id) { lock (this) m_Active.Remove(id); }
+		public bool AreNotificationsEnabled() => AndroidSystem.Current.AreNotificationsEnabled(null);
 
 		/// <summary>The notifications posted and not cancelled, by id (what the status bar shows).</summary>
 		public IReadOnlyDictionary<int, Notification> ActiveNotifications { get { lock (this) return new Dictionary<int, Notification>(m_Active); } }

@@ -73,6 +73,9 @@ namespace Android.Runtime
 				m_Toasts.Add(text);
 		}
 
+		/// <summary>Whether the user lets the app post notifications (the app's notification setting). Default: on.</summary>
+		public virtual bool AreNotificationsEnabled(Context ctx) => true;
+
 		/// <summary>Makes a provider reachable under its authority.</summary>
 		public void RegisterProvider(string authority, ContentProvider provider)
 		{

@@ -15,6 +15,18 @@ namespace PlattformSpecific.Android
 		public static void Initialize(Context context, Bundle bundle)
 		{
 			CGlobalContextVerwaltung_Android.AddContext(context);
+			CPlattformSpecific.Init(new CPlattformSpecific_Android());
+			global::PlattformSpecific.NotificationImpl.CNotificator.ToastAngezeigt -= ZeigeToast;
+			global::PlattformSpecific.NotificationImpl.CNotificator.ToastAngezeigt += ZeigeToast;
+		}
+
+		/// <summary>
+		/// A toast of the shared code (CNotificator) shown as an Android toast on the last context.
+		/// </summary>
+		private static void ZeigeToast(global::PlattformSpecific.NotificationImpl.CToastNachricht Toast)
+		{
+			global::Android.Widget.Toast.MakeText(CGlobalContextVerwaltung_Android.GetLastContext(), Toast.m_Text,
+				Toast.m_Dauer == global::PlattformSpecific.NotificationImpl.ToastNotificatorDuration.Long ? global::Android.Widget.ToastLength.Long : global::Android.Widget.ToastLength.Short).Show();
 		}
 
 		/// <summary>
