@@ -23,6 +23,7 @@ namespace DraneZo
 		{
 			// The start data must be there before base.OnCreate creates the window.
 			App.m_StartData = CreateStartData(Intent);
+			PelbeRen.SpecialFeatures.CSpecialFeatures.Init(new CSpecialFeatures_PelbeRen_Android());
 			base.OnCreate(bundle);
 		}
 
