@@ -21,7 +21,8 @@ namespace Host
   answer TEXT | #n           answer the open dialog (button text or number; text for prompts and file choices)
   touch #n X Y               touch a drawn (canvas) view at pixel X,Y
   snapshot #n FILE.png       save what a drawn (canvas) view shows
-  wait [SECONDS]             let the app work (timers, downloads), then print the screen";
+  wait [SECONDS]             let the app work (timers, downloads), then print the screen
+  work                       run the app's scheduled background work once, as WorkManager would";
 
 		readonly CAppProzess m_Prozess;
 
@@ -86,6 +87,14 @@ namespace Host
 				case "wait":
 					double Sekunden = double.TryParse(Rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double S) ? S : 2;
 					m_Prozess.m_Ui.BisRuhig(TimeSpan.FromSeconds(Sekunden), TimeSpan.FromSeconds(Sekunden));
+					break;
+				case "work":
+					foreach (var W in AndroidX.Work.WorkManager.Instance.UniqueWork)
+					{
+						var T = Task.Run(() => AndroidX.Work.WorkManager.Instance.RunWork(PlattformSpecific.Android.CGlobalContextVerwaltung_Android.GetLastContext(), W.Value));
+						m_Prozess.m_Ui.BisRuhig(TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(10));
+						CKanal.Zeile($"(work {W.Key}: {(T.IsCompleted ? T.Result.ToString() : "running")})");
+					}
 					break;
 				case "help":
 					CKanal.Zeile(Hilfe);

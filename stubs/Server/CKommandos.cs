@@ -667,17 +667,18 @@ class CKommandos
 			{
 				string Bst = Wert(Eintrag, "B");
 				string BstID = Baustellen.Where(b => Wert(b, "N") == Bst).Select(b => Wert(b, "ID")).FirstOrDefault();
-				var Mitarbeiter = El(Eintrag, "M")?.Elements().Select(m => m.Value).ToList() ?? new List<string>();
-				if (Mitarbeiter.Count == 0)
-					Mitarbeiter.Add(null);
-				foreach (string MA in Mitarbeiter)
+				// one item per worker (M) and per employee (A) of the sheet entry
+				var Personen = new[] { "M", "A" }.SelectMany(Art => El(Eintrag, Art)?.Elements().Select(m => (Art, m.Value)) ?? Enumerable.Empty<(string, string)>()).ToList();
+				if (Personen.Count == 0)
+					Personen.Add((null, null));
+				foreach (var (Art, ID) in Personen)
 				{
 					var Item = new XElement("IT", Eintrag.Elements().Where(c =>
 						!new[] { "B", "M", "A", "IS" }.Contains(c.Name.LocalName.ToUpperInvariant())).Select(c => new XElement(c)));
 					if (BstID != null)
 						Item.Add(new XElement("B", BstID));
-					if (MA != null)
-						Item.Add(new XElement("M", MA));
+					if (Art != null)
+						Item.Add(new XElement(Art, ID));
 					Liste.Add(Item);
 				}
 			}

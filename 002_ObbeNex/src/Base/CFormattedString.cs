@@ -20,6 +20,10 @@ namespace ObbeNex.Base
         {
             m_FormattedString = _FormattedString;
         }
+        /// <summary>
+        /// Lets a binding of Label.FormattedText to a CFormattedString member (list templates) show it.
+        /// </summary>
+        public static implicit operator FormattedString(CFormattedString s) => s?.m_FormattedString;
         void PrepareForAddSpan()
         {
             // Only a single empty span is removed, which is the placeholder from the default

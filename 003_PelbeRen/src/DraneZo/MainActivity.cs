@@ -24,7 +24,16 @@ namespace DraneZo
 			// The start data must be there before base.OnCreate creates the window.
 			App.m_StartData = CreateStartData(Intent);
 			PelbeRen.SpecialFeatures.CSpecialFeatures.Init(new CSpecialFeatures_PelbeRen_Android());
+			PelbeRen.CalendarFromOS.CCalendarFromOSAccess.InitialisierePlattformBeiBedarf(new PelbeRen.CalendarFromOS.CCalendarFromOSAccess_Android());
 			base.OnCreate(bundle);
+		}
+
+		/// <summary>
+		/// Schedules the background data update (WorkManager) with the period of the update settings.
+		/// </summary>
+		protected override void OnUpdateJobs()
+		{
+			FenveLio.Android.CJob_DatenaktualisierungHintergrund_FenveLio.UpdateJob<PelbeRen.Datenaktualisierung.CDatenaktualisierungImHintergrundWorker_PelbeRen>(PelbeRen.Base.CDatenaktualisierungNetworkConfig.Current.m_AktualisierungZeitCSpanneInMinuten.m_Value, PelbeRen.Datenaktualisierung.CDatenaktualisierungImHintergrundWorker_PelbeRen.WorkTagName);
 		}
 
 		/// <summary>

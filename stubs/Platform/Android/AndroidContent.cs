@@ -22,6 +22,8 @@ namespace Android.Content
 
 		public virtual object GetSystemService(string name) => AndroidSystem.Current.GetSystemService(this, name);
 		public virtual void StartActivity(Intent intent) => AndroidSystem.Current.StartActivity(this, intent);
+		/// <summary>The phone grants an app's manifest permissions at install, so every check answers Granted.</summary>
+		public virtual Android.Content.PM.Permission CheckSelfPermission(string permission) => Android.Content.PM.Permission.Granted;
 		public virtual void SendBroadcast(Intent intent) => AndroidSystem.Current.SendBroadcast(this, intent);
 	}
 
@@ -225,6 +227,9 @@ namespace Android.Content
 
 namespace Android.Content.PM
 {
+	/// <summary>Result of a permission check.</summary>
+	public enum Permission { Denied = -1, Granted = 0 }
+
 	/// <summary>Activity launch modes (manifest).</summary>
 	public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
 

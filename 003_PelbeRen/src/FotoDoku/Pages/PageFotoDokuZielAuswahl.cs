@@ -74,13 +74,13 @@ public class PageFotoDokuZielAuswahl : PageWithStartButtons
       }
 
    /// <summary>
-   /// Every selection path ends here: the target is passed to the parent view before this page
-   /// closes.
+   /// Every selection path ends here: this page closes first, then the target goes to the parent
+   /// view, so a page the parent opens then (the photo series of a new entry) is not the one closed.
    /// </summary>
    public async Task OnWahlOk(XmlElement_ZielInfo ZielInfo)
       {
-      m_Parent.SetZielInfo(ZielInfo);
       await CloseNow();
+      m_Parent.SetZielInfo(ZielInfo);
       }
 
    async void OnSpaeterWaehlen()

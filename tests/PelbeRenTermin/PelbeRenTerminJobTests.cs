@@ -1,0 +1,152 @@
+using Tests.Host;
+using Tests.Server;
+using Xunit;
+
+namespace Tests.PelbeRenTermin
+{
+	/// <summary>
+	/// A phone with the PelbeRen app set up as the README says (Zugangsdaten for stubs/Server on a copy
+	/// of its data folder, "Jetzt aktualisieren"), and a device calendar (calendar/calendars.csv,
+	/// events.csv) with one event today. m_Server.m_Daten is the server's data folder.
+	/// </summary>
+	public sealed class CTerminGeraet : IDisposable
+	{
+		public readonly string m_GeraetOrdner = Directory.CreateTempSubdirectory("pelberentermin").FullName;
+		internal readonly CServerLauf m_Server = new CServerLauf();
+
+		public CTerminGeraet()
+		{
+			string Kalender = Directory.CreateDirectory(Path.Combine(m_GeraetOrdner, "calendar")).FullName;
+			File.WriteAllText(Path.Combine(Kalender, "calendars.csv"), "_id;calendar_displayName;account_name\n1;Privat;meier@example.org\n");
+			string Heute = DateTime.Today.ToString("yyyy-MM-dd");
+			File.WriteAllText(Path.Combine(Kalender, "events.csv"), $"_id;calendar_id;title;description;eventLocation;dtstart;dtend;allDay\n1;1;Zahnarzt;Kontrolle;Musterstadt;{Heute} 08:00;{Heute} 09:00;0\n");
+			string Einrichtung = CTelefonLauf.Ausfuehren(m_GeraetOrdner, "PelbeRen",
+				"tap menu.png", "tap Zugangsdaten", "tap automatisch", "tap rechts.png",
+				"type Login = meier", "type Passwort = geheim", "tap rechts.png",
+				$"type URL Hauptverbindung = http://127.0.0.1:{m_Server.m_Port}/mf", "tap rechts.png", "wait 2", "tap rechts.png",
+				"tap Jetzt aktualisieren", "wait 10", "quit");
+			Assert.Contains("planer.png | Terminplaner", Einrichtung);
+		}
+
+		public string Telefon(params string[] Befehle)
+		{
+			return CTelefonLauf.Ausfuehren(m_GeraetOrdner, null, new[] { "start PelbeRen" }.Concat(Befehle).Append("quit").ToArray());
+		}
+
+		public void Dispose()
+		{
+			m_Server.Dispose();
+			Directory.Delete(m_GeraetOrdner, true);
+		}
+	}
+
+	// Termine, the OS calendar pages and Zeiterfassung of the PelbeRen app, driven on the phone stand-in
+	// against stubs/Server.
+	[Collection("Server")]
+	public class PelbeRenTerminJobTests : IClassFixture<CTerminGeraet>
+	{
+		readonly CTerminGeraet m_Geraet;
+
+		public PelbeRenTerminJobTests(CTerminGeraet Geraet)
+		{
+			m_Geraet = Geraet;
+		}
+
+		// A new appointment is uploaded (XamTerminUpdateAtServer), stored by the server and listed again
+		// from the update that follows.
+		[Fact]
+		public void NeuerTerminWirdHochgeladenUndWiederGelistet()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Terminplaner", "tap plus.png", "tap rechts.png", "wait 1",
+				"type #4 = Probetermin 4711", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1", "tap rechts.png", "wait 4");
+
+			Assert.Contains("Probetermin 4711", Ausgabe.Substring(Ausgabe.LastIndexOf("(CTerminView)")));
+			Assert.Contains("Probetermin 4711", File.ReadAllText(Path.Combine(m_Geraet.m_Server.m_Daten, "Termine", DateTime.Today.ToString("'Termine_'yyyy_MM'.xml'"))));
+		}
+
+		// Delete tapped by mistake and then "Nicht löschen": the appointment stays.
+		[Fact]
+		public void NichtLoeschenBehaeltTermin()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Terminplaner", "tap suchen.png", "wait 1", "tap Baubesprechung", "tap trash.png", "tap Nicht löschen", "wait 1", "back", "wait 1");
+
+			Assert.Contains("Termin löschen", Ausgabe);
+			Assert.Contains("Baubesprechung", Ausgabe.Substring(Ausgabe.LastIndexOf("(CTerminView_JahresListe)")));
+		}
+
+		// The OS calendar pages read the device calendar through the content resolver: the chosen
+		// calendar's event shows in the appointment list and opens as an OS appointment.
+		[Fact]
+		public void OSKalenderZeigtGewaehltenKalenderImPlaner()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Terminplaner", "tap menu.png", "tap Android Kalender", "wait 1",
+				"tap Auswahl treffen", "wait 1", "tap Privat", "tap ok.png", "wait 1", "back", "tap suchen.png", "wait 2", "tap Zahnarzt", "wait 1");
+
+			Assert.Contains("Privat (meier@example.org)", Ausgabe);
+			Assert.Contains("Bisher ausgewählt: 1", Ausgabe);
+			string Termin = Ausgabe.Substring(Ausgabe.LastIndexOf("(PageContentOSTermin)"));
+			Assert.Contains(DateTime.Today.ToString("dd.MM.yyyy") + " 08:00-09:00", Termin);
+			Assert.Contains("Kontrolle", Termin);
+		}
+
+		// Zeiterfassung: without a site the step refuses; the entry then waits as "noch nicht synch."
+		// until "Jetzt Aktualisieren" uploads it (XamStdZettelUpdate) into the server's Stundenzettel.
+		[Fact]
+		public void ZeiterfassungWartetBisAktualisierungUndWirdHochgeladen()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Zeiterfassung", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1", "tap rechts.png", "answer OK",
+				"tap Ringstraße", "tap rechts.png", "wait 1", "type hier freie Eingabe = Gerüstbau", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1",
+				"tap menu.png", "tap Jetzt Aktualisieren", "wait 8");
+
+			Assert.Contains("Bitte Baustelle wählen", Ausgabe);
+			Assert.Contains("1 Element noch nicht synch.", Ausgabe);
+			Assert.DoesNotContain("noch nicht synch.", Ausgabe.Substring(Ausgabe.LastIndexOf("=== PelbeRen")));
+			Assert.Contains("Gerüstbau", File.ReadAllText(Path.Combine(m_Geraet.m_Server.m_Daten, "StdZettel", "meier.xml")));
+		}
+			// iMail: "next" without a recipient is refused; opening the office's mail marks it read and a
+		// new mail is uploaded (XamIMailUpdateAtServer): the server records both.
+		[Fact]
+		public void IMailGelesenUndNeueMailWerdenHochgeladen()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap interne Mail", "tap Frau Muster", "wait 1", "back", "wait 3",
+				"tap plus.png", "wait 1", "tap rechts.png", "answer OK", "tap Schulz", "tap rechts.png", "wait 1",
+				"type #4 = Rückruf erledigt", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1", "tap rechts.png", "wait 4");
+
+			Assert.Contains("Bitte wählen Sie den Empfänger aus.", Ausgabe);
+			Assert.Contains("ic_imailgelesen.png", Ausgabe.Substring(Ausgabe.LastIndexOf("(CInterneMailView)")));
+			string Mails = File.ReadAllText(Path.Combine(m_Geraet.m_Server.m_Daten, "IMail", "Mails.xml"));
+			Assert.Contains("Rückruf erledigt", Mails);
+			Assert.Contains("<Gelesen", Mails);
+		}
+
+		// FotoDoku: a new record for a customer (the photo series opens on top and ends), a text
+		// part (back with a typed text asks first, "Nein" keeps it), saved and uploaded with
+		// XamFotoDokuCreate/Add/Done into the server's FotoDoku folder.
+		[Fact]
+		public void FotoDokuMitTextWirdHochgeladen()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Foto-Dokumentation", "tap plus.png", "wait 1", "tap Kunde", "wait 1", "tap Muster GmbH", "wait 1",
+				"answer cancel", "wait 2", "tap Text.png", "wait 1", "type #2 = Riss an der Nordwand", "back", "answer Nein", "tap ok.png", "wait 1",
+				"tap speichern.png", "wait 1", "back", "wait 1", "tap menu.png", "tap Aktualisieren", "tap #2", "wait 6");
+
+			Assert.Contains("Änderungen wirklich verwerfen?", Ausgabe);
+			Assert.Contains("Ok_blue.png | " + DateTime.Today.ToString("dd.MM.yyyy") + " | Muster GmbH", Ausgabe.Substring(Ausgabe.LastIndexOf("(CFotoDokuMainView)")));
+			Assert.Contains("Riss an der Nordwand", string.Concat(Directory.GetFiles(Path.Combine(m_Geraet.m_Server.m_Daten, "FotoDoku"), "*.xml", SearchOption.AllDirectories).Select(File.ReadAllText)));
+		}
+
+		// The background update as WorkManager runs it: the worker fetches a mail that came in at the
+		// server since (needs MainActivity.OnUpdateJobs to schedule it and the phone's "work" command).
+		[Fact]
+		public void HintergrundAktualisierungHoltNeueMail()
+		{
+			string Datei = Path.Combine(m_Geraet.m_Server.m_Daten, "IMail", "Mails.xml");
+			File.WriteAllText(Datei, File.ReadAllText(Datei).Replace("</Mails>",
+				$"<Mail><Guid>{Guid.NewGuid()}</Guid><Sender>Schulz</Sender><Empfaenger><N>Meier</N></Empfaenger><Nachricht>Material ist da</Nachricht><Timestamp>{DateTime.Now:yyyyMMddHHmmss}</Timestamp><DocListe /><SonstDatei /></Mail></Mails>"));
+
+			string Ausgabe = m_Geraet.Telefon("work", "tap interne Mail", "wait 1");
+
+			Assert.Contains("(work PelbeRenDatenaktualisierung: Success)", Ausgabe);
+			Assert.Contains("Material ist da", Ausgabe.Substring(Ausgabe.LastIndexOf("(CInterneMailView)")));
+		}
+	}
+}
