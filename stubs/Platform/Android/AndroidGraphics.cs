@@ -1,4 +1,4 @@
-// Stand-in for Android.Graphics (Color, PorterDuff, Drawable) and the Android-only MAUI colour
+// Stand-in for Android.Graphics (Color, PorterDuff, Drawable, Bitmap on a SkiaSharp SKBitmap) and the Android-only MAUI colour
 // conversion ToPlatform(Color). ObbeNex.Base.Entry.cs tints an Entry's platform background with these.
 namespace Android.Graphics
 {
@@ -9,11 +9,53 @@ namespace Android.Graphics
 		public Color(int r, int g, int b, int a) { R = (byte)r; G = (byte)g; B = (byte)b; A = (byte)a; }
 		public static Color Red => new Color(255, 0, 0, 255);
 		public static Color Black => new Color(0, 0, 0, 255);
+		public static Color White => new Color(255, 255, 255, 255);
 		public int ToArgb() => (A << 24) | (R << 16) | (G << 8) | B;
 		public bool Equals(Color o) => ToArgb() == o.ToArgb();
 		public override bool Equals(object obj) => obj is Color c && Equals(c);
 		public override int GetHashCode() => ToArgb();
 		public override string ToString() => "#" + ((uint)ToArgb()).ToString("X8");
+	}
+
+	/// <summary>A bitmap in memory, held by a SkiaSharp SKBitmap.</summary>
+	public sealed class Bitmap : IDisposable
+	{
+		private SkiaSharp.SKBitmap m_Bitmap;
+
+		private Bitmap(SkiaSharp.SKBitmap bitmap) { m_Bitmap = bitmap; }
+
+		public enum Config { Argb8888 }
+
+		public enum CompressFormat { Png }
+
+		/// <summary>A transparent bitmap of the given size.</summary>
+		public static Bitmap CreateBitmap(int width, int height, Config config)
+		{
+			if (width <= 0 || height <= 0)
+				throw new ArgumentException("width and height must be > 0");
+			SkiaSharp.SKBitmap bitmap = new SkiaSharp.SKBitmap(width, height, SkiaSharp.SKColorType.Rgba8888, SkiaSharp.SKAlphaType.Premul);
+			bitmap.Erase(SkiaSharp.SKColors.Transparent);
+			return new Bitmap(bitmap);
+		}
+
+		public int Width => m_Bitmap.Width;
+		public int Height => m_Bitmap.Height;
+
+		public void EraseColor(int color) => m_Bitmap.Erase(new SkiaSharp.SKColor((uint)color));
+
+		/// <summary>Writes the bitmap to the stream in the given format.</summary>
+		public bool Compress(CompressFormat format, int quality, Stream stream)
+		{
+			using SkiaSharp.SKData data = m_Bitmap.Encode(SkiaSharp.SKEncodedImageFormat.Png, quality);
+			if (data == null)
+				return false;
+			data.SaveTo(stream);
+			return true;
+		}
+
+		public void Recycle() { m_Bitmap?.Dispose(); m_Bitmap = null; }
+
+		public void Dispose() => Recycle();
 	}
 
 	/// <summary>Blend modes.</summary>
