@@ -157,7 +157,7 @@ namespace Host
 					P.Handler = new CLeerViewHandler(m_Kontext);
 					Geaendert = true;
 				}
-			return Geaendert;
+			return CSeitenansicht.Anordnen(CSeitenansicht.AktuelleSeite(m_Fenster)) || Geaendert;
 		}
 
 		/// <summary>A broadcast for the app's receiver, or an intent for its activity (which comes to the front).</summary>

@@ -108,6 +108,41 @@ namespace Host
 			return Liste;
 		}
 
+		/// <summary>The screen's size in device-independent pixels (a phone held upright).</summary>
+		public static readonly Size m_Bildschirm = new Size(411, 823);
+
+		/// <summary>
+		/// A layout pass as the platform runs it: the page gets the screen's size, each layout measures
+		/// and arranges its children (views with no native control behind them measure as empty), so
+		/// drawn views and editors get their size. Returns whether a size changed.
+		/// </summary>
+		static readonly MethodInfo m_KindAnordnen = typeof(Microsoft.Maui.Controls.Compatibility.Layout).GetMethod("LayoutChildren", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		public static bool Anordnen(Page Seite)
+		{
+			if (Seite == null)
+				return false;
+			var Vorher = new List<(IView, Rect)>();
+			void Ordnen(IView V, int T)
+			{
+				Vorher.Add((V, V.Frame));
+				if (V is ICrossPlatformLayout L)
+				{
+					L.CrossPlatformMeasure(V.Frame.Width, V.Frame.Height);
+					L.CrossPlatformArrange(new Rect(Point.Zero, V.Frame.Size));
+				}
+				// The compatibility layouts place their children only once every view below has a native view.
+				if (V is Microsoft.Maui.Controls.Compatibility.Layout KL && KL.Width > 0 && KL.Height > 0)
+					m_KindAnordnen.Invoke(KL, new object[] { KL.Padding.Left, KL.Padding.Top, Math.Max(0, KL.Width - KL.Padding.HorizontalThickness), Math.Max(0, KL.Height - KL.Padding.VerticalThickness) });
+				foreach (IView Kind in ((IVisualTreeElement)V).GetVisualChildren().OfType<IView>().ToList())
+					Ordnen(Kind, T + 1);
+			}
+			((IView)Seite).Measure(m_Bildschirm.Width, m_Bildschirm.Height);
+			((IView)Seite).Arrange(new Rect(Point.Zero, m_Bildschirm));
+			Ordnen(Seite, 0);
+			return Vorher.Any(v => v.Item1.Frame != v.Item2);
+		}
+
 		public static string Zeichnen(CAppProzess Prozess)
 		{
 			var SB = new StringBuilder();
@@ -348,6 +383,15 @@ namespace Host
 					K.m_Text = CV.GetType().GetProperty("Text", BindingFlags.Public | BindingFlags.Instance)?.GetValue(CV) as string ?? CV.GetType().Name;
 					if (Aktiv && CV.EnableTouchEvents)
 						K.m_Tippen = () => Beruehren(CV, null);
+					break;
+				case SwipeView SV:
+					// The row's content, then the actions a swipe reveals, each as a tap.
+					K.Hinzu(Element(SV.Content));
+					foreach (Microsoft.Maui.ISwipeItem Aktion in SV.LeftItems.Concat(SV.RightItems).Concat(SV.TopItems).Concat(SV.BottomItems).OfType<Microsoft.Maui.ISwipeItem>().ToList())
+					{
+						string Text = Aktion is SwipeItemView SIV ? Element(SIV)?.GesamtText() : (Aktion as MenuItem)?.Text ?? Bildname((Aktion as MenuItem)?.IconImageSource);
+						K.Hinzu(new CKnoten { m_Element = Aktion, m_Art = "swipe", m_Text = Text, m_Tippen = Aktiv ? Aktion.OnInvoked : null });
+					}
 					break;
 				case ListView LV:
 					KopfFuss(LV.Header, K);

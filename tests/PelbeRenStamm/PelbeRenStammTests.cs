@@ -60,14 +60,18 @@ namespace Tests.PelbeRenStamm
 			Assert.Contains("65,00 EUR", Nach(Aus, "tap Isolierglas"));
 		}
 
+		// The brochure tree; a brochure's swipe action "Details" names the file, a tap opens its pages
+		// (PageShowImagesRenderedFromPDF through Android's PdfRenderer).
 		[Fact]
-		public void ProspekteZeigenDenOrdnerbaum()
+		public void ProspekteZeigenDenOrdnerbaumUndOeffnenPdf()
 		{
-			string Aus = App("tap Prospekte", "tap Fenster");
+			string Aus = App("tap Prospekte", "tap Fenster", "tap swipe_details.png", "answer OK", "tap Kunststoff", "wait 1");
 
 			Assert.Contains("Haustueren", Nach(Aus, "tap Prospekte"));
 			Assert.Contains("Prospekte-Dateien (Fenster)", Nach(Aus, "tap Fenster"));
-			Assert.Contains("Kunststoff", Nach(Aus, "tap Fenster"));
+			Assert.Contains("Kunststoff.PDF", Nach(Aus, "tap swipe_details.png"));
+			Assert.Contains("(PageShowImagesRenderedFromPDF)", Nach(Aus, "tap Kunststoff"));
+			Assert.Contains("1 / 1", Nach(Aus, "wait 1"));
 		}
 
 		// The participant of an office call opens the customer found by the number; a number no

@@ -13,9 +13,17 @@ namespace Tests.PelbeRenTermin
 	{
 		public readonly string m_GeraetOrdner = Directory.CreateTempSubdirectory("pelberentermin").FullName;
 		internal readonly CServerLauf m_Server = new CServerLauf();
+		/// <summary>A day of this month (not today) with a company holiday, a site-planner entry and an absence in the server's data.</summary>
+		public readonly DateTime m_Tag = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day == 15 ? 16 : 15);
 
 		public CTerminGeraet()
 		{
+			string Monat = m_Tag.ToString("yyyy_MM"), Datum = m_Tag.ToString("yyyyMMdd");
+			File.WriteAllText(Path.Combine(m_Server.m_Daten, "Feiertage.xml"), $"<FA><FI><D>{m_Tag.Day}</D><M>{m_Tag.Month}</M><B>Betriebsausflug</B><T>0</T></FI></FA>");
+			File.WriteAllText(Path.Combine(m_Server.m_Daten, "BstPlaner", $"Planer_{Monat}.xml"),
+				$"<BPA><IT><I>101</I><G>{Guid.NewGuid()}</G><D>{Datum}</D><V>070000</V><B>160000</B><BPRA><IT><N>Meier</N><T>1</T><VORA>1</VORA></IT></BPRA><PN>Gerüst steht</PN></IT></BPA>");
+			File.WriteAllText(Path.Combine(m_Server.m_Daten, "Abwesenheiten", $"Urlaub_{Monat}.xml"),
+				$"<AA><IT><Y>0</Y><G>{Guid.NewGuid()}</G><D>{Datum}</D><BPRA><IT><N>Schulz</N><T>1</T></IT></BPRA><T>1</T><Z>Familienfeier</Z><A>1</A></IT></AA>");
 			string Kalender = Directory.CreateDirectory(Path.Combine(m_GeraetOrdner, "calendar")).FullName;
 			File.WriteAllText(Path.Combine(Kalender, "calendars.csv"), "_id;calendar_displayName;account_name\n1;Privat;meier@example.org\n");
 			string Heute = DateTime.Today.ToString("yyyy-MM-dd");
@@ -62,6 +70,42 @@ namespace Tests.PelbeRenTermin
 
 			Assert.Contains("Probetermin 4711", Ausgabe.Substring(Ausgabe.LastIndexOf("(CTerminView)")));
 			Assert.Contains("Probetermin 4711", File.ReadAllText(Path.Combine(m_Geraet.m_Server.m_Daten, "Termine", DateTime.Today.ToString("'Termine_'yyyy_MM'.xml'"))));
+		}
+
+		// The middle of a day's cell in the month grid as drawn on the phone stand-in's screen (391 x 399
+		// pixels: title and weekday rows, then six weeks from the Monday on or before the 1st; the week
+		// number column is 58 pixels wide).
+		static string Tageszelle(DateTime Tag)
+		{
+			int Versatz = ((int)new DateTime(Tag.Year, Tag.Month, 1).DayOfWeek + 6) % 7;
+			int Zeile = (Tag.Day - 1 + Versatz) / 7, Spalte = ((int)Tag.DayOfWeek + 6) % 7;
+			return $"{58 + (Spalte + 0.5) * 333 / 7:0} {(Zeile + 2.5) * 399 / 8:0}";
+		}
+
+		// A day tapped in the planner's month grid lists that day, with the server's company holiday
+		// beside the computed ones.
+		[Fact]
+		public void TagImMonatsrasterZeigtFeiertag()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Terminplaner", "touch MonthGrid " + Tageszelle(m_Geraet.m_Tag));
+
+			string Liste = Ausgabe.Substring(Ausgabe.LastIndexOf("(CTerminView)"));
+			Assert.Contains(m_Geraet.m_Tag.ToString("dd.MM.yyyy"), Liste);
+			Assert.Contains("Betriebsausflug", Liste);
+		}
+
+		// BstPlaner and Abwesenheiten: a day tapped in their month grids shows its planned site and
+		// its absence.
+		[Fact]
+		public void PlanerZeigenEintraegeDesGetipptenTags()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Baustellenplaner", "touch MonthGrid " + Tageszelle(m_Geraet.m_Tag), "back",
+				"tap Abwesenheiten", "touch MonthGrid " + Tageszelle(m_Geraet.m_Tag));
+
+			string Planer = Ausgabe.Substring(Ausgabe.LastIndexOf("(CBstPlanerView)"));
+			Assert.Contains("07:00-16:00 Baustelle Ringstraße", Planer);
+			Assert.Contains("Planernotiz: Gerüst steht", Planer);
+			Assert.Contains("Familienfeier", Ausgabe.Substring(Ausgabe.LastIndexOf("(CAbwesenheitenView)")));
 		}
 
 		// Delete tapped by mistake and then "Nicht löschen": the appointment stays.
