@@ -19,7 +19,7 @@ namespace Host
   menu                       open or close the menu (secondary toolbar items, Shell flyout, flyout page)
   back                       Android back (closes a dialog or the menu first)
   answer TEXT | #n           answer the open dialog (button text or number; text for prompts and file choices)
-  touch #n X Y               touch a drawn (canvas) view at pixel X,Y
+  touch #n X Y [X2 Y2 ...]   touch a drawn (canvas) view at pixel X,Y (a drag through more points)
   snapshot #n FILE.png       save what a drawn (canvas) view shows
   wait [SECONDS]             let the app work (timers, downloads), then print the screen
   work                       run the app's scheduled background work once, as WorkManager would";
@@ -158,15 +158,14 @@ namespace Host
 			CKnoten K = Teile.Length == 0 ? null : Finde(Teile[0], k => k.m_Element is SkiaSharp.Views.Maui.Controls.SKCanvasView);
 			if (K == null || Teile.Length < 2)
 			{
-				Melden("usage: " + Befehl + (Befehl == "touch" ? " #n X Y" : " #n FILE.png") + " (a canvas view)");
+				Melden("usage: " + Befehl + (Befehl == "touch" ? " #n X Y [X2 Y2 ...]" : " #n FILE.png") + " (a canvas view)");
 				return;
 			}
 			var CV = (SkiaSharp.Views.Maui.Controls.SKCanvasView)K.m_Element;
 			if (Befehl == "touch")
 			{
-				string[] XY = Teile[1].Split(' ', StringSplitOptions.RemoveEmptyEntries);
-				var C = System.Globalization.CultureInfo.InvariantCulture;
-				CSeitenansicht.Beruehren(CV, new SkiaSharp.SKPoint(float.Parse(XY[0], C), float.Parse(XY[1], C)));
+				float[] XY = Teile[1].Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(t => float.Parse(t, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+				CSeitenansicht.Beruehren(CV, Enumerable.Range(0, XY.Length / 2).Select(i => new SkiaSharp.SKPoint(XY[2 * i], XY[2 * i + 1])).ToArray());
 				return;
 			}
 			if (CV.Snapshot == null)

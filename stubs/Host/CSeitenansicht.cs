@@ -382,7 +382,7 @@ namespace Host
 					K.m_Art = "canvas" + Aus;
 					K.m_Text = CV.GetType().GetProperty("Text", BindingFlags.Public | BindingFlags.Instance)?.GetValue(CV) as string ?? CV.GetType().Name;
 					if (Aktiv && CV.EnableTouchEvents)
-						K.m_Tippen = () => Beruehren(CV, null);
+						K.m_Tippen = () => Beruehren(CV);
 					break;
 				case SwipeView SV:
 					// The row's content, then the actions a swipe reveals, each as a tap.
@@ -438,13 +438,27 @@ namespace Host
 				K.Hinzu(new CKnoten { m_Art = "label", m_Text = Inhalt.ToString() });
 		}
 
-		/// <summary>A finger on a drawn view: pressed and released at a point in pixels (the middle when none is given).</summary>
-		public static void Beruehren(SkiaSharp.Views.Maui.Controls.SKCanvasView CV, SkiaSharp.SKPoint? Punkt)
+		/// <summary>
+		/// A finger on a drawn view: pressed at the first point (the middle when none is given), moved
+		/// through the others in small steps, released at the last.
+		/// </summary>
+		public static void Beruehren(SkiaSharp.Views.Maui.Controls.SKCanvasView CV, params SkiaSharp.SKPoint[] Punkte)
 		{
 			float Breite = CV.CanvasSize.Width > 0 ? CV.CanvasSize.Width : (float)Math.Max(CV.WidthRequest, 0);
 			float Hoehe = CV.CanvasSize.Height > 0 ? CV.CanvasSize.Height : (float)Math.Max(CV.HeightRequest, 0);
-			SkiaSharp.SKPoint P = Punkt ?? new SkiaSharp.SKPoint(Breite / 2, Hoehe / 2);
+			if (Punkte.Length == 0)
+				Punkte = new[] { new SkiaSharp.SKPoint(Breite / 2, Hoehe / 2) };
+			SkiaSharp.SKPoint P = Punkte[0];
 			CV.SendTouch(new SkiaSharp.Views.Maui.SKTouchEventArgs(1, SkiaSharp.Views.Maui.SKTouchAction.Pressed, P, true));
+			foreach (SkiaSharp.SKPoint Ziel in Punkte.Skip(1))
+			{
+				SkiaSharp.SKPoint Start = P;
+				for (int Schritt = 1; Schritt <= 10; Schritt++)
+				{
+					P = new SkiaSharp.SKPoint(Start.X + (Ziel.X - Start.X) * Schritt / 10, Start.Y + (Ziel.Y - Start.Y) * Schritt / 10);
+					CV.SendTouch(new SkiaSharp.Views.Maui.SKTouchEventArgs(1, SkiaSharp.Views.Maui.SKTouchAction.Moved, P, true));
+				}
+			}
 			CV.SendTouch(new SkiaSharp.Views.Maui.SKTouchEventArgs(1, SkiaSharp.Views.Maui.SKTouchAction.Released, P, false));
 		}
 
@@ -613,7 +627,8 @@ namespace Host
 			var K = new CKnoten { m_Element = Ansicht, m_Art = "row", m_Liste = true };
 			if (Innen == null)
 				return null;
-			K.m_Tippen = Innen.m_Tippen;
+			// A finger on the row lands on the first view in it that takes taps (the row's content).
+			K.m_Tippen = Innen.m_Tippen ?? Innen.Alle().FirstOrDefault(k => k.m_Element is View V && V.GestureRecognizers.OfType<TapGestureRecognizer>().Any())?.m_Tippen;
 			if (K.m_Tippen == null && IV is SelectableItemsView SV && SV.SelectionMode != SelectionMode.None)
 				K.m_Tippen = () =>
 				{

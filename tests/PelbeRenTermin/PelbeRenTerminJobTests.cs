@@ -108,6 +108,20 @@ namespace Tests.PelbeRenTermin
 			Assert.Contains("Familienfeier", Ausgabe.Substring(Ausgabe.LastIndexOf("(CAbwesenheitenView)")));
 		}
 
+		// An appointment with a reminder that is due now, fetched by "Jetzt Aktualisieren", is
+		// notified once; the next update does not notify it again.
+		[Fact]
+		public void FaelligeErinnerungWirdEinmalGemeldet()
+		{
+			string Datei = Path.Combine(m_Geraet.m_Server.m_Daten, "Termine", DateTime.Today.ToString("'Termine_'yyyy_MM'.xml'"));
+			string Termin = $"<TI><TA>Anruf Lieferant</TA><TT>{DateTime.Now:yyyyMMddHHmm}00</TT><TG>{Guid.NewGuid()}</TG><TEZ>235900</TEZ><TK>1</TK><TER>1</TER><TERZ>000000</TERZ></TI>";
+			File.WriteAllText(Datei, File.Exists(Datei) ? File.ReadAllText(Datei).Replace("</TListe>", Termin + "</TListe>") : "<TListe>" + Termin + "</TListe>");
+
+			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "tap menu.png", "tap Jetzt Aktualisieren", "wait 8");
+
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(Ausgabe, "notification: Terminerinnerung - .*Anruf Lieferant"));
+		}
+
 		// Delete tapped by mistake and then "Nicht löschen": the appointment stays.
 		[Fact]
 		public void NichtLoeschenBehaeltTermin()
@@ -164,18 +178,20 @@ namespace Tests.PelbeRenTermin
 		}
 
 		// FotoDoku: a new record for a customer (the photo series opens on top and ends), a text
-		// part (back with a typed text asks first, "Nein" keeps it), saved and uploaded with
-		// XamFotoDokuCreate/Add/Done into the server's FotoDoku folder.
+		// part (back with a typed text asks first, "Nein" keeps it) and a sketch drawn with the
+		// finger, saved and uploaded with XamFotoDokuCreate/Add/Done into the server's FotoDoku folder.
 		[Fact]
 		public void FotoDokuMitTextWirdHochgeladen()
 		{
 			string Ausgabe = m_Geraet.Telefon("tap Foto-Dokumentation", "tap plus.png", "wait 1", "tap Kunde", "wait 1", "tap Muster GmbH", "wait 1",
 				"answer cancel", "wait 2", "tap Text.png", "wait 1", "type #2 = Riss an der Nordwand", "back", "answer Nein", "tap ok.png", "wait 1",
-				"tap speichern.png", "wait 1", "back", "wait 1", "tap menu.png", "tap Aktualisieren", "tap #2", "wait 6");
+				"tap skizze.png", "wait 1", "touch Skizze 50 50 300 300 50 300", "tap ok.png", "wait 1", "tap speichern.png", "wait 1", "back", "wait 1", "tap menu.png", "tap Aktualisieren", "tap #2", "wait 6");
 
 			Assert.Contains("Änderungen wirklich verwerfen?", Ausgabe);
 			Assert.Contains("Ok_blue.png | " + DateTime.Today.ToString("dd.MM.yyyy") + " | Muster GmbH", Ausgabe.Substring(Ausgabe.LastIndexOf("(CFotoDokuMainView)")));
-			Assert.Contains("Riss an der Nordwand", string.Concat(Directory.GetFiles(Path.Combine(m_Geraet.m_Server.m_Daten, "FotoDoku"), "*.xml", SearchOption.AllDirectories).Select(File.ReadAllText)));
+			string Doku = string.Concat(Directory.GetFiles(Path.Combine(m_Geraet.m_Server.m_Daten, "FotoDoku"), "*.xml", SearchOption.AllDirectories).Select(File.ReadAllText));
+			Assert.Contains("Riss an der Nordwand", Doku);
+			Assert.Matches("<SKB>1</SKB>(.|\\n)*<DOP>", Doku);
 		}
 
 		// The background update as WorkManager runs it: the worker fetches a mail that came in at the

@@ -1,7 +1,11 @@
 using Android.App;
+using Android.App.Job;
 using Android.Content;
 using ObbeNex.Pages;
 using PelbeRen.SpecialFeatures;
+using PelbeRen.Termine;
+using PelbeRen.Termine.Base;
+using PelbeRen.Termine.XMLElement;
 using PlattformSpecific.Android;
 using PlattformSpecific.Android.NotificationImpl;
 using PlattformSpecific.NotificationImpl;
@@ -10,16 +14,55 @@ namespace DraneZo
 {
 	/// <summary>
 	/// Android features of the PelbeRen app: "Anrufe Handy" opens the call-list app MFAnrufliste, a
-	/// new internal mail is shown as a notification. Appointment reminders are not scheduled yet.
+	/// new internal mail and a due appointment reminder are shown as notifications.
 	/// </summary>
 	public class CSpecialFeatures_PelbeRen_Android : FenveLio.Android.CSpecialFeatures_FenveLio_Android, ISpecialFeatures
 	{
 		const string m_PaketMFAnrufliste = "de.belnera.MFAnrufliste";
 		const int m_NotificationIdIMail = 2;
 
-		public Task UpdateErinnerungen()
+		const int m_NotificationIdErinnerung = 100;
+
+		/// <summary>
+		/// Appointment reminders of today and tomorrow: the due ones are notified once (remembered in
+		/// Stammdaten_AusgefuehrteErinnerungen), the next ones are kept in
+		/// Stammdaten_AusstehendeErinnerungen and a job is scheduled for their time that runs this again.
+		/// </summary>
+		public async Task UpdateErinnerungen()
 		{
-			return Task.CompletedTask;
+			CErinnerungsItemArray Faellig = new CErinnerungsItemArray();
+			Stammdaten_AusstehendeErinnerungen Ausstehend = new Stammdaten_AusstehendeErinnerungen();
+			CErinnerungsAktualisierung.BuildErinnerungen(Faellig, Ausstehend.m_AusstehendeErinnerungen, out DateTime? Naechste, T_BuildErinnerungen_Art.OnlyNext);
+			await Ausstehend.OnSaveDocument();
+			CTerminErinnerungTrace.Current.UpdateInfo_ErinnerungenInZukunft(Ausstehend.m_AusstehendeErinnerungen);
+
+			Stammdaten_AusgefuehrteErinnerungen Ausgefuehrt = new Stammdaten_AusgefuehrteErinnerungen();
+			await Ausgefuehrt.OnOpenDocument();
+			CErinnerungsItemArray Neu = new CErinnerungsItemArray();
+			await Ausgefuehrt.Aktualisiere(Faellig, Neu);
+
+			Context ctx = CGlobalContextVerwaltung_Android.GetLastContext();
+			if (ctx == null)
+				return;
+			for (int i = 0; i < Neu.GetList().Count; i++)
+			{
+				Notification.Builder builder = NotificationHelper.CreateSilentNotification(ctx);
+				builder.SetSmallIcon(Resource.Drawable.ic_action_notification);
+				builder.SetContentTitle("Terminerinnerung");
+				builder.SetContentText(Neu.GetList()[i].GetAnwenderErinnerungText());
+				NotificationHelper.Notify(ctx, builder, m_NotificationIdErinnerung + i);
+			}
+
+			if (ctx.GetSystemService(Context.JobSchedulerService) is JobScheduler Scheduler)
+			{
+				Scheduler.Cancel(FenveLio.Android.CJobMain.ErinnereAnwenderService_JOB_ID);
+				if (Naechste != null)
+				{
+					ComponentName Service = new ComponentName(ctx, Java.Lang.Class.FromType(typeof(CErinnereAnwenderJobService)));
+					long Wartezeit = (long)Math.Max(0, (Naechste.Value - DateTime.Now).TotalMilliseconds);
+					Scheduler.Schedule(new JobInfo.Builder(FenveLio.Android.CJobMain.ErinnereAnwenderService_JOB_ID, Service).SetMinimumLatency(Wartezeit).Build());
+				}
+			}
 		}
 
 		public void DoNotifyIMail(string Title, string ContentText)
