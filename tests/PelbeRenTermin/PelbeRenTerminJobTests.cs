@@ -109,7 +109,7 @@ namespace Tests.PelbeRenTermin
 		}
 
 		// An appointment with a reminder that is due now, fetched by "Jetzt Aktualisieren", is
-		// notified once; the next update does not notify it again.
+		// notified once; the next update does not notify it again. Info lists the reminders waiting.
 		[Fact]
 		public void FaelligeErinnerungWirdEinmalGemeldet()
 		{
@@ -117,9 +117,11 @@ namespace Tests.PelbeRenTermin
 			string Termin = $"<TI><TA>Anruf Lieferant</TA><TT>{DateTime.Now:yyyyMMddHHmm}00</TT><TG>{Guid.NewGuid()}</TG><TEZ>235900</TEZ><TK>1</TK><TER>1</TER><TERZ>000000</TERZ></TI>";
 			File.WriteAllText(Datei, File.Exists(Datei) ? File.ReadAllText(Datei).Replace("</TListe>", Termin + "</TListe>") : "<TListe>" + Termin + "</TListe>");
 
-			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "tap menu.png", "tap Jetzt Aktualisieren", "wait 8");
+			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "tap menu.png", "tap Jetzt Aktualisieren", "wait 8",
+				"tap menu.png", "tap Info", "tap Datenstand", "tap anzeigen", "wait 1");
 
 			Assert.Single(System.Text.RegularExpressions.Regex.Matches(Ausgabe, "notification: Terminerinnerung - .*Anruf Lieferant"));
+			Assert.Contains("zukünftige Erinnerungen", Ausgabe.Substring(Ausgabe.LastIndexOf("(PageShowReminder)")));
 		}
 
 		// Delete tapped by mistake and then "Nicht löschen": the appointment stays.

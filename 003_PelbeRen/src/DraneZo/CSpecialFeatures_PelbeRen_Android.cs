@@ -24,6 +24,21 @@ namespace DraneZo
 		const int m_NotificationIdErinnerung = 100;
 
 		/// <summary>
+		/// "aktuelle OS-Terminerinnerungen" lists the reminders the scheduled job waits for.
+		/// </summary>
+		public CSpecialFeatures_PelbeRen_Android()
+		{
+			CTerminErinnerungTrace.Current.m_CurrentReminderInformation = (ObbeNex.Base.CFormattedString str) =>
+			{
+				Stammdaten_AusstehendeErinnerungen Ausstehend = new Stammdaten_AusstehendeErinnerungen();
+				Ausstehend.OnOpenDocument().Wait();
+				System.Text.StringBuilder sb = new System.Text.StringBuilder();
+				CTerminErinnerungTrace.UpdateInfo_ErinnerungenInZukunft(sb, Ausstehend.m_AusstehendeErinnerungen);
+				str.AppendFormattedText(sb.ToString());
+			};
+		}
+
+		/// <summary>
 		/// Appointment reminders of today and tomorrow: the due ones are notified once (remembered in
 		/// Stammdaten_AusgefuehrteErinnerungen), the next ones are kept in
 		/// Stammdaten_AusstehendeErinnerungen and a job is scheduled for their time that runs this again.
