@@ -72,7 +72,8 @@ namespace Host
 					() => new DraneZo.MainApplication(IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer),
 					() => new DraneZo.MainActivity(),
 					Provider: new() { [PlattformSpecific.Android.IPC.CKundensucheMitTelNrBase.Authority] = () => new DraneZo.CKundensucheMitTelNr() },
-					IntentActions: new[] { PlattformSpecific.Android.IPC.CStartApplicationWithData_StarteKundeMitTelNrBase.Action, PlattformSpecific.CPlattformSpecific.m_IntentActionPelbeRen }));
+					IntentActions: new[] { PlattformSpecific.Android.IPC.CStartApplicationWithData_StarteKundeMitTelNrBase.Action, PlattformSpecific.CPlattformSpecific.m_IntentActionPelbeRen },
+					Widget: () => new DraneZo.Widget.CTerminWidget()));
 			}
 			return m_Apps;
 		}

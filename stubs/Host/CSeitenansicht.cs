@@ -629,6 +629,9 @@ namespace Host
 				return null;
 			// A finger on the row lands on the first view in it that takes taps (the row's content).
 			K.m_Tippen = Innen.m_Tippen ?? Innen.Alle().FirstOrDefault(k => k.m_Element is View V && V.GestureRecognizers.OfType<TapGestureRecognizer>().Any())?.m_Tippen;
+			// A carousel row is swiped into the middle, as the wheel pickers read it.
+			if (K.m_Tippen == null && IV is CarouselView KV)
+				K.m_Tippen = () => KV.CurrentItem = Item;
 			if (K.m_Tippen == null && IV is SelectableItemsView SV && SV.SelectionMode != SelectionMode.None)
 				K.m_Tippen = () =>
 				{

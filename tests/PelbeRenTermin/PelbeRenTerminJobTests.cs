@@ -108,20 +108,40 @@ namespace Tests.PelbeRenTermin
 			Assert.Contains("Familienfeier", Ausgabe.Substring(Ausgabe.LastIndexOf("(CAbwesenheitenView)")));
 		}
 
+		// Adds an appointment (TI element) to this month's appointments in the server's data.
+		void TerminAmServer(string Termin)
+		{
+			string Datei = Path.Combine(m_Geraet.m_Server.m_Daten, "Termine", DateTime.Today.ToString("'Termine_'yyyy_MM'.xml'"));
+			File.WriteAllText(Datei, File.Exists(Datei) ? File.ReadAllText(Datei).Replace("</TListe>", Termin + "</TListe>") : "<TListe>" + Termin + "</TListe>");
+		}
+
 		// An appointment with a reminder that is due now, fetched by "Jetzt Aktualisieren", is
 		// notified once; the next update does not notify it again. Info lists the reminders waiting.
 		[Fact]
 		public void FaelligeErinnerungWirdEinmalGemeldet()
 		{
-			string Datei = Path.Combine(m_Geraet.m_Server.m_Daten, "Termine", DateTime.Today.ToString("'Termine_'yyyy_MM'.xml'"));
-			string Termin = $"<TI><TA>Anruf Lieferant</TA><TT>{DateTime.Now:yyyyMMddHHmm}00</TT><TG>{Guid.NewGuid()}</TG><TEZ>235900</TEZ><TK>1</TK><TER>1</TER><TERZ>000000</TERZ></TI>";
-			File.WriteAllText(Datei, File.Exists(Datei) ? File.ReadAllText(Datei).Replace("</TListe>", Termin + "</TListe>") : "<TListe>" + Termin + "</TListe>");
+			TerminAmServer($"<TI><TA>Anruf Lieferant</TA><TT>{DateTime.Now:yyyyMMddHHmm}00</TT><TG>{Guid.NewGuid()}</TG><TEZ>235900</TEZ><TK>1</TK><TER>1</TER><TERZ>000000</TERZ></TI>");
 
 			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "tap menu.png", "tap Jetzt Aktualisieren", "wait 8",
 				"tap menu.png", "tap Info", "tap Datenstand", "tap anzeigen", "wait 1");
 
 			Assert.Single(System.Text.RegularExpressions.Regex.Matches(Ausgabe, "notification: Terminerinnerung - .*Anruf Lieferant"));
 			Assert.Contains("zukünftige Erinnerungen", Ausgabe.Substring(Ausgabe.LastIndexOf("(PageShowReminder)")));
+		}
+
+		// The appointment widget lists today's appointments after an update; a tap on today's header
+		// opens the planner.
+		[Fact]
+		public void TerminWidgetZeigtHeuteUndOeffnetPlaner()
+		{
+			TerminAmServer($"<TI><TA>Abnahme Statik</TA><TT>{DateTime.Today:yyyyMMdd}120000</TT><TG>{Guid.NewGuid()}</TG><TEZ>130000</TEZ><TK>1</TK></TI>");
+
+			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "home", "widget", "widget tap 2", "wait 1");
+
+			string Widget = Ausgabe.Substring(Ausgabe.IndexOf("--- widget: Termine"));
+			Assert.Matches("#2 \\*\\*\\* heute", Widget);
+			Assert.Contains("12:00 - 13:00 (T) Abnahme Statik", Widget);
+			Assert.Contains("(CTerminView)", Ausgabe.Substring(Ausgabe.LastIndexOf("> widget tap 2")));
 		}
 
 		// Delete tapped by mistake and then "Nicht löschen": the appointment stays.
@@ -149,12 +169,12 @@ namespace Tests.PelbeRenTermin
 			Assert.Contains("Kontrolle", Termin);
 		}
 
-		// Zeiterfassung: without a site the step refuses; the entry then waits as "noch nicht synch."
+		// Zeiterfassung (07:xx to 16:xx chosen on the wheels): without a site the step refuses; the entry then waits as "noch nicht synch."
 		// until "Jetzt Aktualisieren" uploads it (XamStdZettelUpdate) into the server's Stundenzettel.
 		[Fact]
 		public void ZeiterfassungWartetBisAktualisierungUndWirdHochgeladen()
 		{
-			string Ausgabe = m_Geraet.Telefon("tap Zeiterfassung", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1", "tap rechts.png", "answer OK",
+			string Ausgabe = m_Geraet.Telefon("tap Zeiterfassung", "tap #6", "tap 16", "tap ok.png", "tap #5", "tap 07", "tap ok.png", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1", "tap rechts.png", "answer OK",
 				"tap Ringstraße", "tap rechts.png", "wait 1", "type hier freie Eingabe = Gerüstbau", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1",
 				"tap menu.png", "tap Jetzt Aktualisieren", "wait 8");
 
@@ -181,13 +201,15 @@ namespace Tests.PelbeRenTermin
 
 		// FotoDoku: a new record for a customer (the photo series opens on top and ends), a text
 		// part (back with a typed text asks first, "Nein" keeps it) and a sketch drawn with the
-		// finger, saved and uploaded with XamFotoDokuCreate/Add/Done into the server's FotoDoku folder.
+		// finger, saved and uploaded with XamFotoDokuCreate/Add/Done into the server's FotoDoku folder;
+		// opened again, the list shows it as synchronised.
 		[Fact]
 		public void FotoDokuMitTextWirdHochgeladen()
 		{
 			string Ausgabe = m_Geraet.Telefon("tap Foto-Dokumentation", "tap plus.png", "wait 1", "tap Kunde", "wait 1", "tap Muster GmbH", "wait 1",
 				"answer cancel", "wait 2", "tap Text.png", "wait 1", "type #2 = Riss an der Nordwand", "back", "answer Nein", "tap ok.png", "wait 1",
-				"tap skizze.png", "wait 1", "touch Skizze 50 50 300 300 50 300", "tap ok.png", "wait 1", "tap speichern.png", "wait 1", "back", "wait 1", "tap menu.png", "tap Aktualisieren", "tap #2", "wait 6");
+				"tap skizze.png", "wait 1", "touch Skizze 50 50 300 300 50 300", "tap ok.png", "wait 1", "tap speichern.png", "wait 1", "back", "wait 1", "tap menu.png", "tap Aktualisieren", "tap #2", "wait 6",
+				"back", "tap Foto-Dokumentation", "wait 1");
 
 			Assert.Contains("Änderungen wirklich verwerfen?", Ausgabe);
 			Assert.Contains("Ok_blue.png | " + DateTime.Today.ToString("dd.MM.yyyy") + " | Muster GmbH", Ausgabe.Substring(Ausgabe.LastIndexOf("(CFotoDokuMainView)")));

@@ -56,6 +56,7 @@ namespace DraneZo
 			{
 				new CStartApplicationWithData_StarteKundeMitTelNr(),
 				new CStartApplicationWithData_DoActionPelbeRen(),
+				new Widget.CTerminWidgetStartApplicationWithData(),
 			};
 			foreach (CStartApplicationWithData_BaseAndroid SAWD in Moegliche)
 				if (SAWD.GehoertZu(intent))
