@@ -111,19 +111,19 @@ namespace Host
 		/// <summary>The screen's size in device-independent pixels (a phone held upright).</summary>
 		public static readonly Size m_Bildschirm = new Size(411, 823);
 
+		static readonly MethodInfo m_KindAnordnen = typeof(Microsoft.Maui.Controls.Compatibility.Layout).GetMethod("LayoutChildren", BindingFlags.Instance | BindingFlags.NonPublic);
+
 		/// <summary>
 		/// A layout pass as the platform runs it: the page gets the screen's size, each layout measures
 		/// and arranges its children (views with no native control behind them measure as empty), so
 		/// drawn views and editors get their size. Returns whether a size changed.
 		/// </summary>
-		static readonly MethodInfo m_KindAnordnen = typeof(Microsoft.Maui.Controls.Compatibility.Layout).GetMethod("LayoutChildren", BindingFlags.Instance | BindingFlags.NonPublic);
-
 		public static bool Anordnen(Page Seite)
 		{
 			if (Seite == null)
 				return false;
 			var Vorher = new List<(IView, Rect)>();
-			void Ordnen(IView V, int T)
+			void Ordnen(IView V)
 			{
 				Vorher.Add((V, V.Frame));
 				if (V is ICrossPlatformLayout L)
@@ -135,11 +135,11 @@ namespace Host
 				if (V is Microsoft.Maui.Controls.Compatibility.Layout KL && KL.Width > 0 && KL.Height > 0)
 					m_KindAnordnen.Invoke(KL, new object[] { KL.Padding.Left, KL.Padding.Top, Math.Max(0, KL.Width - KL.Padding.HorizontalThickness), Math.Max(0, KL.Height - KL.Padding.VerticalThickness) });
 				foreach (IView Kind in ((IVisualTreeElement)V).GetVisualChildren().OfType<IView>().ToList())
-					Ordnen(Kind, T + 1);
+					Ordnen(Kind);
 			}
 			((IView)Seite).Measure(m_Bildschirm.Width, m_Bildschirm.Height);
 			((IView)Seite).Arrange(new Rect(Point.Zero, m_Bildschirm));
-			Ordnen(Seite, 0);
+			Ordnen(Seite);
 			return Vorher.Any(v => v.Item1.Frame != v.Item2);
 		}
 
@@ -628,7 +628,7 @@ namespace Host
 			if (Innen == null)
 				return null;
 			// A finger on the row lands on the first view in it that takes taps (the row's content).
-			K.m_Tippen = Innen.m_Tippen ?? Innen.Alle().FirstOrDefault(k => k.m_Element is View V && V.GestureRecognizers.OfType<TapGestureRecognizer>().Any())?.m_Tippen;
+			K.m_Tippen = Innen.m_Tippen ?? Innen.Alle().Select(k => Gesten(k.m_Element as View)).FirstOrDefault(g => g != null);
 			// A carousel row is swiped into the middle, as the wheel pickers read it.
 			if (K.m_Tippen == null && IV is CarouselView KV)
 				K.m_Tippen = () => KV.CurrentItem = Item;

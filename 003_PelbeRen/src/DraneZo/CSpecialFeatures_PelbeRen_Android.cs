@@ -60,13 +60,7 @@ namespace DraneZo
 			if (ctx == null)
 				return;
 			for (int i = 0; i < Neu.GetList().Count; i++)
-			{
-				Notification.Builder builder = NotificationHelper.CreateSilentNotification(ctx);
-				builder.SetSmallIcon(Resource.Drawable.ic_action_notification);
-				builder.SetContentTitle("Terminerinnerung");
-				builder.SetContentText(Neu.GetList()[i].GetAnwenderErinnerungText());
-				NotificationHelper.Notify(ctx, builder, m_NotificationIdErinnerung + i);
-			}
+				Benachrichtigen(ctx, "Terminerinnerung", Neu.GetList()[i].GetAnwenderErinnerungText(), m_NotificationIdErinnerung + i);
 
 			if (ctx.GetSystemService(Context.JobSchedulerService) is JobScheduler Scheduler)
 			{
@@ -82,14 +76,21 @@ namespace DraneZo
 
 		public void DoNotifyIMail(string Title, string ContentText)
 		{
-			Context ctx = CGlobalContextVerwaltung_Android.GetLastContext();
+			Benachrichtigen(CGlobalContextVerwaltung_Android.GetLastContext(), Title, ContentText, m_NotificationIdIMail);
+		}
+
+		/// <summary>
+		/// Posts a silent notification of the app; nothing without a context or notification service.
+		/// </summary>
+		static void Benachrichtigen(Context ctx, string Title, string ContentText, int NotificationId)
+		{
 			Notification.Builder builder = ctx == null ? null : NotificationHelper.CreateSilentNotification(ctx);
 			if (builder != null)
 			{
 				builder.SetSmallIcon(Resource.Drawable.ic_action_notification);
 				builder.SetContentTitle(Title);
 				builder.SetContentText(ContentText);
-				NotificationHelper.Notify(ctx, builder, m_NotificationIdIMail);
+				NotificationHelper.Notify(ctx, builder, NotificationId);
 			}
 		}
 
