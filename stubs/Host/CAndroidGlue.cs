@@ -50,12 +50,24 @@ namespace Host
 		/// <summary>
 		/// Another app's activity (or this app's, SingleTop) through the phone; none found throws, as Android does.
 		/// The system settings screens ("android.settings.*") are the phone's own: it shows that one opened.
+		/// So are the system apps that view a map (geo:), a route (google.navigation:) or the calendar
+		/// (content://com.android.calendar/...): the phone shows the app and the Uri.
 		/// </summary>
 		public override void StartActivity(Context from, Intent intent)
 		{
 			if (intent.Action != null && intent.Action.StartsWith("android.settings."))
 			{
 				CHostAusgabe.SystemAnfrage("settings " + intent.Action + " " + string.Join(", ", Nachricht(intent, "intent").Extras.Select(e => e.Key + "=" + e.Value)));
+				return;
+			}
+			string SystemApp = intent.Action != Android.Content.Intent.ActionView || intent.Data == null ? null
+				: intent.Data.Scheme == "geo" ? "map"
+				: intent.Data.Scheme == "google.navigation" ? "navigation"
+				: intent.Data.Scheme == "content" && intent.Data.Authority == "com.android.calendar" ? "calendar"
+				: null;
+			if (SystemApp != null)
+			{
+				CHostAusgabe.SystemAnfrage(SystemApp + " " + intent.Data);
 				return;
 			}
 			CHostNachricht N = Nachricht(intent, "intent");

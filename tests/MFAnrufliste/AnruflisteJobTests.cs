@@ -86,6 +86,15 @@ namespace Tests.MFAnrufliste
 			Assert.Contains("1.0", Aus);
 		}
 
+		/// <summary>A tap on the visitor address opens the map app with the address as query.</summary>
+		[Fact]
+		public void U10_TheVisitorAddressOpensTheMap()
+		{
+			string Aus = Nach(Starten(Anlegen(), "tap menu.png", "tap Info", "tap Musterstraße 1"), "tap Musterstraße 1");
+
+			Assert.Contains("system: map geo:0,0?q=Musterstra%C3%9Fe%201%2C%2012345%20Musterstadt", Aus);
+		}
+
 		[Fact]
 		public void U11_TraceIsSwitchedOnInInfoAndShownFromTheMenu()
 		{

@@ -155,18 +155,20 @@ namespace Tests.PelbeRenTermin
 		}
 
 		// The OS calendar pages read the device calendar through the content resolver: the chosen
-		// calendar's event shows in the appointment list and opens as an OS appointment.
+		// calendar's event shows in the appointment list and opens as an OS appointment, whose
+		// "starten" opens the phone's calendar app.
 		[Fact]
 		public void OSKalenderZeigtGewaehltenKalenderImPlaner()
 		{
 			string Ausgabe = m_Geraet.Telefon("tap Terminplaner", "tap menu.png", "tap Android Kalender", "wait 1",
-				"tap Auswahl treffen", "wait 1", "tap Privat", "tap ok.png", "wait 1", "back", "tap suchen.png", "wait 2", "tap Zahnarzt", "wait 1");
+				"tap Auswahl treffen", "wait 1", "tap Privat", "tap ok.png", "wait 1", "back", "tap suchen.png", "wait 2", "tap Zahnarzt", "wait 1", "tap starten");
 
 			Assert.Contains("Privat (meier@example.org)", Ausgabe);
 			Assert.Contains("Bisher ausgewählt: 1", Ausgabe);
 			string Termin = Ausgabe.Substring(Ausgabe.LastIndexOf("(PageContentOSTermin)"));
 			Assert.Contains(DateTime.Today.ToString("dd.MM.yyyy") + " 08:00-09:00", Termin);
 			Assert.Contains("Kontrolle", Termin);
+			Assert.Contains("system: calendar content://com.android.calendar/time/", Ausgabe.Substring(Ausgabe.LastIndexOf("> tap starten")));
 		}
 
 		// Zeiterfassung (07:xx to 16:xx chosen on the wheels): without a site the step refuses; the entry then waits as "noch nicht synch."

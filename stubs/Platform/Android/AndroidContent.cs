@@ -50,6 +50,7 @@ namespace Android.Content
 	/// <summary>A message naming an action or a component, with extras.</summary>
 	public class Intent
 	{
+		public const string ActionView = "android.intent.action.VIEW";
 		private Bundle m_Extras;
 		public string Action { get; set; }
 		public ComponentName Component { get; set; }

@@ -15,7 +15,7 @@ namespace PlattformSpecific.Android
 		public static void Initialize(Context context, Bundle bundle)
 		{
 			CGlobalContextVerwaltung_Android.AddContext(context);
-			CPlattformSpecific.Init(new CPlattformSpecific_Android { m_PDF = new CPDF_Android() });
+			CPlattformSpecific.Init(new CPlattformSpecific_Android { m_PDF = new CPDF_Android(), m_MapLocationHelper = new CMapLocationHelper_Android() });
 			global::PlattformSpecific.NotificationImpl.CNotificator.ToastAngezeigt -= ZeigeToast;
 			global::PlattformSpecific.NotificationImpl.CNotificator.ToastAngezeigt += ZeigeToast;
 		}
