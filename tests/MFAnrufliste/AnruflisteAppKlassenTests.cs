@@ -12,10 +12,8 @@ using Xunit;
 namespace Tests.MFAnrufliste
 {
 	/// <summary>
-	/// The parts of the jobs the phone stand-in cannot reach, through the app's own classes: the
-	/// customer lookup for new calls (on the phone the call-log read ends at MAUI's portable
-	/// Permissions; the merge itself is tested in tests/ObbeNex/XmlDokumentTests.cs) and the start
-	/// from a widget row (the widget only shows rows once the call log was read).
+	/// Parts of the jobs through the app's own classes: the customer lookup for new calls without
+	/// PelbeRen and with its provider, and the start from a widget row.
 	/// </summary>
 	public class AnruflisteAppKlassenTests
 	{
@@ -40,9 +38,8 @@ namespace Tests.MFAnrufliste
 		}
 
 		/// <summary>
-		/// U1's customer names (on the phone only reached for new calls, which the call-log read never
-		/// brings here): the app's lookup asks PelbeRen's provider; without it the error is the warning
-		/// the list shows as a toast.
+		/// U1's customer names: the app's lookup asks PelbeRen's provider; without it the error is the
+		/// warning the list shows as a toast.
 		/// </summary>
 		[Fact]
 		public void U1_CustomerNamesComeFromPelbeRensProvider()

@@ -9,25 +9,34 @@ namespace Tests.MFAnrufliste
 	/// </summary>
 	public class AnruflisteJobTests
 	{
+		/// <summary>The list comes from the device's call log (nothing stored yet) and is saved to Monitor/Handy.XINI.</summary>
 		[Fact]
-		public void U1_StartShowsTheStoredCallList()
+		public void U1_StartReadsTheCallLogIntoTheList()
 		{
-			string Aus = Starten(Anlegen());
+			string Ordner = Anlegen(new CAnruf[0]);
+			string Aus = Starten(Ordner);
 
 			Assert.Contains("=== MFAnrufliste |  (MainPage) ===", Aus);
 			Assert.Contains("list (2 rows):", Aus);
 			Assert.Contains("heute | image ic_call_incoming.png | " + DateTime.Today.ToString("dd.MM.yy") + " 09:30   Meier | +49301234", Aus);
 			Assert.Contains("gestern | image ic_call_missed.png | ", Aus);
+			Assert.Contains("<RN>0171 55 66 77 x</RN>", File.ReadAllText(Path.Combine(Ordner, "apps", Paket, "files", "Monitor", "Handy.XINI")));
 			Assert.DoesNotContain("!!", Aus);
 		}
 
+		/// <summary>"Aktualisieren" adds the new call once; "Komplettdownload" builds the list anew from the call log (a stored call no longer there goes).</summary>
 		[Fact]
-		public void U2_AktualisierenAndKomplettdownloadKeepTheListWhenTheCallLogCannotBeRead()
+		public void U2_AktualisierenAddsNewCallsOnceAndKomplettdownloadRebuilds()
 		{
-			string Aus = Starten(Anlegen(), "tap menu.png", "tap Aktualisieren", "tap Aktualisieren", "tap menu.png", "tap Aktualisieren", "tap Komplettdownload");
+			var Alt = new CAnruf(9, "0228 999", "Alt", 5, 1, DateTime.Today.AddDays(-3));
+			var Neu = new CAnruf(3, "0221 777", "", 30, 2, DateTime.Today.AddHours(8));
+			string Ordner = Anlegen(Gespeichert.Append(Alt), Gespeichert.Append(Neu));
+			string Aus = Starten(Ordner, "tap menu.png", "tap Aktualisieren", "tap #2", "tap menu.png", "tap Aktualisieren", "tap Komplettdownload");
 
-			Assert.Contains("Letzte Aktualisierung:", Aus);
-			Assert.Contains("list (2 rows):", Nach(Aus, "tap Komplettdownload"));
+			Assert.Contains("list (4 rows):", Nach(Aus, "tap #2"));
+			Assert.Contains("list (3 rows):", Nach(Aus, "tap Komplettdownload"));
+			Assert.DoesNotContain("0228 999", Nach(Aus, "tap Komplettdownload"));
+			Assert.Equal(3, File.ReadAllText(Path.Combine(Ordner, "apps", Paket, "files", "Monitor", "Handy.XINI")).Split("<AI>").Length - 1);
 		}
 
 		[Fact]
@@ -86,10 +95,13 @@ namespace Tests.MFAnrufliste
 			Assert.Contains("1.0", Aus);
 		}
 
+		/// <summary>A call-log row the app cannot read (its duration is no number) makes the read fail; the trace records it.</summary>
 		[Fact]
 		public void U11_TraceIsSwitchedOnInInfoAndShownFromTheMenu()
 		{
-			string Aus = Starten(Anlegen(), "tap menu.png", "tap Info", "doubletap MFAnrufliste 1.0", "back", "tap menu.png", "tap Trace");
+			string Ordner = Anlegen();
+			File.AppendAllText(Path.Combine(Ordner, "call_log", "calls.csv"), "3;0221 777;;kurz;1;" + DateTime.Today.ToString("yyyy-MM-dd") + " 08:00\n");
+			string Aus = Starten(Ordner, "tap menu.png", "tap Info", "doubletap MFAnrufliste 1.0", "back", "tap menu.png", "tap Trace");
 
 			Assert.Contains("toast: Trace eingeschaltet", Nach(Aus, "doubletap MFAnrufliste 1.0"));
 			Assert.Contains("(PageShowTrace)", Nach(Aus, "tap Trace"));
@@ -119,15 +131,17 @@ namespace Tests.MFAnrufliste
 			Assert.Contains(";0221 777;;0;3;", File.ReadAllText(Path.Combine(Ordner, "call_log", "calls.csv")));
 		}
 
-		/// <summary>The rows come from the app's own update (it re-reads the call log, which ends at Permissions here).</summary>
+		/// <summary>The widget lists the calls under their day; a new call's refresh shows it.</summary>
 		[Fact]
 		public void H4_H5_TheWidgetShowsItsRowsAndIsRefreshedByTheApp()
 		{
 			string Aus = Starten(Anlegen(), "widget", "call 0221 777");
 
 			Assert.Contains("--- widget: Handy Anrufliste   (#0 opens the app) ---", Nach(Aus, "widget"));
-			Assert.Contains("letzter Aktualisierungsversuch: heute", Nach(Aus, "widget"));
+			Assert.Contains("*** heute ***", Nach(Aus, "widget"));
+			Assert.Contains("[ic_call_incoming] " + DateTime.Today.ToString("dd.MM.yy") + " 09:30   Meier +49301234", Nach(Aus, "widget"));
 			Assert.Contains("(the app refreshed its widget)", Nach(Aus, "call 0221 777"));
+			Assert.Contains("Unbekannt 0221 777", Nach(Aus, "call 0221 777"));
 		}
 	}
 }

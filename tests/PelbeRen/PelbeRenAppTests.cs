@@ -1,4 +1,6 @@
+using SkiaSharp;
 using Tests.Host;
+using Tests.Server;
 using Xunit;
 using static Tests.MFAnrufliste.CAnruflisteGeraet;
 
@@ -18,6 +20,30 @@ namespace Tests.PelbeRen
 			Assert.Contains("Konfiguration über das Menü / Zugangsdaten", Ausgabe);
 			Assert.Contains("label: Zugangsdaten", Nach(Ausgabe, "tap menu.png"));
 			Assert.Contains("label: Wetter", Nach(Ausgabe, "tap menu.png"));
+		}
+
+		// "Scanne Login-QR-Code": a QR code with the access data, shown to the camera, fills the
+		// Zugangsdaten wizard, whose connection test then logs in at stubs/Server.
+		[Fact]
+		public void LoginQRCodeFuelltDieZugangsdaten()
+		{
+			using var Server = new CServerLauf();
+			string Ordner = Directory.CreateTempSubdirectory().FullName, QRCode = Path.Combine(Ordner, "login.png");
+			var Punkte = new ZXing.QrCode.QRCodeWriter().encode($"MF Login\n001\nLogin: meier\nPasswort: geheim\nURL1: http://127.0.0.1:{Server.m_Port}/mf\n", ZXing.BarcodeFormat.QR_CODE, 300, 300);
+			using (var Bild = new SKBitmap(Punkte.Width, Punkte.Height))
+			{
+				for (int Y = 0; Y < Punkte.Height; Y++)
+					for (int X = 0; X < Punkte.Width; X++)
+						Bild.SetPixel(X, Y, Punkte[X, Y] ? SKColors.Black : SKColors.White);
+				File.WriteAllBytes(QRCode, Bild.Encode(SKEncodedImageFormat.Png, 100).ToArray());
+			}
+
+			string Ausgabe = CTelefonLauf.Ausfuehren(Ordner, "PelbeRen", "tap menu.png", "tap Zugangsdaten", "tap automatisch", "tap rechts.png",
+				"tap Scanne Login-QR-Code", "camera " + QRCode, "wait 3", "quit");
+
+			Assert.Contains("(camera: 1 code(s) read)", Ausgabe);
+			Assert.Contains("Verbindungstest", Nach(Ausgabe, "wait 3"));
+			Assert.Contains("erfolgreich beendet.", Nach(Ausgabe, "wait 3"));
 		}
 	}
 
@@ -44,6 +70,16 @@ namespace Tests.PelbeRen
 			string Ausgabe = Telefon("MFAnrufliste", "call 0123 456781", "wait 6");
 
 			Assert.Contains("eingehender Anruf: 0123 456781 (Muster GmbH (Frau Muster))", Ausgabe);
+		}
+
+		// A new call in the device's call log gets its customer's name from PelbeRen's provider.
+		[Fact]
+		public void NeuerAnrufZeigtDenKundennamenAusPelbeRen()
+		{
+			File.AppendAllText(Path.Combine(m_Geraet.m_GeraetOrdner, "call_log", "calls.csv"), $"100;0221 400010;;125;2;{DateTime.Today:yyyy-MM-dd} 09:30\n");
+			string Ausgabe = Telefon("MFAnrufliste");
+
+			Assert.Contains("09:30   Albrecht, Familie | 0221 400010", Ausgabe);
 		}
 
 		// PelbeRen already runs (in the background): the intent reaches it through OnNewIntent.

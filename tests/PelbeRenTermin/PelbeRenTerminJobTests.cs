@@ -1,6 +1,8 @@
+using SkiaSharp;
 using Tests.Host;
 using Tests.Server;
 using Xunit;
+using static Tests.MFAnrufliste.CAnruflisteGeraet;
 
 namespace Tests.PelbeRenTermin
 {
@@ -216,6 +218,43 @@ namespace Tests.PelbeRenTermin
 			string Doku = string.Concat(Directory.GetFiles(Path.Combine(m_Geraet.m_Server.m_Daten, "FotoDoku"), "*.xml", SearchOption.AllDirectories).Select(File.ReadAllText));
 			Assert.Contains("Riss an der Nordwand", Doku);
 			Assert.Matches("<SKB>1</SKB>(.|\\n)*<DOP>", Doku);
+		}
+
+		// FotoDoku: a photo picked from the system's gallery (menu "Galerie") arrives with its bytes,
+		// shows in the record, and is uploaded into the server's FotoDoku folder.
+		[Fact]
+		public void FotoDokuMitGewaehltemFotoWirdHochgeladen()
+		{
+			string Foto = Path.Combine(Directory.CreateTempSubdirectory().FullName, "IMG_0001.jpg");
+			using (var Bild = new SKBitmap(320, 240))
+			{
+				using (var Leinwand = new SKCanvas(Bild))
+					Leinwand.Clear(SKColors.SkyBlue);
+				File.WriteAllBytes(Foto, Bild.Encode(SKEncodedImageFormat.Jpeg, 90).ToArray());
+			}
+
+			string Ausgabe = m_Geraet.Telefon("tap Foto-Dokumentation", "tap plus.png", "wait 1", "tap Kunde", "wait 1", "tap Beispiel Bau AG", "wait 1",
+				"answer cancel", "wait 2", "tap menu.png", "tap Galerie", "answer Standardgalerie vom Betriebssystem", "answer " + Foto, "wait 1",
+				"tap speichern.png", "wait 1", "back", "wait 1", "tap menu.png", "tap Aktualisieren", "tap #2", "wait 6");
+
+			Assert.Contains("row: ImageWithFingerPaintButton", Ausgabe);
+			Assert.Contains(Directory.GetFiles(Path.Combine(m_Geraet.m_Server.m_Daten, "FotoDoku"), "*.jpg", SearchOption.AllDirectories),
+				f => File.ReadAllBytes(f).SequenceEqual(File.ReadAllBytes(Foto)));
+		}
+
+		// Wetter: without a position (standort.txt) the page says so; with one it shows the server's
+		// forecast.
+		[Fact]
+		public void WetterZeigtDieVorhersageAmStandort()
+		{
+			string Ohne = m_Geraet.Telefon("tap menu.png", "tap Wetter");
+			File.WriteAllText(Path.Combine(m_Geraet.m_GeraetOrdner, "standort.txt"), "52.52 13.40");
+			string Mit = m_Geraet.Telefon("tap menu.png", "tap Wetter");
+
+			Assert.Contains("Keine aktuelle GPS-Position", Nach(Ohne, "tap Wetter"));
+			Assert.Contains("(PageWetterPelbeRen)", Nach(Mit, "tap Wetter"));
+			Assert.Contains("Musterstadt", Nach(Mit, "tap Wetter"));
+			Assert.Contains("12 km/h W", Nach(Mit, "tap Wetter"));
 		}
 
 		// The background update as WorkManager runs it: the worker fetches a mail that came in at the
