@@ -21,6 +21,7 @@ namespace Host
   answer TEXT | #n           answer the open dialog (button text or number; text for prompts and file choices)
   touch #n X Y [X2 Y2 ...]   touch a drawn (canvas) view at pixel X,Y (a drag through more points)
   snapshot #n FILE.png       save what a drawn (canvas) view shows
+  camera FILE                show a picture file to the camera (the barcode reader on the screen)
   wait [SECONDS]             let the app work (timers, downloads), then print the screen
   work                       run the app's scheduled background work once, as WorkManager would";
 
@@ -83,6 +84,9 @@ namespace Host
 				case "touch":
 				case "snapshot":
 					Leinwand(Befehl, Rest);
+					break;
+				case "camera":
+					Kamera(Rest);
 					break;
 				case "wait":
 					double Sekunden = double.TryParse(Rest, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double S) ? S : 2;
@@ -179,6 +183,24 @@ namespace Host
 			using (FileStream F = File.Create(Teile[1]))
 				Png.SaveTo(F);
 			CKanal.Zeile($"(saved {CV.Snapshot.Width}x{CV.Snapshot.Height} to {Path.GetFullPath(Teile[1])})");
+		}
+
+		/// <summary>camera FILE: the picture is held before the camera, one frame for the barcode reader view on the screen.</summary>
+		void Kamera(string Datei)
+		{
+			var Kamera = CSeitenansicht.AktuelleSeite(m_Prozess.m_Fenster)?.GetVisualTreeDescendants().OfType<ZXing.Net.Maui.Controls.CameraBarcodeReaderView>().FirstOrDefault();
+			if (Kamera == null)
+			{
+				Melden("no camera on the screen");
+				return;
+			}
+			using SkiaSharp.SKBitmap Bild = File.Exists(Datei) ? SkiaSharp.SKBitmap.Decode(Datei) : null;
+			if (Bild == null)
+			{
+				Melden("no picture: " + Datei);
+				return;
+			}
+			CKanal.Zeile($"(camera: {Kamera.ProcessFrame(Bild).Length} code(s) read)");
 		}
 
 		void Eingeben(string Rest)

@@ -1,5 +1,6 @@
-// Phone stand-in (stubs/Host): the phone's side of MAUI Essentials (file system, app/device info, preferences, launchers).
+// Phone stand-in (stubs/Host): the phone's side of MAUI Essentials (file system, app/device info, preferences, launchers, permissions, picked files).
 using System.Reflection;
+using HarmonyLib;
 using System.Text.Json;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.ApplicationModel.Communication;
@@ -36,12 +37,52 @@ namespace Host
 			Setze(typeof(Clipboard), "SetDefault", new CClipboard(Path.Combine(GeraetOrdner, "clipboard.txt")));
 			Setze(typeof(MediaPicker), "SetDefault", new CMediaPicker());
 			Setze(typeof(Geolocation), "SetDefault", new CGeolocation(Path.Combine(GeraetOrdner, "standort.txt")));
+			CPlattformAntworten.Einsetzen();
 		}
 
 		static void Setze(Type Fassade, string Methode, object Implementierung)
 		{
 			MethodInfo M = Fassade.GetMethod(Methode, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
 			M.Invoke(null, new[] { Implementierung });
+		}
+
+		/// <summary>
+		/// What MAUI's portable build throws with no hook to plug into, patched with Harmony and answered
+		/// as Android does here: every permission is granted (as Context.CheckSelfPermission answers), and
+		/// a picked or taken file (FileResult) opens its path for reading.
+		/// </summary>
+		static class CPlattformAntworten
+		{
+			public static void Einsetzen()
+			{
+				var H = new Harmony("Host.CEssentials");
+				Type Basis = typeof(Permissions.BasePlatformPermission);
+				foreach (string Methode in new[] { "CheckStatusAsync", "RequestAsync" })
+					H.Patch(AccessTools.Method(Basis, Methode), new HarmonyMethod(typeof(CPlattformAntworten), nameof(Erlaubt)));
+				H.Patch(AccessTools.Method(Basis, "ShouldShowRationale"), new HarmonyMethod(typeof(CPlattformAntworten), nameof(KeineBegruendung)));
+				H.Patch(AccessTools.Method(Basis, "EnsureDeclared"), new HarmonyMethod(typeof(CPlattformAntworten), nameof(Deklariert)));
+				H.Patch(AccessTools.Method(typeof(FileBase), "PlatformOpenReadAsync"), new HarmonyMethod(typeof(CPlattformAntworten), nameof(DateiOeffnen)));
+			}
+
+			static bool Erlaubt(ref Task<PermissionStatus> __result)
+			{
+				__result = Task.FromResult(PermissionStatus.Granted);
+				return false;
+			}
+
+			static bool KeineBegruendung(ref bool __result)
+			{
+				__result = false;
+				return false;
+			}
+
+			static bool Deklariert() { return false; }
+
+			static bool DateiOeffnen(FileBase __instance, ref Task<Stream> __result)
+			{
+				__result = Task.FromResult<Stream>(File.OpenRead(__instance.FullPath));
+				return false;
+			}
 		}
 
 		/// <summary>The app's data and cache folders (Android: files/ and cache/ of the package).</summary>

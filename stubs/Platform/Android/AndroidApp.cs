@@ -10,7 +10,9 @@ namespace Android.App
 	/// <summary>The base class of an app's global state.</summary>
 	public class Application : ContextWrapper
 	{
-		public Application() { }
+		/// <summary>The process's application context (the Application the process started with).</summary>
+		public static Context Context { get; private set; }
+		public Application() { Context = this; }
 		public virtual void OnCreate() { }
 	}
 

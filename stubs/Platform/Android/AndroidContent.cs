@@ -25,6 +25,9 @@ namespace Android.Content
 		/// <summary>The phone grants an app's manifest permissions at install, so every check answers Granted.</summary>
 		public virtual Android.Content.PM.Permission CheckSelfPermission(string permission) => Android.Content.PM.Permission.Granted;
 		public virtual void SendBroadcast(Intent intent) => AndroidSystem.Current.SendBroadcast(this, intent);
+		/// <summary>The app's own folder on the shared storage (Android/data/PACKAGE/files[/type]), created when missing.</summary>
+		public virtual Java.IO.File GetExternalFilesDir(string type) =>
+			new Java.IO.File(Directory.CreateDirectory(System.IO.Path.Combine(AndroidSystem.Current.GetExternalStorageDir(), "Android", "data", PackageName, "files", type ?? "")).FullName);
 	}
 
 	/// <summary>Context that forwards to another one (base of Activity, Application, Service).</summary>

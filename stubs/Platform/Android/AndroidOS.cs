@@ -55,11 +55,13 @@ namespace Android.OS
 		}
 	}
 
-	/// <summary>Shared-storage folder names.</summary>
+	/// <summary>Shared-storage folder names and the public folders on it.</summary>
 	public static class Environment
 	{
 		public const string DirectoryPictures = "Pictures";
 		public const string DirectoryDocuments = "Documents";
+		public const string DirectoryDcim = "DCIM";
+		public static Java.IO.File GetExternalStoragePublicDirectory(string type) => new Java.IO.File(System.IO.Path.Combine(Android.Runtime.AndroidSystem.Current.GetExternalStorageDir(), type));
 	}
 
 	/// <summary>Lets a caller cancel an operation in progress.</summary>
