@@ -23,6 +23,7 @@ namespace Host
   snapshot #n FILE.png       save what a drawn (canvas) view shows
   camera FILE                show a picture file to the camera (the barcode reader on the screen)
   wait [SECONDS]             let the app work (timers, downloads), then print the screen
+  say TEXT                   speak TEXT into the microphone (the speech recogniser that listens hears it)
   work                       run the app's scheduled background work once, as WorkManager would";
 
 		readonly CAppProzess m_Prozess;
@@ -84,6 +85,10 @@ namespace Host
 				case "touch":
 				case "snapshot":
 					Leinwand(Befehl, Rest);
+					break;
+				case "say":
+					if (!Android.Runtime.AndroidMicrophone.Speak(Rest))
+						Melden("no speech recogniser listens");
 					break;
 				case "camera":
 					Kamera(Rest);

@@ -22,6 +22,7 @@ namespace Android.OS
 		public void PutLong(string key, long value) => m_Map[key] = value;
 		public void PutBoolean(string key, bool value) => m_Map[key] = value;
 		public void PutStringArray(string key, string[] value) => m_Map[key] = value;
+		public void PutStringArrayList(string key, IList<string> value) => m_Map[key] = value;
 
 		public string GetString(string key) => Get(key) as string;
 		public int GetInt(string key) => GetInt(key, 0);
@@ -29,6 +30,7 @@ namespace Android.OS
 		public long GetLong(string key, long defaultValue) => Get(key) switch { long l => l, int i => i, _ => defaultValue };
 		public bool GetBoolean(string key, bool defaultValue) => Get(key) is bool b ? b : defaultValue;
 		public string[] GetStringArray(string key) => Get(key) as string[];
+		public IList<string> GetStringArrayList(string key) => Get(key) as IList<string>;
 
 		public override string ToString() => "Bundle[{" + string.Join(", ", m_Map.Select(kv => kv.Key + "=" + kv.Value)) + "}]";
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the Java and AndroidX bindings the code names: Java.Lang.Class, AndroidX.Work
+// Stand-in for the Java and AndroidX bindings the code names: Java.Lang.Class and Object, AndroidX.Work
 // (WorkManager, PeriodicWorkRequest, Worker), AndroidX.AppCompat/Core base classes, and the
 // namespaces only imported by a using line (Java.Sql, Java.Util.Jar.Attributes, Android.Renderscripts.Element).
 using Android.Content;
@@ -16,6 +16,9 @@ namespace Java.Lang
 		public override int GetHashCode() => Type.GetHashCode();
 		public override string ToString() => "class " + Name;
 	}
+
+	/// <summary>The base of .NET classes that implement a Java listener interface.</summary>
+	public class Object { }
 }
 
 namespace Java.Sql

@@ -19,6 +19,7 @@ namespace PlattformSpecific.Android
 			// Photos taken or picked are kept in the app's folder on the shared storage; the gallery is the camera's folder there.
 			CPlattformSpecific.m_strDirExternalStorage = global::Android.App.Application.Context?.GetExternalFilesDir(null)?.AbsolutePath;
 			global::PlattformSpecific.GalleryAccess.CGalleryAccess.m_strGalleryDirectory = global::Android.OS.Environment.GetExternalStoragePublicDirectory(global::Android.OS.Environment.DirectoryDcim).AbsolutePath;
+			ObbeNex.SoundRecording.CSoundRecording.Init(new CSoundRecording_Android());
 			global::PlattformSpecific.NotificationImpl.CNotificator.ToastAngezeigt -= ZeigeToast;
 			global::PlattformSpecific.NotificationImpl.CNotificator.ToastAngezeigt += ZeigeToast;
 		}
