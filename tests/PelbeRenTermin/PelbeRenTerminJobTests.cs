@@ -218,6 +218,26 @@ namespace Tests.PelbeRenTermin
 			Assert.Matches("<SKB>1</SKB>(.|\\n)*<DOP>", Doku);
 		}
 
+		// FotoDoku's microphone: "als Sound-Datei" records until "Stopp" and attaches the 3GP file,
+		// which plays and ends by itself; "Sprache zu Text" adds the words spoken into the phone's
+		// microphone. Both are uploaded into the server's FotoDoku folder, the sound file unchanged.
+		[Fact]
+		public void FotoDokuMitTonaufnahmeUndSpracheWirdHochgeladen()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Foto-Dokumentation", "tap plus.png", "wait 1", "tap Kunde", "wait 1", "tap Muster GmbH", "wait 1",
+				"answer cancel", "wait 2", "tap microphone_white.png", "answer als Sound-Datei", "wait 1", "tap Stopp", "wait 1",
+				"tap ic_music.png", "wait 3", "tap microphone_white.png", "answer Sprache zu Text", "say Putz bröckelt am Sockel",
+				"tap speichern.png", "wait 1", "back", "wait 1", "tap menu.png", "tap Aktualisieren", "tap #2", "wait 6");
+
+			Assert.Contains("(PageSoundPlayback)", Ausgabe);
+			Assert.Matches("> wait 3\\r?\\n=== PelbeRen \\|  \\(CFotoDokuItemView_CreateNew\\)", Ausgabe);
+			string Ordner = Directory.GetDirectories(Path.Combine(m_Geraet.m_Server.m_Daten, "FotoDoku"))
+				.Single(o => File.ReadAllText(Path.Combine(o, "Doku.xml")).Contains("<T>Putz bröckelt am Sockel</T>"));
+			string Ton = System.Text.RegularExpressions.Regex.Match(File.ReadAllText(Path.Combine(Ordner, "Doku.xml")), "<S>(.+)</S>\\s*<ST>3gp</ST>").Groups[1].Value;
+			string Aufnahme = Directory.GetFiles(Path.Combine(m_Geraet.m_GeraetOrdner, "apps", "de.belnera.PelbeRen", "files", "Sounds"), "*.3gp").Single();
+			Assert.Equal(File.ReadAllBytes(Aufnahme), File.ReadAllBytes(Path.Combine(Ordner, Ton)));
+		}
+
 		// The background update as WorkManager runs it: the worker fetches a mail that came in at the
 		// server since (needs MainActivity.OnUpdateJobs to schedule it and the phone's "work" command).
 		[Fact]
