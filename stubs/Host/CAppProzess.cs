@@ -157,6 +157,7 @@ namespace Host
 					P.Handler = new CLeerViewHandler(m_Kontext);
 					Geaendert = true;
 				}
+			Geaendert |= CDialoge.WartendeZeigen(CSeitenansicht.AlleSeiten(m_Fenster));
 			return CSeitenansicht.Anordnen(CSeitenansicht.AktuelleSeite(m_Fenster)) || Geaendert;
 		}
 

@@ -1,4 +1,6 @@
 // Phone stand-in (stubs/Host): the phone's dialogs (DisplayAlert/ActionSheet/Prompt, pickers, file choice), answered by typed commands.
+using System.Collections;
+using System.Reflection;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.Controls.Internals;
 
@@ -54,6 +56,28 @@ namespace Host
 			m_Offen.Remove(D);
 			D.m_Antworten(Antwort);
 			return null;
+		}
+
+		static readonly FieldInfo m_Wartende = typeof(Page).GetField("_pendingActions", BindingFlags.Instance | BindingFlags.NonPublic);
+		static readonly PropertyInfo m_Erschienen = typeof(Page).GetProperty("HasAppeared", BindingFlags.Instance | BindingFlags.NonPublic);
+		static readonly MethodInfo m_Nachreichen = typeof(Page).GetMethod("FlushPendingActions", BindingFlags.Instance | BindingFlags.NonPublic);
+
+		/// <summary>
+		/// A dialog that a page asks for before it has its handler waits in the page's queue, which MAUI
+		/// empties only at the page's first NavigatedTo. On Android a page has its handler once it shows,
+		/// so the dialog comes up then: here the queue is passed on once the page has its handler and has
+		/// appeared. True when a page's queue was passed on.
+		/// </summary>
+		public static bool WartendeZeigen(IEnumerable<Page> Seiten)
+		{
+			bool Weitergegeben = false;
+			foreach (Page P in Seiten)
+				if (P.Handler != null && (bool)m_Erschienen.GetValue(P) && ((IList)m_Wartende.GetValue(P)).Count > 0)
+				{
+					m_Nachreichen.Invoke(P, new object[] { P, EventArgs.Empty });
+					Weitergegeben = true;
+				}
+			return Weitergegeben;
 		}
 
 		/// <summary>Asks the user for a file path (photo picker and the like); null when cancelled.</summary>
