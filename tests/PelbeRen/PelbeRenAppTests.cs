@@ -65,6 +65,17 @@ namespace Tests.PelbeRen
 			Assert.Contains("tap: Notiz", Ausgabe);
 		}
 
+		// A new appointment left open in PelbeRen closes as its back would (its lock goes), the note
+		// opens, and after it plus.png opens a new appointment again.
+		[Fact]
+		public void TerminnotizClosesTheOpenNewAppointmentFirst()
+		{
+			string Ausgabe = Telefon("PelbeRen", "tap Terminplaner", "tap plus.png", "start MFAnrufliste", "tap Frau Muster", "tap Terminnotiz anlegen", "back", "wait 1", "tap Terminplaner", "tap plus.png");
+
+			Assert.Contains("=== PelbeRen |  (CTerminView_CreateNewTermin)", Nach(Ausgabe, "tap Terminnotiz anlegen"));
+			Assert.Contains("=== PelbeRen |  (CTerminView_CreateNewTermin)", Nach(Ausgabe, "tap plus.png"));
+		}
+
 		[Fact]
 		public void IMailOpensNewInternalMailInPelbeRen()
 		{

@@ -1,5 +1,6 @@
 using DraneZo.Pages;
 using Microsoft.Maui.Controls;
+using ObbeNex.Pages;
 using PlattformSpecific.Base;
 
 namespace DraneZo
@@ -29,12 +30,26 @@ namespace DraneZo
 		}
 
 		/// <summary>
-		/// Start data for the running app (a new intent): the window starts again on a new start page,
-		/// which handles the data once its content is built.
+		/// Start data for the running app (a new intent): the open pages close from the top as the app's
+		/// own back closes them (CanClosePage, pop, their locks released), then the window starts again
+		/// on a new start page, which handles the data once its content is built. A page that stays open
+		/// (its changes kept) keeps the window, and its start page handles the data.
 		/// </summary>
-		public void StarteNeuMit(CStartApplicationWithData StartData)
+		public async void StarteNeuMit(CStartApplicationWithData StartData)
 		{
-			if (Windows.Count > 0)
+			if (Windows.Count == 0)
+				return;
+			INavigation Navigation = Windows[0].Page.Navigation;
+			int Vorher = 0;
+			while (Navigation.NavigationStack.Count > 1 && Navigation.NavigationStack.Count != Vorher
+				&& Navigation.NavigationStack[^1] is PageBaseWithProgress Oben)
+			{
+				Vorher = Navigation.NavigationStack.Count;
+				await Oben.OnPageSchliessen();
+			}
+			if (Navigation.NavigationStack.Count > 1)
+				StartData.BehandleStart(MainPagePelbeRen.Current!);
+			else
 				Windows[0].Page = new AppShell(StartData);
 		}
 	}
