@@ -216,13 +216,14 @@ namespace Host
 	/// with the phone's AndroidSystem, the manifest providers and then Application.OnCreate
 	/// (MauiApplication.OnCreate builds the MauiApp); the launcher intent creates the activity
 	/// (Intent set, OnCreate, OnResume); a new intent reaches the running activity's OnNewIntent;
-	/// broadcasts go to a new receiver of the action; queries to the app's own provider.
+	/// broadcasts go to a new receiver of the action; queries to the app's own provider; the app's
+	/// home-screen widgets (their providers) are placed by the phone's "widget" command.
 	/// </summary>
 	public static class CAndroidApp
 	{
 		public static CHostApp Erstellen(string Name, string Paket, Func<Android.App.Application> Application, Func<Activity> LauncherActivity,
 			Dictionary<string, Func<ContentProvider>> Provider = null, Dictionary<string, Func<BroadcastReceiver>> Receiver = null, IEnumerable<string> IntentActions = null,
-			Func<Android.Appwidget.AppWidgetProvider> Widget = null)
+			Func<Android.Appwidget.AppWidgetProvider>[] Widgets = null)
 		{
 			var App = new CHostApp { m_Name = Name, m_Paket = Paket };
 			Android.App.Application Anwendung = null;
@@ -276,9 +277,9 @@ namespace Host
 			}
 			if (IntentActions != null)
 				App.m_IntentActions.AddRange(IntentActions);
-			if (Widget != null)
+			if (Widgets != null)
 			{
-				var W = new CHostWidget(Widget, () => Anwendung);
+				var W = new CHostWidgets(Widgets, () => Anwendung);
 				App.m_Widget = W.Befehl;
 				App.m_NachZeile = W.NachZeile;
 			}

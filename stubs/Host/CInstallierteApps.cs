@@ -35,7 +35,7 @@ namespace Host
 		public List<string> m_IntentActions = new List<string>();
 		/// <summary>Authorities of the app's content providers.</summary>
 		public List<string> m_ProviderAuthorities = new List<string>();
-		/// <summary>The phone's "widget ..." command for the app's home-screen widget (null: the app has none).</summary>
+		/// <summary>The phone's "widget ..." command for the app's home-screen widgets (null: the app has none).</summary>
 		public Action<string> m_Widget;
 		/// <summary>Runs in the app process after each handled line (a widget refresh the app pushed).</summary>
 		public Action m_NachZeile;
@@ -67,13 +67,14 @@ namespace Host
 					() => new MFAnrufliste.MainApplication(IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer),
 					() => new MFAnrufliste.MainActivity(),
 					Receiver: new() { ["android.intent.action.PHONE_STATE"] = () => new MFAnrufliste.Droid.BroadCastReceivers.IncomingCallReceiver() },
-					Widget: () => new MFAnrufliste.Android.Widget.HandyAnruflistenWidget()));
+					Widgets: new Func<global::Android.Appwidget.AppWidgetProvider>[] { () => new MFAnrufliste.Android.Widget.HandyAnruflistenWidget() }));
 				Registrieren(CAndroidApp.Erstellen("PelbeRen", "de.belnera.PelbeRen",
 					() => new DraneZo.MainApplication(IntPtr.Zero, global::Android.Runtime.JniHandleOwnership.DoNotTransfer),
 					() => new DraneZo.MainActivity(),
 					Provider: new() { [PlattformSpecific.Android.IPC.CKundensucheMitTelNrBase.Authority] = () => new DraneZo.CKundensucheMitTelNr() },
 					IntentActions: new[] { PlattformSpecific.Android.IPC.CStartApplicationWithData_StarteKundeMitTelNrBase.Action, PlattformSpecific.CPlattformSpecific.m_IntentActionPelbeRen },
-					Widget: () => new DraneZo.Widget.CTerminWidget()));
+					Widgets: new Func<global::Android.Appwidget.AppWidgetProvider>[] { () => new DraneZo.Widget.CTerminWidget(), () => new DraneZo.Widget.CInterneMailWidget(),
+						() => new DraneZo.Widget.CAnruflisteBueroWidget(), () => new DraneZo.Widget.CBstPlanerWidget() }));
 			}
 			return m_Apps;
 		}

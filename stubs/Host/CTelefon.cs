@@ -21,7 +21,7 @@ namespace Host
   call NUMBER                an incoming call: a new row in the device's call log, then the phone-state
                              broadcast (ringing, the number) to the apps that listen
   widget [update]            place the apps' home-screen widgets, send them the update broadcast, show the rows
-  widget tap N               tap widget row #N (0: the widget's title), as the launcher does
+  widget tap NAME N          tap row #N of the widget titled NAME (0: its title), as the launcher does
   quit                       end every app and the phone
   help                       this text and the app commands
 everything else goes to the app in front.";
@@ -118,6 +118,11 @@ everything else goes to the app in front.";
 					}, null);
 					return true;
 				case "widget":
+					if (!System.Text.RegularExpressions.Regex.IsMatch(Rest, @"^(update)?$|^tap \S.* \d+$"))
+					{
+						Console.WriteLine("usage: widget [update | tap NAME N]");
+						return true;
+					}
 					List<CHostApp> MitWidget = CInstallierteApps.Alle().Where(a => a.m_Widget != null).ToList();
 					if (MitWidget.Count == 0)
 						Console.WriteLine("(no installed app has a widget)");

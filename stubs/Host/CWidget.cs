@@ -1,4 +1,4 @@
-// Phone stand-in (stubs/Host): the launcher's side of an app's home-screen widget, run inside the app process.
+// Phone stand-in (stubs/Host): the launcher's side of an app's home-screen widgets, run inside the app process.
 using System.Reflection;
 using Android.App;
 using Android.Appwidget;
@@ -8,40 +8,70 @@ using Android.Widget;
 namespace Host
 {
 	/// <summary>
-	/// One placed home-screen widget of an app, as the launcher handles it: "widget" places it (id 1)
-	/// and sends the update broadcast to the app's widget provider, then shows what the app published
-	/// (title, and the rows its RemoteViewsService's factory builds); "widget tap N" sends the tap of
-	/// row N (0: the title) as the launcher does (the list's pending-intent template with the row's
-	/// fill-in intent). A refresh the app pushes later (data changed) shows the new rows after that line.
+	/// The home-screen widgets of one app, as the launcher places them: "widget" places each (ids
+	/// 1, 2, ... in the order the app lists them) and shows it; "widget tap NAME N" taps row N of the
+	/// widget whose title is NAME (the title as shown, case ignored). An app without a widget of that
+	/// name stays silent, as other apps hold the widgets of theirs (the phone checks the command's form).
 	/// </summary>
-	public class CHostWidget
+	public class CHostWidgets
 	{
-		const int m_WidgetId = 1;
-		readonly Func<AppWidgetProvider> m_NeuerProvider;
-		readonly Func<Context> m_Kontext;
-		bool m_Platziert;
-		RemoteViews m_Ansicht;
-		readonly List<(int ListenId, Intent FillIn)> m_Zeilen = new List<(int, Intent)>();
+		readonly List<CHostWidget> m_Widgets = new List<CHostWidget>();
 
-		public CHostWidget(Func<AppWidgetProvider> NeuerProvider, Func<Context> Kontext)
+		public CHostWidgets(IEnumerable<Func<AppWidgetProvider>> NeueProvider, Func<Context> Kontext)
 		{
-			m_NeuerProvider = NeuerProvider;
-			m_Kontext = Kontext;
+			foreach (Func<AppWidgetProvider> NeuerProvider in NeueProvider)
+				m_Widgets.Add(new CHostWidget(m_Widgets.Count + 1, NeuerProvider, Kontext));
 		}
 
 		public void Befehl(string Rest)
 		{
 			string[] Teile = Rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (Teile.Length == 0 || Teile[0] == "update")
-				Aktualisieren();
-			else if (Teile[0] == "tap" && Teile.Length == 2 && int.TryParse(Teile[1], out int Nr))
-				Tippen(Nr);
-			else
-				CKanal.Zeile("usage: widget [update | tap N]");
+				foreach (CHostWidget W in m_Widgets)
+					W.Aktualisieren();
+			else if (Teile[0] == "tap" && Teile.Length >= 3 && int.TryParse(Teile[^1], out int Nr))
+			{
+				string Name = string.Join(" ", Teile[1..^1]);
+				m_Widgets.FirstOrDefault(w => string.Equals(w.m_Titel, Name, StringComparison.OrdinalIgnoreCase))?.Tippen(Nr);
+			}
+		}
+
+		/// <summary>After each line: a refresh pushed by the app shows the new rows.</summary>
+		public void NachZeile()
+		{
+			foreach (CHostWidget W in m_Widgets)
+				W.NachZeile();
+		}
+	}
+
+	/// <summary>
+	/// One placed home-screen widget of an app, as the launcher handles it: placing it under its id
+	/// sends the update broadcast to the app's widget provider, then shows what the app published
+	/// (title, and the rows its RemoteViewsService's factory builds); a tap on row N (0: the title)
+	/// is sent as the launcher does (the list's pending-intent template with the row's fill-in
+	/// intent). A refresh the app pushes later (data changed) shows the new rows after that line.
+	/// </summary>
+	public class CHostWidget
+	{
+		readonly int m_WidgetId;
+		readonly Func<AppWidgetProvider> m_NeuerProvider;
+		readonly Func<Context> m_Kontext;
+		bool m_Platziert;
+		RemoteViews m_Ansicht;
+		readonly List<(int ListenId, Intent FillIn)> m_Zeilen = new List<(int, Intent)>();
+
+		/// <summary>The title as last shown (the widget's name in "widget tap NAME N").</summary>
+		public string m_Titel;
+
+		public CHostWidget(int WidgetId, Func<AppWidgetProvider> NeuerProvider, Func<Context> Kontext)
+		{
+			m_WidgetId = WidgetId;
+			m_NeuerProvider = NeuerProvider;
+			m_Kontext = Kontext;
 		}
 
 		/// <summary>Places the widget when needed, sends APPWIDGET_UPDATE and shows what the app published.</summary>
-		void Aktualisieren()
+		public void Aktualisieren()
 		{
 			Context Kontext = m_Kontext();
 			AppWidgetProvider Provider = m_NeuerProvider();
@@ -88,7 +118,8 @@ namespace Host
 		{
 			m_Ansicht = V;
 			m_Zeilen.Clear();
-			CKanal.Zeile("--- widget: " + string.Join(" | ", V.m_Texts.Values) + (V.m_OnClickPendingIntents.Count > 0 ? "   (#0 opens the app)" : "") + " ---");
+			m_Titel = string.Join(" | ", V.m_Texts.Values);
+			CKanal.Zeile("--- widget: " + m_Titel + (V.m_OnClickPendingIntents.Count > 0 ? "   (#0 opens the app)" : "") + " ---");
 			foreach (var Liste in V.m_RemoteAdapters)
 			{
 				Type Dienst = Liste.Value.Component?.Class?.Type;
@@ -130,13 +161,8 @@ namespace Host
 		}
 
 		/// <summary>A tap on row N (as numbered by the last widget output), or on the title (0).</summary>
-		void Tippen(int Nr)
+		public void Tippen(int Nr)
 		{
-			if (m_Ansicht == null)
-			{
-				CKanal.Zeile("(no widget shown yet: widget)");
-				return;
-			}
 			Context Kontext = m_Kontext();
 			if (Nr == 0)
 			{

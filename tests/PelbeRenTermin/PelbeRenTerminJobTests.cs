@@ -1,4 +1,5 @@
 using Tests.Host;
+using Tests.MFAnrufliste;
 using Tests.Server;
 using Xunit;
 
@@ -136,12 +137,63 @@ namespace Tests.PelbeRenTermin
 		{
 			TerminAmServer($"<TI><TA>Abnahme Statik</TA><TT>{DateTime.Today:yyyyMMdd}120000</TT><TG>{Guid.NewGuid()}</TG><TEZ>130000</TEZ><TK>1</TK></TI>");
 
-			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "home", "widget", "widget tap 2", "wait 1");
+			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "home", "widget", "widget tap Termine 2", "wait 1");
 
 			string Widget = Ausgabe.Substring(Ausgabe.IndexOf("--- widget: Termine"));
 			Assert.Matches("#2 \\*\\*\\* heute", Widget);
 			Assert.Contains("12:00 - 13:00 (T) Abnahme Statik", Widget);
-			Assert.Contains("(CTerminView)", Ausgabe.Substring(Ausgabe.LastIndexOf("> widget tap 2")));
+			Assert.Contains("(CTerminView)", Ausgabe.Substring(Ausgabe.LastIndexOf("> widget tap Termine 2")));
+		}
+
+		// A mail that came in at the server shows first in the mail widget once "Jetzt Aktualisieren"
+		// fetched it; a tap on it opens that mail.
+		[Fact]
+		public void MailWidgetZeigtNeueMailUndOeffnetSie()
+		{
+			string Datei = Path.Combine(m_Geraet.m_Server.m_Daten, "IMail", "Mails.xml");
+			File.WriteAllText(Datei, File.ReadAllText(Datei).Replace("</Mails>",
+				$"<Mail><Guid>{Guid.NewGuid()}</Guid><Sender>Schulz</Sender><Empfaenger><N>Meier</N></Empfaenger><Nachricht>Bagger kommt Freitag</Nachricht><Timestamp>{DateTime.Now:yyyyMMddHHmmss}</Timestamp><DocListe /><SonstDatei /></Mail></Mails>"));
+
+			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "home", "widget", "widget tap interne Mail 3", "wait 1");
+
+			Assert.Matches("#3 .* von Schulz Bagger kommt Freitag", Ausgabe.Substring(Ausgabe.IndexOf("--- widget: interne Mail")));
+			Assert.Contains("(PageInterneMailContent)", CAnruflisteGeraet.Nach(Ausgabe, "widget tap interne Mail 3"));
+			Assert.Contains("Bagger kommt Freitag", CAnruflisteGeraet.Nach(Ausgabe, "widget tap interne Mail 3"));
+		}
+
+		// The office call widget lists the server's calls (Anrufliste.xml) newest first; a tap on one
+		// opens that call.
+		[Fact]
+		public void AnrufeBueroWidgetOeffnetDenAnruf()
+		{
+			string Ausgabe = m_Geraet.Telefon("home", "widget", "widget tap Anrufe Büro 6", "wait 1");
+
+			Assert.Contains("#3 12.12.26 14:15   Schmidt, Peter 015233344450", Ausgabe.Substring(Ausgabe.IndexOf("--- widget: Anrufe Büro")));
+			string Anruf = CAnruflisteGeraet.Nach(Ausgabe, "widget tap Anrufe Büro 6");
+			Assert.Contains("(PageAnruflisteContent)", Anruf);
+			Assert.Contains("label: 0123456780", Anruf);
+		}
+
+		// The site-planner widget lists the coming days under their headings; a tap on an entry opens
+		// the planner at it (its page when the day's list is read by then, else the day's list).
+		[Fact]
+		public void BstPlanerWidgetOeffnetPlanerBeimEintrag()
+		{
+			DateTime Tag = DateTime.Today.AddDays(2);
+			string Datei = Path.Combine(m_Geraet.m_Server.m_Daten, "BstPlaner", Tag.ToString("'Planer_'yyyy_MM'.xml'"));
+			string Eintrag = $"<IT><I>101</I><G>{Guid.NewGuid()}</G><D>{Tag:yyyyMMdd}</D><V>080000</V><B>120000</B><BPRA><IT><N>Meier</N><T>1</T></IT></BPRA><PN>Fenster setzen</PN></IT>";
+			File.WriteAllText(Datei, File.Exists(Datei) ? File.ReadAllText(Datei).Replace("</BPA>", Eintrag + "</BPA>") : "<BPA>" + Eintrag + "</BPA>");
+			string Widget = CAnruflisteGeraet.Nach(m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "home", "widget"), "widget");
+			Widget = Widget.Substring(Widget.IndexOf("--- widget: Baustellenplaner"));
+			string Nr = System.Text.RegularExpressions.Regex.Match(Widget, "#(\\d+) 08:00-12:00 .*\\n.*Fenster setzen").Groups[1].Value;
+
+			string Ausgabe = m_Geraet.Telefon("home", "widget", $"widget tap Baustellenplaner {Nr}", "wait 2");
+
+			Assert.Matches("\\*\\*\\*  \\w+ " + Tag.ToString("dd.MM.yyyy") + " \\*\\*\\*", Widget);
+			string Planer = Ausgabe.Substring(Ausgabe.LastIndexOf("> widget tap Baustellenplaner"));
+			Assert.Matches("\\((CBstPlanerView|PageBstPlanerContent)\\)", Planer);
+			Assert.Contains(Tag.ToString("dd.MM.yyyy"), Planer);
+			Assert.Contains("Fenster setzen", Planer);
 		}
 
 		// Delete tapped by mistake and then "Nicht löschen": the appointment stays.

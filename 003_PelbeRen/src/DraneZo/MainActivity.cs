@@ -57,6 +57,9 @@ namespace DraneZo
 				new CStartApplicationWithData_StarteKundeMitTelNr(),
 				new CStartApplicationWithData_DoActionPelbeRen(),
 				new Widget.CTerminWidgetStartApplicationWithData(),
+				new Widget.CInterneMailWidgetStartApplicationWithData(),
+				new Widget.CAnruflisteBueroWidgetStartApplicationWithData(),
+				new Widget.CBstPlanerWidgetStartApplicationWithData(),
 			};
 			foreach (CStartApplicationWithData_BaseAndroid SAWD in Moegliche)
 				if (SAWD.GehoertZu(intent))

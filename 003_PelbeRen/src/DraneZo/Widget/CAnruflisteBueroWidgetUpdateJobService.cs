@@ -1,0 +1,50 @@
+using Android.App;
+using Android.Content;
+using PlattformSpecific.Android.Widgets;
+
+namespace DraneZo.Widget
+{
+	/// <summary>
+	/// Update job of the office call-list widget; bound through BIND_JOB_SERVICE by the system job scheduler.
+	/// </summary>
+	[Service(Enabled = true, Exported = true, Permission = "android.permission.BIND_JOB_SERVICE")]
+	public class CAnruflisteBueroWidgetUpdateJobService : WidgetUpdateJobService_TextList
+	{
+		protected override int GetJobID()
+		{
+			return FenveLio.Android.CJobMain.AnruflisteBueroWidgetUpdateService_JOB_ID;
+		}
+
+		protected override Type GetOnClickActivity()
+		{
+			return typeof(MainActivity);
+		}
+
+		protected override string GetTitle()
+		{
+			return "Anrufe Büro";
+		}
+
+		protected override Type GetUpdateServiceType()
+		{
+			return typeof(CAnruflisteBueroWidgetRemoteViewsService);
+		}
+
+		protected override ComponentName GetWidgetComponentName(Context context)
+		{
+			return new ComponentName(context, Java.Lang.Class.FromType(typeof(CAnruflisteBueroWidget)));
+		}
+	}
+
+	/// <summary>
+	/// Hands out the row factory of each office call-list widget; only the system may bind it.
+	/// </summary>
+	[Service(Permission = "android.permission.BIND_REMOTEVIEWS", Exported = false)]
+	public class CAnruflisteBueroWidgetRemoteViewsService : UpdateBaseTextListeWidget_Service
+	{
+		protected override WidgetListViewProvider CreateWidgetListViewProvider(Context context, int appWidgetId)
+		{
+			return new CAnruflisteBueroWidgetListViewProvider(context, appWidgetId);
+		}
+	}
+}

@@ -1,0 +1,50 @@
+using Android.App;
+using Android.Content;
+using PlattformSpecific.Android.Widgets;
+
+namespace DraneZo.Widget
+{
+	/// <summary>
+	/// Update job of the site-planner widget; bound through BIND_JOB_SERVICE by the system job scheduler.
+	/// </summary>
+	[Service(Enabled = true, Exported = true, Permission = "android.permission.BIND_JOB_SERVICE")]
+	public class CBstPlanerWidgetUpdateJobService : WidgetUpdateJobService_TextList
+	{
+		protected override int GetJobID()
+		{
+			return FenveLio.Android.CJobMain.BstPlanerWidgetUpdateService_JOB_ID;
+		}
+
+		protected override Type GetOnClickActivity()
+		{
+			return typeof(MainActivity);
+		}
+
+		protected override string GetTitle()
+		{
+			return "Baustellenplaner";
+		}
+
+		protected override Type GetUpdateServiceType()
+		{
+			return typeof(CBstPlanerWidgetRemoteViewsService);
+		}
+
+		protected override ComponentName GetWidgetComponentName(Context context)
+		{
+			return new ComponentName(context, Java.Lang.Class.FromType(typeof(CBstPlanerWidget)));
+		}
+	}
+
+	/// <summary>
+	/// Hands out the row factory of each site-planner widget; only the system may bind it.
+	/// </summary>
+	[Service(Permission = "android.permission.BIND_REMOTEVIEWS", Exported = false)]
+	public class CBstPlanerWidgetRemoteViewsService : UpdateBaseTextListeWidget_Service
+	{
+		protected override WidgetListViewProvider CreateWidgetListViewProvider(Context context, int appWidgetId)
+		{
+			return new CBstPlanerWidgetListViewProvider(context, appWidgetId);
+		}
+	}
+}
