@@ -131,13 +131,14 @@ namespace Tests.PelbeRenTermin
 		}
 
 		// The appointment widget lists today's appointments after an update; a tap on today's header
-		// opens the planner.
+		// opens the planner (an event of the chosen device calendar has no GUID, so it shares the
+		// header's reference and opens on top once the day's list is read: back shows the planner).
 		[Fact]
 		public void TerminWidgetZeigtHeuteUndOeffnetPlaner()
 		{
 			TerminAmServer($"<TI><TA>Abnahme Statik</TA><TT>{DateTime.Today:yyyyMMdd}120000</TT><TG>{Guid.NewGuid()}</TG><TEZ>130000</TEZ><TK>1</TK></TI>");
 
-			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "home", "widget", "widget tap Termine 2", "wait 1");
+			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "home", "widget", "widget tap Termine 2", "wait 1", "back");
 
 			string Widget = Ausgabe.Substring(Ausgabe.IndexOf("--- widget: Termine"));
 			Assert.Matches("#2 \\*\\*\\* heute", Widget);
