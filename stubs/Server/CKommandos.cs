@@ -643,7 +643,8 @@ class CKommandos
 
 	/// <summary>
 	/// Time list (ZLA, this user or all) and sheet overview (SZGA, all users) computed from the
-	/// stored sheets: one item per employee, site name turned into the site ID of Zeit/Baustellen.xml.
+	/// stored sheets: one item per employee, site name turned into the site ID of Zeit/Baustellen.xml,
+	/// the sheet's gross hours Z turned into net hours beside the break P.
 	/// </summary>
 	string ZeitUebersicht(CNutzer Nutzer, CAnfrage Anfrage, string ListenName, bool Alle)
 	{
@@ -675,6 +676,9 @@ class CKommandos
 				{
 					var Item = new XElement("IT", Eintrag.Elements().Where(c =>
 						!new[] { "B", "M", "A", "IS" }.Contains(c.Name.LocalName.ToUpperInvariant())).Select(c => new XElement(c)));
+					// the sheet holds the gross hours, the list the net ones (the app adds the break P)
+					if (El(Item, "Z") != null)
+						El(Item, "Z").Value = (CDaten.LeseZahl(Wert(Item, "Z")) - CDaten.LeseZahl(Wert(Item, "P"))).ToString(System.Globalization.CultureInfo.InvariantCulture);
 					if (BstID != null)
 						Item.Add(new XElement("B", BstID));
 					if (Art != null)

@@ -154,6 +154,18 @@ namespace Tests.PelbeRenTermin
 			Assert.Contains("Baubesprechung", Ausgabe.Substring(Ausgabe.LastIndexOf("(CTerminView_JahresListe)")));
 		}
 
+		// Only the text of an appointment with a duration edited: the server keeps its end time.
+		[Fact]
+		public void TextGeaendertBehaeltEndeZeit()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Terminplaner", "tap suchen.png", "wait 1", "tap Montage Haustür", "wait 1", "tap ic_edit.png", "wait 1",
+				"tap rechts.png", "wait 1", "type #4 = Montage Haustür mit Zarge", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1", "tap rechts.png", "wait 4");
+
+			Assert.Contains("07:30 - 16:00 Meier mit Schmidt, Peter\nMontage Haustür mit Zarge", Ausgabe.Substring(Ausgabe.LastIndexOf("(CTerminView_JahresListe)")));
+			var Termin = System.Xml.Linq.XDocument.Load(Path.Combine(m_Geraet.m_Server.m_Daten, "Termine", "Termine_2026_12.xml")).Root.Elements("TI").Single(t => (string)t.Element("TA") == "Montage Haustür mit Zarge");
+			Assert.Equal("160000", (string)Termin.Element("TEZ"));
+		}
+
 		// The OS calendar pages read the device calendar through the content resolver: the chosen
 		// calendar's event shows in the appointment list and opens as an OS appointment.
 		[Fact]
@@ -182,6 +194,18 @@ namespace Tests.PelbeRenTermin
 			Assert.Contains("1 Element noch nicht synch.", Ausgabe);
 			Assert.DoesNotContain("noch nicht synch.", Ausgabe.Substring(Ausgabe.LastIndexOf("=== PelbeRen")));
 			Assert.Contains("Gerüstbau", File.ReadAllText(Path.Combine(m_Geraet.m_Server.m_Daten, "StdZettel", "meier.xml")));
+		}
+
+		// Zeitliste and Stundenzettel Gesamt show a sheet entry (07:00, 8 h with 0,5 h break) with the
+		// sheet's end: the server passes the net hours, the app adds the break.
+		[Fact]
+		public void ZeitlisteZeigtEndeDesStundenzettels()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Zeitliste", "wait 1", "back", "tap Stundenzettel Gesamt", "wait 1");
+
+			string Eintrag = "Baustelle Ringstraße | Meier | Montage | 07:00 - 15:00 7,50 h (N) Pause: 0,50 h";
+			Assert.Contains(Eintrag, Ausgabe.Substring(Ausgabe.LastIndexOf("(CZeitlisteView)")));
+			Assert.Contains(Eintrag, Ausgabe.Substring(Ausgabe.LastIndexOf("(CStdZettelGesView)")));
 		}
 			// iMail: "next" without a recipient is refused; opening the office's mail marks it read and a
 		// new mail is uploaded (XamIMailUpdateAtServer): the server records both.
@@ -216,6 +240,19 @@ namespace Tests.PelbeRenTermin
 			string Doku = string.Concat(Directory.GetFiles(Path.Combine(m_Geraet.m_Server.m_Daten, "FotoDoku"), "*.xml", SearchOption.AllDirectories).Select(File.ReadAllText));
 			Assert.Contains("Riss an der Nordwand", Doku);
 			Assert.Matches("<SKB>1</SKB>(.|\\n)*<DOP>", Doku);
+		}
+
+		// A text added after "speichern" shows in the record's list at once.
+		[Fact]
+		public void FotoDokuZeigtTextNachSpeichern()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Foto-Dokumentation", "tap plus.png", "wait 1", "tap Kunde", "wait 1", "tap Muster GmbH", "wait 1",
+				"tap Text.png", "wait 1", "type #2 = Fenster undicht", "tap ok.png", "wait 1", "tap speichern.png", "wait 1",
+				"tap Text.png", "wait 1", "type #2 = Fuge offen", "tap ok.png", "wait 1");
+
+			string Liste = Ausgabe.Substring(Ausgabe.LastIndexOf("(CFotoDokuItemView_CreateNew)"));
+			Assert.Contains("row: Fuge offen", Liste);
+			Assert.Contains("row: Fenster undicht", Liste);
 		}
 
 		// The background update as WorkManager runs it: the worker fetches a mail that came in at the

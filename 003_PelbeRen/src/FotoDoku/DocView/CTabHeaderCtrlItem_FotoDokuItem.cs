@@ -35,7 +35,7 @@ namespace PelbeRen.FotoDoku.DocView
         {
             // Read live from the record on every call, so entries added while editing are included
             // after a refresh.
-            return m_Item.m_XmlSingleItemArray.GetList();
+            return m_FotoDokuItemBaseView.m_Item.m_XmlSingleItemArray.GetList();
         }
 
         protected override string GetTextEmptyList()
