@@ -15,6 +15,8 @@ namespace Host
 		readonly BlockingCollection<Action> m_Warteschlange = new BlockingCollection<Action>();
 		readonly Thread m_Thread;
 		int m_Laufend;
+		/// <summary>When EinenAusfuehren last took an item from the queue.</summary>
+		DateTime m_Genommen;
 
 		/// <summary>HTTP requests in flight (System.Net.Http's active-requests counter): while one runs, the app is not quiet.</summary>
 		static long m_HttpLaufend;
@@ -64,6 +66,7 @@ namespace Host
 		{
 			if (!m_Warteschlange.TryTake(out Action Aktion, Warten))
 				return false;
+			m_Genommen = DateTime.UtcNow;
 			Interlocked.Increment(ref m_Laufend);
 			try
 			{
@@ -83,13 +86,21 @@ namespace Host
 		/// <summary>
 		/// Pumps until the queue has stayed empty for Ruhe and no HTTP request is in flight (other
 		/// background work may still post later), or Max has passed. Nach runs after each quiet spell and may queue more.
+		/// Three items in a row that each came only after most of a quiet spell are a loop that wakes
+		/// about every Ruhe and is idle in between (a wizard step's watchdog refreshes its label every
+		/// 250 ms for as long as the step lives): that counts as quiet too, once the last one has run.
 		/// </summary>
 		public void BisRuhig(TimeSpan Ruhe, TimeSpan Max, Func<bool> Nach = null)
 		{
 			DateTime Ende = DateTime.UtcNow + Max;
+			int Spaete = 0;
 			while (DateTime.UtcNow < Ende)
 			{
-				if (EinenAusfuehren(Ruhe) || Interlocked.Read(ref m_HttpLaufend) > 0)
+				DateTime Beginn = DateTime.UtcNow;
+				bool Lief = EinenAusfuehren(Ruhe);
+				if (Lief)
+					Spaete = m_Genommen - Beginn >= Ruhe * 0.8 ? Spaete + 1 : 0;
+				if ((Lief && Spaete < 3) || Interlocked.Read(ref m_HttpLaufend) > 0)
 					continue;
 				if (Nach != null && Nach())
 					continue;
