@@ -40,6 +40,10 @@ namespace Host
 		/// <summary>Entry of the child process: "--app NAME --geraet FOLDER".</summary>
 		public static int Main(string AppName, string GeraetOrdner)
 		{
+			// The phone's locale, as on the devices the apps are made for: de-DE on this thread and every later one.
+			var Kultur = new System.Globalization.CultureInfo("de-DE");
+			System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = Kultur;
+			System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.CurrentUICulture = Kultur;
 			CHostApp App = CInstallierteApps.Finde(AppName);
 			if (App == null)
 			{
