@@ -361,7 +361,7 @@ namespace Tests.PelbeRenTermin
 		public void FotoDokuZeigtTextNachSpeichern()
 		{
 			string Ausgabe = m_Geraet.Telefon("tap Foto-Dokumentation", "tap plus.png", "wait 1", "tap Kunde", "wait 1", "tap Muster GmbH", "wait 1",
-				"tap Text.png", "wait 1", "type #2 = Fenster undicht", "tap ok.png", "wait 1", "tap speichern.png", "wait 1",
+				"answer cancel", "wait 2", "tap Text.png", "wait 1", "type #2 = Fenster undicht", "tap ok.png", "wait 1", "tap speichern.png", "wait 1",
 				"tap Text.png", "wait 1", "type #2 = Fuge offen", "tap ok.png", "wait 1");
 
 			string Liste = Ausgabe.Substring(Ausgabe.LastIndexOf("(CFotoDokuItemView_CreateNew)"));
