@@ -148,8 +148,8 @@ namespace Tests.PelbeRenTermin
 			Assert.Contains("(CTerminView)", Ausgabe.Substring(Ausgabe.LastIndexOf("> widget tap Termine 2")));
 		}
 
-		// A mail that came in at the server shows first in the mail widget once "Jetzt Aktualisieren"
-		// fetched it; a tap on it opens that mail.
+		// A mail that came in at the server shows first in the placed mail widget once "Jetzt
+		// Aktualisieren" fetched it (the app refreshes its widgets); a tap on it opens that mail.
 		[Fact]
 		public void MailWidgetZeigtNeueMailUndOeffnetSie()
 		{
@@ -157,9 +157,9 @@ namespace Tests.PelbeRenTermin
 			File.WriteAllText(Datei, File.ReadAllText(Datei).Replace("</Mails>",
 				$"<Mail><Guid>{Guid.NewGuid()}</Guid><Sender>Schulz</Sender><Empfaenger><N>Meier</N></Empfaenger><Nachricht>Bagger kommt Freitag</Nachricht><Timestamp>{DateTime.Now:yyyyMMddHHmmss}</Timestamp><DocListe /><SonstDatei /></Mail></Mails>"));
 
-			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "home", "widget", "widget tap interne Mail 3", "wait 1");
+			string Ausgabe = m_Geraet.Telefon("home", "widget", "start PelbeRen", "tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "home", "widget tap interne Mail 3", "wait 1");
 
-			Assert.Matches("#3 .* von Schulz Bagger kommt Freitag", Ausgabe.Substring(Ausgabe.IndexOf("--- widget: interne Mail")));
+			Assert.Matches("#3 .* von Schulz Bagger kommt Freitag", Ausgabe.Substring(Ausgabe.LastIndexOf("--- widget: interne Mail")));
 			Assert.Contains("(PageInterneMailContent)", CAnruflisteGeraet.Nach(Ausgabe, "widget tap interne Mail 3"));
 			Assert.Contains("Bagger kommt Freitag", CAnruflisteGeraet.Nach(Ausgabe, "widget tap interne Mail 3"));
 		}

@@ -94,6 +94,20 @@ namespace DraneZo
 			}
 		}
 
+		/// <summary>
+		/// After a data update the placed home-screen widgets show the new data (their update jobs).
+		/// </summary>
+		public override void UpdateWidgets(ObbeNex.Base.IDatenaktualisierungBase Datenaktualisierung)
+		{
+			Context ctx = CGlobalContextVerwaltung_Android.GetLastContext();
+			if (ctx == null)
+				return;
+			new Widget.CTerminWidget().UpdateAllWidgets(ctx);
+			new Widget.CInterneMailWidget().UpdateAllWidgets(ctx);
+			new Widget.CAnruflisteBueroWidget().UpdateAllWidgets(ctx);
+			new Widget.CBstPlanerWidget().UpdateAllWidgets(ctx);
+		}
+
 		public bool HasAnrufmonitorHandy()
 		{
 			return true;
