@@ -264,7 +264,16 @@ namespace Host
 				return F == null ? new List<FileResult>() : new List<FileResult> { F };
 			}
 			public Task<FileResult> PickPhotoAsync(MediaPickerOptions options = null) { return Frage(options?.Title ?? "pick photo"); }
-			public Task<FileResult> CapturePhotoAsync(MediaPickerOptions options = null) { return Frage(options?.Title ?? "take photo"); }
+			/// <summary>The camera writes each photo to a new file in the app's cache, as Android's capture does.</summary>
+			public async Task<FileResult> CapturePhotoAsync(MediaPickerOptions options = null)
+			{
+				FileResult F = await Frage(options?.Title ?? "take photo");
+				if (F == null)
+					return null;
+				string Foto = Path.Combine(FileSystem.CacheDirectory, Guid.NewGuid().ToString("N") + Path.GetExtension(F.FullPath));
+				File.Copy(F.FullPath, Foto);
+				return new FileResult(Foto);
+			}
 			public Task<FileResult> PickVideoAsync(MediaPickerOptions options = null) { return Frage(options?.Title ?? "pick video"); }
 			public Task<FileResult> CaptureVideoAsync(MediaPickerOptions options = null) { return Frage(options?.Title ?? "take video"); }
 			public Task<List<FileResult>> PickPhotosAsync(MediaPickerOptions options = null) { return FrageListe(options?.Title ?? "pick photos"); }

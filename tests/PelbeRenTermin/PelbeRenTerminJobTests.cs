@@ -321,6 +321,31 @@ namespace Tests.PelbeRenTermin
 				f => File.ReadAllBytes(f).SequenceEqual(File.ReadAllBytes(Foto)));
 		}
 
+		// FotoDoku's photo series: each photo taken keeps its own file, so two photos of one series are
+		// uploaded as two different pictures.
+		[Fact]
+		public void FotoDokuSerieLaedtJedesFotoHoch()
+		{
+			string[] Fotos = new[] { SKColors.Red, SKColors.Blue }.Select(Farbe =>
+			{
+				string Datei = Path.Combine(Directory.CreateTempSubdirectory().FullName, "foto.png");
+				using var Bild = new SKBitmap(8, 8);
+				Bild.Erase(Farbe);
+				File.WriteAllBytes(Datei, Bild.Encode(SKEncodedImageFormat.Png, 100).ToArray());
+				return Datei;
+			}).ToArray();
+
+			m_Geraet.Telefon("tap Foto-Dokumentation", "tap plus.png", "wait 1", "tap Kunde", "wait 1", "tap Schmidt, Peter", "wait 1",
+				"answer " + Fotos[0], "wait 1", "answer " + Fotos[1], "wait 1", "answer cancel", "wait 2",
+				"tap speichern.png", "wait 1", "back", "wait 1", "tap menu.png", "tap Aktualisieren", "tap #2", "wait 6");
+
+			string Ordner = Directory.GetDirectories(Path.Combine(m_Geraet.m_Server.m_Daten, "FotoDoku"))
+				.Single(o => File.ReadAllText(Path.Combine(o, "Ziel.xml")).Contains("Schmidt, Peter"));
+			string[] Hochgeladen = Directory.GetFiles(Ordner, "*.jpg");
+			Assert.Equal(2, Hochgeladen.Length);
+			Assert.NotEqual(File.ReadAllBytes(Hochgeladen[0]), File.ReadAllBytes(Hochgeladen[1]));
+		}
+
 		// Wetter: without a position (standort.txt) the page says so; with one it shows the server's
 		// forecast.
 		[Fact]

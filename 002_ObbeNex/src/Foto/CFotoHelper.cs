@@ -40,12 +40,12 @@ namespace ObbeNex.Foto
 		}
 		/// <summary>
 		/// With options the name is Name plus the source extension, e.g. Name "Foto1" and
-		/// "/x/IMG_7.heic" give "Foto1.heic". Without options the picker's own file name gets the
-		/// prefix "Img_".
+		/// "/x/IMG_7.heic" give "Foto1.heic". Without options or Name the picker's own file name gets
+		/// the prefix "Img_", so the photos of a series keep their own files.
 		/// </summary>
 		private static string GetFilename(FileResult file, MFMediaPickerOptions Param)
 		{
-            if (Param != null)
+            if (Param != null && !string.IsNullOrEmpty(Param.Name))
             {
 				return Param.Name + CFileHelper.GetExtension(file.FullPath);
 			}
