@@ -53,8 +53,11 @@ namespace Host
 		/// </summary>
 		static class CPlattformAntworten
 		{
+			/// <summary>Once a process: Essentials plugged in again (tests in one process) keep the patches.</summary>
 			public static void Einsetzen()
 			{
+				if (Harmony.HasAnyPatches("Host.CEssentials"))
+					return;
 				var H = new Harmony("Host.CEssentials");
 				Type Basis = typeof(Permissions.BasePlatformPermission);
 				foreach (string Methode in new[] { "CheckStatusAsync", "RequestAsync" })
