@@ -41,7 +41,7 @@ namespace Host
 			string Befehl = Teile[0].ToLowerInvariant();
 			string Rest = Teile.Length > 1 ? Teile[1] : "";
 
-			if (m_Prozess.m_Fenster == null)
+			if (m_Prozess.m_Fenster == null && Befehl != "work")
 			{
 				CKanal.Zeile($"({m_Prozess.m_App.m_Name} has no open activity; use: start {m_Prozess.m_App.m_Name})");
 				return;

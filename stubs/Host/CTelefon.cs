@@ -22,6 +22,7 @@ namespace Host
                              broadcast (ringing, the number) to the apps that listen
   widget [update]            place the apps' home-screen widgets, send them the update broadcast, show the rows
   widget tap NAME N          tap row #N of the widget titled NAME (0: its title), as the launcher does
+  work APP                   run the scheduled background work of APP in its process (also in the background)
   quit                       end every app and the phone
   help                       this text and the app commands
 everything else goes to the app in front.";
@@ -116,6 +117,13 @@ everything else goes to the app in front.";
 						Action = "android.intent.action.PHONE_STATE",
 						Extras = { ["state"] = "RINGING", ["incoming_number"] = Rest }
 					}, null);
+					return true;
+				case "work" when Rest.Length > 0:
+					CHostApp Arbeit = CInstallierteApps.Finde(Rest);
+					if (Arbeit == null || !m_Laufend.TryGetValue(Arbeit, out CKind Laeuft))
+						Console.WriteLine("not running: " + Rest);
+					else
+						Senden(Laeuft, "work");
 					return true;
 				case "widget":
 					if (!System.Text.RegularExpressions.Regex.IsMatch(Rest, @"^(update)?$|^tap \S.* \d+$"))

@@ -85,7 +85,9 @@ namespace Host
 
 		/// <summary>
 		/// Pumps until the queue has stayed empty for Ruhe and no HTTP request is in flight (other
-		/// background work may still post later), or Max has passed. Nach runs after each quiet spell and may queue more.
+		/// background work may still post later), or Max has passed. Nach runs after each quiet spell of
+		/// the queue, also while a request is in flight (a page's dialog shows during a background
+		/// update), and may queue more.
 		/// Three items in a row that each came only after most of a quiet spell are a loop that wakes
 		/// about every Ruhe and is idle in between (a wizard step's watchdog refreshes its label every
 		/// 250 ms for as long as the step lives): that counts as quiet too, once the last one has run.
@@ -100,9 +102,9 @@ namespace Host
 				bool Lief = EinenAusfuehren(Ruhe);
 				if (Lief)
 					Spaete = m_Genommen - Beginn >= Ruhe * 0.8 ? Spaete + 1 : 0;
-				if ((Lief && Spaete < 3) || Interlocked.Read(ref m_HttpLaufend) > 0)
+				if (Lief && Spaete < 3)
 					continue;
-				if (Nach != null && Nach())
+				if ((Nach != null && Nach()) || Interlocked.Read(ref m_HttpLaufend) > 0)
 					continue;
 				return;
 			}

@@ -10,17 +10,20 @@ namespace Tests.PelbeRenTermin
 	/// <summary>
 	/// A phone with the PelbeRen app set up as the README says (Zugangsdaten for stubs/Server on a copy
 	/// of its data folder, "Jetzt aktualisieren"), and a device calendar (calendar/calendars.csv,
-	/// events.csv) with one event today. m_Server.m_Daten is the server's data folder.
+	/// events.csv) with one event today. m_Server.m_Daten is the server's data folder; the app reaches
+	/// the server through m_Relais.
 	/// </summary>
 	public sealed class CTerminGeraet : IDisposable
 	{
 		public readonly string m_GeraetOrdner = Directory.CreateTempSubdirectory("pelberentermin").FullName;
 		internal readonly CServerLauf m_Server = new CServerLauf();
+		internal readonly CServerRelais m_Relais;
 		/// <summary>A day of this month (not today) with a company holiday, a site-planner entry and an absence in the server's data.</summary>
 		public readonly DateTime m_Tag = new DateTime(DateTime.Today.Year, DateTime.Today.Month, DateTime.Today.Day == 15 ? 16 : 15);
 
 		public CTerminGeraet()
 		{
+			m_Relais = new CServerRelais(m_Server.m_Port);
 			string Monat = m_Tag.ToString("yyyy_MM"), Datum = m_Tag.ToString("yyyyMMdd");
 			File.WriteAllText(Path.Combine(m_Server.m_Daten, "Feiertage.xml"), $"<FA><FI><D>{m_Tag.Day}</D><M>{m_Tag.Month}</M><B>Betriebsausflug</B><T>0</T></FI></FA>");
 			File.WriteAllText(Path.Combine(m_Server.m_Daten, "BstPlaner", $"Planer_{Monat}.xml"),
@@ -34,7 +37,7 @@ namespace Tests.PelbeRenTermin
 			string Einrichtung = CTelefonLauf.Ausfuehren(m_GeraetOrdner, "PelbeRen",
 				"tap menu.png", "tap Zugangsdaten", "tap automatisch", "tap rechts.png",
 				"type Login = meier", "type Passwort = geheim", "tap rechts.png",
-				$"type URL Hauptverbindung = http://127.0.0.1:{m_Server.m_Port}/mf", "tap rechts.png", "wait 2", "tap rechts.png",
+				$"type URL Hauptverbindung = http://127.0.0.1:{m_Relais.m_Port}/mf", "tap rechts.png", "wait 2", "tap rechts.png",
 				"tap Jetzt aktualisieren", "wait 10", "quit");
 			Assert.Contains("planer.png | Terminplaner", Einrichtung);
 		}
@@ -46,6 +49,7 @@ namespace Tests.PelbeRenTermin
 
 		public void Dispose()
 		{
+			m_Relais.Dispose();
 			m_Server.Dispose();
 			Directory.Delete(m_GeraetOrdner, true);
 		}
@@ -407,6 +411,49 @@ namespace Tests.PelbeRenTermin
 
 			Assert.Contains("(work PelbeRenDatenaktualisierung: Success)", Ausgabe);
 			Assert.Contains("Material ist da", Ausgabe.Substring(Ausgabe.LastIndexOf("(CInterneMailView)")));
+		}
+
+		// A new mail left open on the home screen lets go of the mail lock: the background update
+		// ("work PelbeRen", as WorkManager runs it) fetches the mail that came in meanwhile, and back in
+		// the app the page still holds its text and sends it.
+		[Fact]
+		public void OffeneNeueMailLaesstHintergrundAktualisierungLaufen()
+		{
+			string Datei = Path.Combine(m_Geraet.m_Server.m_Daten, "IMail", "Mails.xml");
+			File.WriteAllText(Datei, File.ReadAllText(Datei).Replace("</Mails>",
+				$"<Mail><Guid>{Guid.NewGuid()}</Guid><Sender>Schulz</Sender><Empfaenger><N>Meier</N></Empfaenger><Nachricht>Kran kommt Montag</Nachricht><Timestamp>{DateTime.Now:yyyyMMddHHmmss}</Timestamp><DocListe /><SonstDatei /></Mail></Mails>"));
+
+			string Ausgabe = m_Geraet.Telefon("tap interne Mail", "tap plus.png", "wait 1", "tap Schulz", "tap rechts.png", "wait 1",
+				"type #4 = Gerüst ist abgebaut", "home", "work PelbeRen", "start PelbeRen", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1", "tap rechts.png", "wait 4");
+
+			Assert.Contains("[PelbeRen]    notification: MF interne Mail - neue iMails eingetroffen", Nach(Ausgabe, "work PelbeRen"));
+			Assert.Contains("editor: [] = \"Gerüst ist abgebaut\"", Nach(Ausgabe, "start PelbeRen"));
+			Assert.Contains("Kran kommt Montag", Ausgabe.Substring(Ausgabe.LastIndexOf("(CInterneMailView)")));
+			Assert.Contains("Gerüst ist abgebaut", File.ReadAllText(Datei));
+		}
+
+		// The mail update still runs (the server has not answered its XamIMailGetNew yet) when the user
+		// comes back: the new mail page cannot take its lock back, says so and goes to the start page,
+		// and the update keeps the lock (a new mail is refused while it runs).
+		[Fact]
+		public void NeueMailGehtZurStartseiteWennDieAktualisierungSperrt()
+		{
+			m_Geraet.m_Relais.m_Anhalten = "cmd=XamIMailGetNew";
+			string Ausgabe;
+			try
+			{
+				Ausgabe = m_Geraet.Telefon("tap interne Mail", "tap plus.png", "wait 1", "home", "work PelbeRen", "start PelbeRen", "tap interne Mail", "tap plus.png");
+			}
+			finally
+			{
+				m_Geraet.m_Relais.m_Anhalten = null;
+			}
+
+			Assert.Contains("(work PelbeRenDatenaktualisierung: running)", Ausgabe);
+			Assert.Contains("toast: Seite kann nicht reaktiviert werden da mittlerweile blockiert.", Nach(Ausgabe, "start PelbeRen"));
+			Assert.Contains("(MainPagePelbeRen)", Nach(Ausgabe, "start PelbeRen"));
+			Assert.DoesNotContain("(CInterneMailView_CreateNew)", Nach(Ausgabe, "tap plus.png"));
+			Assert.Contains("interne Mail gesperrt da gerade geöffnet", Nach(Ausgabe, "tap plus.png"));
 		}
 	}
 }

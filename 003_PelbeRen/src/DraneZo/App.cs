@@ -30,6 +30,37 @@ namespace DraneZo
 		}
 
 		/// <summary>
+		/// The window stopped: its open pages release their document locks, so that the background
+		/// update of their module can run meanwhile.
+		/// </summary>
+		protected override void OnSleep()
+		{
+			base.OnSleep();
+			foreach (PageBaseWithProgress Seite in OffeneSeiten())
+				Seite.OnSleep();
+		}
+
+		/// <summary>
+		/// The window resumed: its open pages take their locks back (a page whose lock another holder
+		/// took meanwhile shows its toast and goes back to the start page).
+		/// </summary>
+		protected override void OnResume()
+		{
+			base.OnResume();
+			foreach (PageBaseWithProgress Seite in OffeneSeiten())
+				Seite.OnResume();
+		}
+
+		/// <summary>The pages on the window's navigation stack, modal ones included.</summary>
+		List<PageBaseWithProgress> OffeneSeiten()
+		{
+			if (Windows.Count == 0)
+				return new List<PageBaseWithProgress>();
+			INavigation Navigation = Windows[0].Page.Navigation;
+			return Navigation.NavigationStack.Concat(Navigation.ModalStack).OfType<PageBaseWithProgress>().ToList();
+		}
+
+		/// <summary>
 		/// Start data for the running app (a new intent): the open pages close from the top as the app's
 		/// own back closes them (CanClosePage, pop, their locks released), then the window starts again
 		/// on a new start page, which handles the data once its content is built. A page that stays open
