@@ -152,14 +152,21 @@ namespace Tests.PelbeRenTermin
 			Assert.Contains("(CTerminView)", Ausgabe.Substring(Ausgabe.LastIndexOf("> widget tap Termine 2")));
 		}
 
+		// Adds a mail from Schulz to Meier, sent now, to the server's internal mails; returns their file.
+		string MailAmServer(string Nachricht)
+		{
+			string Datei = Path.Combine(m_Geraet.m_Server.m_Daten, "IMail", "Mails.xml");
+			File.WriteAllText(Datei, File.ReadAllText(Datei).Replace("</Mails>",
+				$"<Mail><Guid>{Guid.NewGuid()}</Guid><Sender>Schulz</Sender><Empfaenger><N>Meier</N></Empfaenger><Nachricht>{Nachricht}</Nachricht><Timestamp>{DateTime.Now:yyyyMMddHHmmss}</Timestamp><DocListe /><SonstDatei /></Mail></Mails>"));
+			return Datei;
+		}
+
 		// A mail that came in at the server shows first in the placed mail widget once "Jetzt
 		// Aktualisieren" fetched it (the app refreshes its widgets); a tap on it opens that mail.
 		[Fact]
 		public void MailWidgetZeigtNeueMailUndOeffnetSie()
 		{
-			string Datei = Path.Combine(m_Geraet.m_Server.m_Daten, "IMail", "Mails.xml");
-			File.WriteAllText(Datei, File.ReadAllText(Datei).Replace("</Mails>",
-				$"<Mail><Guid>{Guid.NewGuid()}</Guid><Sender>Schulz</Sender><Empfaenger><N>Meier</N></Empfaenger><Nachricht>Bagger kommt Freitag</Nachricht><Timestamp>{DateTime.Now:yyyyMMddHHmmss}</Timestamp><DocListe /><SonstDatei /></Mail></Mails>"));
+			MailAmServer("Bagger kommt Freitag");
 
 			string Ausgabe = m_Geraet.Telefon("home", "widget", "start PelbeRen", "tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "home", "widget tap interne Mail 3", "wait 1");
 
@@ -403,9 +410,7 @@ namespace Tests.PelbeRenTermin
 		[Fact]
 		public void HintergrundAktualisierungHoltNeueMail()
 		{
-			string Datei = Path.Combine(m_Geraet.m_Server.m_Daten, "IMail", "Mails.xml");
-			File.WriteAllText(Datei, File.ReadAllText(Datei).Replace("</Mails>",
-				$"<Mail><Guid>{Guid.NewGuid()}</Guid><Sender>Schulz</Sender><Empfaenger><N>Meier</N></Empfaenger><Nachricht>Material ist da</Nachricht><Timestamp>{DateTime.Now:yyyyMMddHHmmss}</Timestamp><DocListe /><SonstDatei /></Mail></Mails>"));
+			MailAmServer("Material ist da");
 
 			string Ausgabe = m_Geraet.Telefon("work", "tap interne Mail", "wait 1");
 
@@ -419,9 +424,7 @@ namespace Tests.PelbeRenTermin
 		[Fact]
 		public void OffeneNeueMailLaesstHintergrundAktualisierungLaufen()
 		{
-			string Datei = Path.Combine(m_Geraet.m_Server.m_Daten, "IMail", "Mails.xml");
-			File.WriteAllText(Datei, File.ReadAllText(Datei).Replace("</Mails>",
-				$"<Mail><Guid>{Guid.NewGuid()}</Guid><Sender>Schulz</Sender><Empfaenger><N>Meier</N></Empfaenger><Nachricht>Kran kommt Montag</Nachricht><Timestamp>{DateTime.Now:yyyyMMddHHmmss}</Timestamp><DocListe /><SonstDatei /></Mail></Mails>"));
+			string Datei = MailAmServer("Kran kommt Montag");
 
 			string Ausgabe = m_Geraet.Telefon("tap interne Mail", "tap plus.png", "wait 1", "tap Schulz", "tap rechts.png", "wait 1",
 				"type #4 = Gerüst ist abgebaut", "home", "work PelbeRen", "start PelbeRen", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1", "tap rechts.png", "wait 4");

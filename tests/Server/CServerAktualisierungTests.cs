@@ -49,10 +49,7 @@ namespace Tests.Server
 				// as a fresh copy: the document lists only show files of the last 90 days
 				File.SetLastWriteTime(Ziel, DateTime.Now);
 			}
-			var Frei = new TcpListener(IPAddress.Loopback, 0);
-			Frei.Start();
-			m_Port = ((IPEndPoint)Frei.LocalEndpoint).Port;
-			Frei.Stop();
+			m_Port = FreierPort();
 
 			var Start = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true, UseShellExecute = false };
 			foreach (string Arg in new[] { "run", "--project", Path.Combine(Repo, "stubs", "Server"), "--", m_Daten, m_Port.ToString() })
@@ -66,6 +63,16 @@ namespace Tests.Server
 				throw new InvalidOperationException("stubs/Server did not start");
 			// keeps reading so that the server never waits on a full output pipe
 			Task.Run(() => m_Prozess.StandardOutput.ReadToEnd());
+		}
+
+		/// <summary>A loopback port that no one listens on.</summary>
+		public static int FreierPort()
+		{
+			var Frei = new TcpListener(IPAddress.Loopback, 0);
+			Frei.Start();
+			int Port = ((IPEndPoint)Frei.LocalEndpoint).Port;
+			Frei.Stop();
+			return Port;
 		}
 
 		public void Dispose()

@@ -1,5 +1,4 @@
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
 
 namespace Tests.Server
@@ -20,10 +19,7 @@ namespace Tests.Server
 		public CServerRelais(int ServerPort)
 		{
 			m_Ziel = "http://127.0.0.1:" + ServerPort;
-			var Frei = new TcpListener(IPAddress.Loopback, 0);
-			Frei.Start();
-			m_Port = ((IPEndPoint)Frei.LocalEndpoint).Port;
-			Frei.Stop();
+			m_Port = CServerLauf.FreierPort();
 			m_Listener.Prefixes.Add($"http://127.0.0.1:{m_Port}/");
 			m_Listener.Start();
 			Task.Run(async () =>
