@@ -197,9 +197,9 @@ namespace ObbeNex.Base
 				// Zum nächsten MainThread-Event warten, bist der Focus auch sicher gesetzt ist
 				Microsoft.Maui.Controls.Device.StartTimer(TimeSpan.FromMilliseconds(250), () =>
 				{
-					// Placing the cursor at the end and selecting the text means typing replaces
+					// Placing the cursor at the start and selecting the text means typing replaces
 					// the old value.
-					Result.CursorPosition = Result.Text.Length;
+					Result.CursorPosition = 0;
 					Result.SelectionLength = Result.Text.Length;
 					return false;
 				});
