@@ -407,7 +407,7 @@ namespace ObbeNex.Base
 
         public static double strtodGlobal(string Val, out bool Fehler)
         {
-            return (Fehler = GetValueFromString(Val, out var v)) ? v : 0;
+            return (Fehler = !GetValueFromString(Val, out var v)) ? 0 : v;
         }
 
         public static double strtodGlobal(string Val)
@@ -645,9 +645,10 @@ namespace ObbeNex.Base
         public static string FormatLocale_OhneNullenAmEnde(double Value, int AnzahlNachkommastellen, bool TausenderGruppierung = true)
         {
             var W = FormatLocale(Value, AnzahlNachkommastellen, TausenderGruppierung);
-            if (W.IndexOfAny(new char[] { '.', ',' }) >= 0)
+            var Dezimaltrenner = GetNumberFormatInfo(AnzahlNachkommastellen, TausenderGruppierung).NumberDecimalSeparator;
+            if (W.Contains(Dezimaltrenner))
             {
-                return W.TrimEnd('0').TrimEnd('.', ',');
+                return W.TrimEnd('0').TrimEnd(Dezimaltrenner.ToCharArray());
             }
             return W;
         }
@@ -712,8 +713,8 @@ namespace ObbeNex.Base
         {
             // "\r\n" must be replaced first. Otherwise the later "\r" and "\n" replacements would
             // turn one Windows line break into two NL.
-            Text.Replace("\r\n", NL);
-            Text.Replace("\r", NL);
+            Text.Replace("\r\n", "\n");
+            Text.Replace("\r", "\n");
             Text.Replace("\n", NL);
         }
 
