@@ -14,6 +14,7 @@ public abstract class CDialogDecimalInputDirect : CDialogBaseCtrl
 	public string											m_OldValue;
 	protected CTastaturGridCtrl								m_TastaturGrid;
 	protected bool											m_bSupportVorzeichen;
+	private bool											m_bControlsAdded;
 
 	protected abstract int									AnzahlNachkommastellen();
 
@@ -50,6 +51,9 @@ public abstract class CDialogDecimalInputDirect : CDialogBaseCtrl
 	public override void OnShow()
 	{
 		m_TastaturGrid.UpdateLabelText();
+		if(m_bControlsAdded)
+			return;
+		m_bControlsAdded										= true;
 		// The previous value line appears only when m_OldValue is non-empty.
 		if(!string.IsNullOrEmpty(m_OldValue))
 		{
