@@ -138,7 +138,12 @@ namespace ObbeNex.Base
             GeprueftesDirectory.Append(SubDir);
             GeprueftesDirectory.Append(File.Name);
 
-            if (MFFSFileSystem.GetFile(GeprueftesDirectory.ToString()).Exists)
+            string FilePfad = File.Directory.FullName;
+            CPathHelper.AnhaengenDirEnde(ref FilePfad);
+            FilePfad += File.Name;
+
+            if (MFFSFileSystem.GetFile(GeprueftesDirectory.ToString()).Exists
+                && string.Equals(GeprueftesDirectory.ToString(), FilePfad, StringComparison.Ordinal))
             {
                 return SubDir + File.Name;
             }
