@@ -44,17 +44,21 @@ namespace ObbeNex.Base
 
         private static string CreateFileFromImageResource(string strResIcon)
         {
-            // Files are written under AppData/TempImgIcons named after the resource, so each call
-            // overwrites the previous copy.
-            MFFSFile File = MFFSFileSystem.Current.AppData.CreateSubdirectory("TempImgIcons").CreateFile(strResIcon);
-
             CTypeHelper C = new CTypeHelper();
             Assembly assembly = IntrospectionExtensions.GetTypeInfo(C.GetType()).Assembly;
             string[] tst3 = assembly.GetManifestResourceNames();
 
             // The manifest name is the assembly's Images folder plus the file name; a missing
-            // resource makes stream null.
+            // resource yields no file.
             string strResName = "ObbeNex.Images." + strResIcon;
+            if (System.Array.IndexOf(tst3, strResName) < 0)
+            {
+                return null;
+            }
+
+            // Files are written under AppData/TempImgIcons named after the resource, so each call
+            // overwrites the previous copy.
+            MFFSFile File = MFFSFileSystem.Current.AppData.CreateSubdirectory("TempImgIcons").CreateFile(strResIcon);
             using (Stream stream = assembly.GetManifestResourceStream(strResName))
             using (Stream outStream = File.OpenWrite())
             {
