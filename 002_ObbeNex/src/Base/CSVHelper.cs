@@ -40,10 +40,9 @@ namespace ObbeNex.Base
 
                 T item = Val[i];
                 string val = ConvFct(item);
-                // Only values containing the separator or quote are quoted. A value with a
-                // backslash but neither of those is written raw, and the parser would then treat
-                // its backslash as an escape.
-                if( val.IndexOfAny(new char[] { m_Separator, m_Quote }) >= 0 )
+                // Only values containing the separator, quote or a backslash are quoted, so the
+                // parser reads each backslash back as an escaped backslash.
+                if( val.IndexOfAny(new char[] { m_Separator, m_Quote, '\\' }) >= 0 )
                 {
                     System.Text.StringBuilder NewVal = new System.Text.StringBuilder(val);
                     // Backslashes have to be doubled before quotes are escaped, or the backslash
