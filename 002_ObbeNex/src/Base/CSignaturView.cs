@@ -156,7 +156,7 @@ namespace ObbeNex.Base
                 DrawPoints_Lst.Add(new SKPoint(OffsetX + p.X, OffsetY + p.Y));
             }
 
-            canvas.DrawPoints(SKPointMode.Lines, DrawPoints_Lst.ToArray(), PaintStroke);
+            canvas.DrawPoints(SKPointMode.Polygon, DrawPoints_Lst.ToArray(), PaintStroke);
         }
 
         /// <summary>
