@@ -109,13 +109,14 @@ namespace ObbeNex.Base
             ClearRightShortcutContainer();
         }
         /// <summary>
-        /// Clearing the right side re-adds the menu button but not the bell, so the bell is gone
-        /// after Clear.
+        /// Clearing the right side re-adds the bell and the menu button, so both remain after
+        /// Clear.
         /// </summary>
         public virtual void ClearRightShortcutContainer()
         {
             m_RightShortcutContainer.Clear();
-            m_RightShortcutContainer.Add( m_MenuButton );
+            m_RightShortcutContainer.Add( m_WichtigeInformationAnAnwenderIcon,
+                                          m_MenuButton );
         }
         public virtual void AddRightShortcut(View vw)
         {
