@@ -65,6 +65,7 @@ namespace ObbeNex.Base.Formel
         CVarFctTabelle FctTabelle = new CVarFctTabelle();
         CFormelBerechnungClassDefaultFctTabelle DefaultFctTabelle = CFormelBerechnungClassDefaultFctTabelle.GetTabelle();
         CFlag InFCTArgumenten = new CFlag();
+        private List<CBaseFormelIdentifier> BaseFormel_GefundeneVariablen = new List<CBaseFormelIdentifier>();
 
         public CFormelBerechnungClass()
         {
@@ -182,8 +183,13 @@ namespace ObbeNex.Base.Formel
             }
             if (BaseFormel_ForVariablesOnly)
             {
+                foreach (CBaseFormelIdentifier One in BaseFormel_GefundeneVariablen)
+                {
+                    if (CCompare.CompareNoCase(One.Name, p) == 0)
+                        return One;
+                }
                 CBaseFormelIdentifier p1 = new CBaseFormelIdentifier(p,1);
-                FctTabelle.Add(p1);
+                BaseFormel_GefundeneVariablen.Add(p1);
                 return p1;
             }
             return null;
@@ -395,12 +401,12 @@ namespace ObbeNex.Base.Formel
                             if (BaseFormel_CurrentToken != (token_value)'(')
                                 return error("( erwartet");
                             get_token();
-                            Double d1 = term();
+                            Double d1 = expr();
 
                             if (BaseFormel_CurrentToken != token_value.FCTARGTRENNUNG)
                                 return error(", erwartet");
                             get_token();
-                            Double d2 = term();
+                            Double d2 = expr();
 
                             if (BaseFormel_CurrentToken != (token_value)')')
                                 return error(") erwartet");
@@ -604,7 +610,7 @@ namespace ObbeNex.Base.Formel
             BaseFormelFirstFehlerIndex = -1;
             BaseFormel_ForVariablesOnly = true;
             BaseFormel_KlammerAnzahl = 0;
-            int FctIndexAlt = FctTabelle.Count;
+            BaseFormel_GefundeneVariablen.Clear();
             get_token();
             if (BaseFormel_CurrentToken != token_value._END && BaseFormel_CurrentToken != token_value._ERROR)
             {
@@ -613,9 +619,9 @@ namespace ObbeNex.Base.Formel
             FehlerIndex = BaseFormelFirstFehlerIndex;
             Fehlermeldung = GetFormelFehlermeldung();
             Variablen.Clear();
-            for (int ix = FctIndexAlt; ix < FctTabelle.Count; ++ix)
+            for (int ix = 0; ix < BaseFormel_GefundeneVariablen.Count; ++ix)
             {
-                CBaseFormelIdentifier One = FctTabelle[ix];
+                CBaseFormelIdentifier One = BaseFormel_GefundeneVariablen[ix];
                 Variablen.Add(One.Name);
             }
 
@@ -635,6 +641,7 @@ namespace ObbeNex.Base.Formel
             BaseFormel_FormelText = F;
             BaseFormel_FormelText_Laenge = F.Length;
             String Result = "";
+            bool FctFlagGesetzt = false;
 
             do
             {
@@ -644,6 +651,11 @@ namespace ObbeNex.Base.Formel
                     case token_value._NAME:
                         if (look(name_string) != null)
                         {
+                            if (look(name_string)?.fct2 != null && !InFCTArgumenten.GetFlag())
+                            {
+                                InFCTArgumenten.SetFlag();
+                                FctFlagGesetzt = true;
+                            }
                             Result += name_string;
                             break;
                         }
@@ -679,6 +691,10 @@ namespace ObbeNex.Base.Formel
                         Result += '^';
                         break;
 
+                    case token_value.FCTARGTRENNUNG:
+                        Result += ',';
+                        break;
+
                     case token_value.OEFFNENRUNDEKLAMMER:
                     case token_value.SCHLIESSENRUNDEKLAMMER:
                     case token_value.OEFFNENECKIGEKLAMMER:
@@ -690,6 +706,8 @@ namespace ObbeNex.Base.Formel
                         break;
                 }
             } while (BaseFormel_CurrentToken != token_value._END && BaseFormel_CurrentToken != token_value._ERROR);
+            if (FctFlagGesetzt)
+                InFCTArgumenten.ReleaseFlag();
             return Result;
         }
 
