@@ -126,7 +126,7 @@ namespace ObbeNex
 			double Diff2 = System.Math.Abs(Wert - Faktor2*Basis);
 			double Diff3 = System.Math.Abs(Wert - Faktor3*Basis);
 
-			if (Diff1 < Diff2 && Diff1 < Diff3)
+			if (Diff1 <= Diff2 && Diff1 < Diff3)
 			{
 				Faktor = Faktor1;
 				return Faktor1 * Basis;
