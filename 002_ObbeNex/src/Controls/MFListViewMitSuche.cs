@@ -99,6 +99,7 @@ namespace ObbeNex.Controls
             var MainView = m_SuchenContainer.GetMainView();
             Parent.Add(MainView);
 
+            m_VisibleOnOf.Add(m_Progress.GetMainView());
             m_VisibleOnOf.Add(this);
             Parent.Add(m_VisibleOnOf);
         }
@@ -189,9 +190,11 @@ namespace ObbeNex.Controls
         /// </summary>
         public async Task StarteSuche()
         {
-            cancelTokenSource?.Cancel();
-            if (m_LastTaskSuche != null)
+            while (m_LastTaskSuche != null && m_LastTaskSuche.IsCompleted == false)
+            {
+                cancelTokenSource?.Cancel();
                 await m_LastTaskSuche;
+            }
 
 
             cancelTokenSource = new CancellationTokenSource();
