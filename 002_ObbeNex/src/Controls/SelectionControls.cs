@@ -166,7 +166,12 @@ public abstract class CTabHeaderCtrlItem_ListViewForSelection<T> : CTabHeaderCtr
     {
         if (!m_bModeMultiSelection)
         {
+            bool bWasChecked = Item.m_ListItemChecked;
             OnSelectAll(T_SelectAll.DeselectAll);
+            if (bWasChecked && Mode == T_SelectAll.ToggleAll)
+            {
+                return;
+            }
         }
         Item.SetCheck(Mode);
     }
