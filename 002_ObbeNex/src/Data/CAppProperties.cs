@@ -187,8 +187,9 @@ namespace ObbeNex.Data
         public CAppPropertyBaseList(CAppProperties _Parent, string _Key, IList<T>? _Default = null) : base(_Parent, _Key, _Default)
         {
             // Replaces the default reference from the base constructor with a fresh list, so later
-            // edits do not change m_Default; the value starts empty, not filled with the defaults.
+            // edits do not change m_Default; the value starts filled with a copy of the defaults.
             m_Value = new List<T>();
+            SetValueToDefault();
         }
 
         protected override string ConvertToString(IList<T> Val)
@@ -367,11 +368,13 @@ namespace ObbeNex.Data
 
         public void SetNow()
         {
+            m_Value = new CAppPropertyDateTimeValue();
             m_Value.SetNow();
         }
 
         public void InitFrom(DateTime val)
         {
+            m_Value = new CAppPropertyDateTimeValue();
             m_Value.InitFrom(val);
         }
         public string GetContentString()
@@ -456,6 +459,7 @@ namespace ObbeNex.Data
         public CAppPropertyStringList(CAppProperties _Parent, string _Key, List<string>? _Default = null) : base(_Parent, _Key, _Default)
         {
             m_Value = new List<string>();
+            SetValueToDefault();
         }
 
         protected override string ConvertToString(string Val)
