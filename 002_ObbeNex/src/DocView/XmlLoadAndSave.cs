@@ -100,6 +100,14 @@ public abstract class XmlLoadAndSave : XmlElementComplexData
             using (Stream stream = OpenStreamForRead(_Filename))
             {
                 sr = ReadFromStream(stream);
+                if (!CSuccessResult.Success(sr))
+                {
+                    MFFSFile? emptyFile = GetFile(_Filename);
+                    if (emptyFile != null && emptyFile.Exists && emptyFile.Length == 0)
+                    {
+                        return CSuccessResult.OK();
+                    }
+                }
             }
         }
         catch (Exception ex)
