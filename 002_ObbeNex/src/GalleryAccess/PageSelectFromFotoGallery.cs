@@ -17,12 +17,12 @@ namespace ObbeNex.GalleryAccess
 		}
 
 		/// <summary>
-		/// Declared async void, so the base page resumes after the first await and goes on with
-		/// sorting and list building before the gallery has been filled.
+		/// Blocks until the gallery has been filled, so the base page sorts and builds its
+		/// lists only afterwards.
 		/// </summary>
-		protected override async void BuildGallery_CanBlock()
+		protected override void BuildGallery_CanBlock()
 		{
-			await CGalleryAccess.BuildGallery(m_MainItem);
+			CGalleryAccess.BuildGallery(m_MainItem).GetAwaiter().GetResult();
 			// Extra folders are added only after the device gallery has been read.
 			m_SelectFromFotoGallery.AddZusatzverzeichnisse(m_MainItem);
 		}
