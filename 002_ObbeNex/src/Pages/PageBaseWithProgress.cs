@@ -982,9 +982,26 @@ namespace ObbeNex.Pages
                 {
                     //Und jetzt gesperrt ist
                     CNotificator.DoShowToast("Seite kann nicht reaktiviert werden da mittlerweile blockiert.", ToastNotificatorDuration.Short);
-                    Navigation.PopToRootAsync();
+                    PopToRootUndSperrenFreigeben();
 
                     return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Pops to the root page; each popped page runs its post-pop step, so its document lock
+        /// is released.
+        /// </summary>
+        async Task PopToRootUndSperrenFreigeben()
+        {
+            var PoppedPages = new List<Page>(Navigation.NavigationStack);
+            await Navigation.PopToRootAsync();
+            for (int i = 1; i < PoppedPages.Count; i++)
+            {
+                if (PoppedPages[i] is PageBaseWithProgress PoppedPage)
+                {
+                    PoppedPage.OnPostPoppedFromNavigation();
                 }
             }
         }
@@ -1024,7 +1041,7 @@ namespace ObbeNex.Pages
             // continue de activiy is init behind popup and will destroyed. (only startet from activitys main page (data page))
             if (Navigation.NavigationStack.Count > 1)
             {
-                await Navigation.PopToRootAsync();
+                await PopToRootUndSperrenFreigeben();
                 // After PopToRootAsync, a stack of one whose root is this page means this page is
                 // the data page itself, so it falls through and shows the login here.
                 if (Navigation.NavigationStack.Count == 1 && m_RootPage != this)
