@@ -43,6 +43,7 @@ namespace ObbeNex.Pages
                         m_bFirstNavigateTo = false;
                     else if (e.Url != "about:blank")
                     {
+                        e.Cancel = true;
                         // A malformed URL makes the Uri constructor throw; the empty catch
                         // swallows this, so the tap simply does nothing.
                         Uri uri = new Uri(e.Url);            // e.Url ist von Typ string
