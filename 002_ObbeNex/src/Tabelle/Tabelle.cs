@@ -374,7 +374,7 @@ namespace ObbeNex.Tabelle
                             // The first cell reaches up to the left position of the last covered
                             // cell, which after the shift is that cell's right edge.
                             TabItem.m_CellWidth = LastSpan.m_XCellPos - TabItem.m_XCellPos;
-                            Col += TabItem.m_ColCSpan;
+                            Col += nSpan - 1;
                         }
                     }
                 }
