@@ -20,6 +20,7 @@ namespace PelbeRen.Abwesenheiten.DocView
 	{
 		List<CAbwesenheitenMonatDoc>m_AbwesenheitenMonatCache=new List<CAbwesenheitenMonatDoc>(); 
 		public CFeiertagVerwaltung m_FeiertagVerwaltung;
+		bool m_bFeiertageGeladen;
 		public CAbwesenheitenView m_AbwesenheitenView;
 		public CAbwesenheitenDoc():base(null)
 		{
@@ -51,6 +52,7 @@ namespace PelbeRen.Abwesenheiten.DocView
 			{
 				if ( m_FeiertagVerwaltung != null )
 					m_FeiertagVerwaltung.ClearCache();
+				m_bFeiertageGeladen = false;
 				m_AbwesenheitenMonatCache.Clear();
 			}
 		}
@@ -67,11 +69,13 @@ namespace PelbeRen.Abwesenheiten.DocView
 				CSeriennummernHelper.Current.Update().Wait();
 
 				List <Task> m_TaskList = new List <Task>();
-				// Holidays are loaded only once, for the year of the first requested month;
-				// ClearCache drops the holiday cache but keeps this instance.
-				if ( m_FeiertagVerwaltung == null )
+				// Holidays are loaded once after creation or ClearCache, for the year of the first
+				// requested month; ClearCache drops the holiday cache but keeps this instance.
+				if ( ! m_bFeiertageGeladen )
 				{
-					m_FeiertagVerwaltung = new CFeiertagVerwaltung();
+					if ( m_FeiertagVerwaltung == null )
+						m_FeiertagVerwaltung = new CFeiertagVerwaltung();
+					m_bFeiertageGeladen = true;
 					Task t = m_FeiertagVerwaltung.EnsureCache(MonatJahr.m_Jahr,ZusaetzlicheMonate,bUseTasks);
 					if ( ! t.IsCompleted)
                         m_TaskList.Add(t);
