@@ -21,6 +21,8 @@ public class CAbwesenheitenView : CView
     protected CAbwesenheitenMonthGridCtrl m_MonthGridCtrl;
     private CShortcutImage m_BtnAlleFilter;
     private CShortcutImage m_BtnIchFilter;
+    private bool m_bListeWirdAktualisiert;
+    private bool m_bListeErneutAktualisieren;
 
     public CAbwesenheitenView(CAbwesenheitenDoc _Doc) : base(_Doc)
     {
@@ -142,18 +144,35 @@ public class CAbwesenheitenView : CView
     }
 
     /// <summary>
-    /// Async void: exceptions are not passed to any caller, and overlapping calls can interleave on
-    /// the shared list.
+    /// Async void: exceptions are not passed to any caller; a call made while a build is running is
+    /// deferred and run once that build has finished.
     /// </summary>
     private async void AktualisiereListe()
     {
-        m_ListCtrl.ItemsSource = null;
-        ShowListProgress();
-        await BuildListData();
-        // The list is filled on a background thread and handed to the control only after the build
-        // has finished.
-        m_ListCtrl.SetGesamtArray(m_AbwesenheitenDataListe, null);
-        ShowListData();
+        if (m_bListeWirdAktualisiert)
+        {
+            m_bListeErneutAktualisieren = true;
+            return;
+        }
+        m_bListeWirdAktualisiert = true;
+        try
+        {
+            do
+            {
+                m_bListeErneutAktualisieren = false;
+                m_ListCtrl.ItemsSource = null;
+                ShowListProgress();
+                await BuildListData();
+                // The list is filled on a background thread and handed to the control only after the build
+                // has finished.
+                m_ListCtrl.SetGesamtArray(m_AbwesenheitenDataListe, null);
+                ShowListData();
+            } while (m_bListeErneutAktualisieren);
+        }
+        finally
+        {
+            m_bListeWirdAktualisiert = false;
+        }
     }
 
     public Task GoTo(T_Datum Datum)
