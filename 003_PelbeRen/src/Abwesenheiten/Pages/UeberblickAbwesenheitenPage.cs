@@ -131,6 +131,7 @@ namespace PelbeRen.Abwesenheiten.Pages
 
 			// Rebuilt on each load so a reload does not add to old sums.
 			m_DataJePerson = new SortedDictionary<string, CAbwesenheitUeberblickDataJePerson>();
+			m_FehlermeldungLaden = CSuccessResult.OK();
 
 			// Three years, each month loaded from its own file; months without a file are skipped
 			// silently.
