@@ -61,6 +61,7 @@ namespace PelbeRen.Base
 
         public override void OnInterneMail()
         {
+            m_bInterneMailDocChat = false;
             CInterneMailDoc doc = new(this);
             doc.LoadDocumentAndOpenView(m_Parent);
         }
