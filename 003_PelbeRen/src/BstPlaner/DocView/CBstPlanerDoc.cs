@@ -148,11 +148,16 @@ namespace PelbeRen.BstPlaner.DocView
             CMonatJahr CheckBereichStart = new CMonatJahr(m_SelectionStart.Jahr, m_SelectionStart.Monat);
             CMonatJahr CheckBereichEnde = new CMonatJahr(m_SelectionEnde.Jahr, m_SelectionEnde.Monat);
 
-            // Caching one month around each end of the selection only covers ranges whose months
-            // are all within the surrounding months of the start or end; any other month makes
-            // FindDoc return null.
+            // One month around each end of the selection is cached, and every month in between
+            // as well, so FindDoc finds each month of the range.
             await EnsureCache(CheckBereichStart, 1, true);
             await EnsureCache(CheckBereichEnde, 1, true);
+            CMonatJahr CheckBereichMonat = new CMonatJahr(CheckBereichStart);
+            while (CheckBereichMonat.Compare(CheckBereichEnde) <= 0)
+            {
+                await EnsureCache(CheckBereichMonat, 0, true);
+                CheckBereichMonat.Incr();
+            }
             CBstPlanerTagListe TagListe = new CBstPlanerTagListe();
             T_Datum CheckDatum = new T_Datum(m_SelectionStart);
             while (CheckDatum.Compare(m_SelectionEnde) <= 0)
