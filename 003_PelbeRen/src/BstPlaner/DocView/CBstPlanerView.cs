@@ -37,6 +37,9 @@ namespace PelbeRen.BstPlaner.DocView
 
         private CDoSelDateData m_DoSelDateData;
 
+        private bool m_bListeWirdAktualisiert;
+        private bool m_bListeErneutAktualisieren;
+
         public CBstPlanerView(CBstPlanerDoc _Doc, IBstPlanerWidgetStartApplicationWithData _StartData = null) : base(_Doc)
         {
             m_BstPlanerDoc = _Doc;
@@ -188,13 +191,30 @@ namespace PelbeRen.BstPlaner.DocView
         /// </summary>
         private async void AktualisiereListe()
         {
-            m_ListCtrl.ItemsSource = null;
-            ShowListProgress();
+            if (m_bListeWirdAktualisiert)
+            {
+                m_bListeErneutAktualisieren = true;
+                return;
+            }
+            m_bListeWirdAktualisiert = true;
+            try
+            {
+                m_ListCtrl.ItemsSource = null;
+                ShowListProgress();
 
-            await BuildListData();
+                do
+                {
+                    m_bListeErneutAktualisieren = false;
+                    await BuildListData();
+                } while (m_bListeErneutAktualisieren);
 
-            m_ListCtrl.ItemsSource = m_BstPlanerDataListe;
-            ShowListData();
+                m_ListCtrl.ItemsSource = m_BstPlanerDataListe;
+                ShowListData();
+            }
+            finally
+            {
+                m_bListeWirdAktualisiert = false;
+            }
         }
 
 
