@@ -122,7 +122,7 @@ namespace PelbeRen.Dokument.Datenaktualisierung
             TempDownloadDateiliste.AddRange(DownloadDateiliste);
 
             // Splits the list into at most 9 batches. Each pass takes the remaining count divided
-            // by the passes left, so the last pass divides by 1 and takes everything that remains.
+            // by the passes left, but at least one file, so the last pass divides by 1 and takes everything that remains.
             // With 20 files the batches hold 2,2,2,2,2,2,2,3,3.
             int AnzahlParallel = 9;
             for (int i = 0; i < AnzahlParallel; i++)
@@ -131,7 +131,7 @@ namespace PelbeRen.Dokument.Datenaktualisierung
                     break;
                 
                 List<string> TempDateien = new List<string>();
-                int AnzahlAbzugeben = TempDownloadDateiliste.Count / (AnzahlParallel - i);
+                int AnzahlAbzugeben = Math.Max(1, TempDownloadDateiliste.Count / (AnzahlParallel - i));
                 for (int j = 0; j < AnzahlAbzugeben; j++)
                 {
                     TempDateien.Add(TempDownloadDateiliste[0]);
