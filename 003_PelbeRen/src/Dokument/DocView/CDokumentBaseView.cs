@@ -91,7 +91,7 @@ namespace PelbeRen.Dokument.DocView
             {
                 double _FontFactorAvChar = 0.5;
                 int _FontSize = CCommon.DefaultCtrlFontSize;
-                int _AnzCharPerLine = (int)(LineWidth / (_FontFactorAvChar * _FontSize));
+                int _AnzCharPerLine = Math.Max(1, (int)(LineWidth / (_FontFactorAvChar * _FontSize)));
                 var _Zeile = new System.Text.StringBuilder();
                 var _Rest = new System.Text.StringBuilder(TextZeile);
 
@@ -105,9 +105,8 @@ namespace PelbeRen.Dokument.DocView
                     {
                         _ArrTextZeilen.Add(_Zeile.ToString());
                         // A word longer than a whole line is cut into chunks of exactly
-                        // _AnzCharPerLine characters, and the remainder starts the next line. If
-                        // _AnzCharPerLine is 0 this loop never ends, which happens when LineWidth
-                        // is below half the font size.
+                        // _AnzCharPerLine characters, and the remainder starts the next line.
+                        // _AnzCharPerLine is at least 1, so every pass shortens the word.
                         while(_Word.Length > _AnzCharPerLine)
                         {
                             _ArrTextZeilen.Add(_Word.Substring(0, _AnzCharPerLine));
