@@ -91,7 +91,7 @@ namespace PelbeRen.Dokument.DocView
                 T_Datum Datum;
                 int iFind;
                 var Index = m_IndexDatenbank.FindItem(File.Name, out iFind);
-                if (Index.m_XmlDokDatum.Value != null)
+                if (Index != null && Index.m_XmlDokDatum.Value != null)
                 {
                     Datum = Index.m_XmlDokDatum.Value;
                 }
