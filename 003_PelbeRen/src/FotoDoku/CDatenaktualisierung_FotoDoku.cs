@@ -245,12 +245,12 @@ namespace PelbeRen.FotoDoku
 						}
 					}
 				}
-				catch (Exception )
+				catch (Exception ex)
 				{
-
+					return CSuccessResult.Fehler("Upload FotoDoku fehlgeschlagen" + "\n" + ex.Message);
 				}
 
-				// Done is reached after all groups succeed, and also when the loop throws.
+				// Done is reached only after all groups succeed.
 				if (DoneFotoDoku(Item, ID, out Fehlermeldung) == null)
 				{
 					return CSuccessResult.Fehler("DoneFotoDoku fehlgeschlagen" + "\n" + Fehlermeldung);
