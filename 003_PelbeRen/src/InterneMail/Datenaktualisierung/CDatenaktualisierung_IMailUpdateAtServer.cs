@@ -105,7 +105,12 @@ namespace PelbeRen.InterneMail.Datenaktualisierung
 
                         // interne Mail schlägt immer wieder fehl, weil JSON Formatfehler
                         if (!CSuccessResult_FehlerKeineVerbindung.IstFehlerKeineVerbindung(enResult))
+                        {
                             m_CurItem.m_XmlFehlerBeimUpload.Value = CSuccessResult.GetFehlermeldung(enResult);
+                            var task_OnSaveFehler = UpdateAtServerArray.OnSaveDocument();
+                            task_OnSaveFehler.Wait();
+                            XmlArray = UpdateAtServerArray.m_IMailUpdateAtServerArray.GetList();
+                        }
                     }
                 }
             }
