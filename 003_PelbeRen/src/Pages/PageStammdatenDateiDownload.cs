@@ -77,7 +77,7 @@ namespace PelbeRen.Pages
 
 		/// <summary>
 		/// Walks m_CurSubDir from the root list one segment at a time; if a segment is not found
-		/// the next call gets null as Parent.
+		/// the result is null.
 		/// </summary>
 		private List<XmlElement_Dateiliste_Item> GetCurrentList()
 		{
@@ -85,7 +85,7 @@ namespace PelbeRen.Pages
 
 			foreach (var item in m_CurSubDir)
 			{
-				RetCurrentList = GetCurrentList(RetCurrentList, item);
+				RetCurrentList = RetCurrentList == null ? null : GetCurrentList(RetCurrentList, item);
 			}
 
 			return RetCurrentList;
@@ -343,6 +343,7 @@ namespace PelbeRen.Pages
 					{
 						var SubDir = new List<string>();
 						// Copies the path because m_CurSubDir keeps changing during the recursion.
+						SubDir.AddRange(m_StartSubDir);
 						SubDir.AddRange(m_CurSubDir);
 
 						SubDirArray.Add(SubDir);
