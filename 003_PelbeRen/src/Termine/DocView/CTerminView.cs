@@ -14,6 +14,7 @@ namespace PelbeRen.Termine.DocView
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using System.Threading;
     using System.Threading.Tasks;
     using WebServerBase.Zugangsdaten;
     using WebServerBase.Zugriffsrechte;
@@ -299,9 +300,8 @@ namespace PelbeRen.Termine.DocView
 
             if (bParseOk)
             {
-                // GoTo changes the selection and the list is rebuilt asynchronously, so
-                // m_TerminDataListe may still hold the entries of the old selection when the loop
-                // below reads it.
+                // GoTo changes the selection and the list is rebuilt asynchronously, so the list
+                // is built again for the new selection before the loop below reads it.
                 await GoTo(Datum);
 
                 if (CZugangsdaten.IstVerbindungsTypMobilKonverter)
@@ -310,6 +310,7 @@ namespace PelbeRen.Termine.DocView
                     return;
                 }
 
+                await BuildListData();
                 // bereits gelesene Termin verwenden
                 foreach (CTerminListEntryBase EntryBase in m_TerminDataListe)
                 {
@@ -355,6 +356,7 @@ namespace PelbeRen.Termine.DocView
             if (bParseOk)
             {
                 await GoTo(Datum);
+                await BuildListData();
 
                 // bereits gelesene Termin verwenden
                 foreach (CTerminListEntryBase EntryBase in m_TerminDataListe)
@@ -436,6 +438,7 @@ namespace PelbeRen.Termine.DocView
         }
 
         private bool bInReopenDocument = false;
+        private readonly SemaphoreSlim m_BuildListDataLock = new SemaphoreSlim(1, 1);
         public async Task BuildListData()
         {
             if (bInReopenDocument)
@@ -445,10 +448,20 @@ namespace PelbeRen.Termine.DocView
 
             // The document query runs on a worker thread. The selection range and the Ich filter
             // are read when the lambda runs, not when the method is called.
-            await Task.Run(async () =>
+            await m_BuildListDataLock.WaitAsync();
+            try
             {
-                await m_TerminDoc.BuildTerminDataListe(this, m_TerminDataListe, GetSelectionStart(), GetSelectionEnde(), BeachteIchFilter());
-            });
+                CTerminListe NeueListe = new CTerminListe();
+                await Task.Run(async () =>
+                {
+                    await m_TerminDoc.BuildTerminDataListe(this, NeueListe, GetSelectionStart(), GetSelectionEnde(), BeachteIchFilter());
+                });
+                m_TerminDataListe = NeueListe;
+            }
+            finally
+            {
+                m_BuildListDataLock.Release();
+            }
         }
         #endregion
 
@@ -468,14 +481,19 @@ namespace PelbeRen.Termine.DocView
             // by UpdateMonthGridCtrl below does not read a cache that is being cleared and
             // reloaded.
             bInReopenDocument = true;
-            // Order matters: pending update data is cleared and reloaded first, then the cache is
-            // dropped, and only then is the grid redrawn.
-            m_TerminDoc.ClearPendingUpdateData();
-            await m_TerminDoc.UpdateTerminDocPendingUpdateData();
-            m_TerminDoc.ClearCache();
-            m_MonthGridCtrl.UpdateMonthGridCtrl();
-
-            bInReopenDocument = false;
+            try
+            {
+                // Order matters: pending update data is cleared and reloaded first, then the cache is
+                // dropped, and only then is the grid redrawn.
+                m_TerminDoc.ClearPendingUpdateData();
+                await m_TerminDoc.UpdateTerminDocPendingUpdateData();
+                m_TerminDoc.ClearCache();
+                m_MonthGridCtrl.UpdateMonthGridCtrl();
+            }
+            finally
+            {
+                bInReopenDocument = false;
+            }
             // The list is rebuilt explicitly once the flag is cleared, because refreshes requested
             // during the reopen were skipped.
             AktualisiereListe();
@@ -551,6 +569,10 @@ namespace PelbeRen.Termine.DocView
             // status tab sets later is kept; tab values read into NewItem before this call are
             // discarded.
             NewItem.CopyFrom(m_OldContent);
+            if (!HabeEingabeFuerBeliebigeMitarbeiter)
+            {
+                NewItem.m_XmlNutzerArray.GetList().Clear();
+            }
             return base.OnUpdateData(NewItem);
         }
     }
