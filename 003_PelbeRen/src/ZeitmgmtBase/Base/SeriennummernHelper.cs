@@ -34,7 +34,7 @@ namespace PelbeRen.ZeitmgmtBase.Base
         {
             get
             {
-                if(null != OpenTask)
+                if(null != OpenTask && !OpenTask.IsFaulted && !OpenTask.IsCanceled)
                 {
                     return OpenTask.Result;
                 }
