@@ -183,7 +183,7 @@ namespace PelbeRen.ZeitmgmtBase.DocView
             }
             // Treats the period as running from von to the end of the year, or from the start of
             // the year to bis. This covers periods whose von comes after their bis.
-            return (Datum.Compare(von) >= 0 && Datum.Compare(DesJahresEnde) <= 0) || (Datum.Compare(DesJahresAnfang) >= 0 && Datum.Compare(bis) <= 0);
+            return von.Compare(bis) > 0 && ((Datum.Compare(von) >= 0 && Datum.Compare(DesJahresEnde) <= 0) || (Datum.Compare(DesJahresAnfang) >= 0 && Datum.Compare(bis) <= 0));
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace PelbeRen.ZeitmgmtBase.DocView
                 else
                     strZeitraum = ZeitraumToStringOhneJahr(von, bis);
             }
-            return (Datum.Compare(von) >= 0 && Datum.Compare(DesJahresEnde) <= 0) || (Datum.Compare(DesJahresAnfang) >= 0 && Datum.Compare(bis) <= 0);
+            return von.Compare(bis) > 0 && ((Datum.Compare(von) >= 0 && Datum.Compare(DesJahresEnde) <= 0) || (Datum.Compare(DesJahresAnfang) >= 0 && Datum.Compare(bis) <= 0));
 
         }
 
