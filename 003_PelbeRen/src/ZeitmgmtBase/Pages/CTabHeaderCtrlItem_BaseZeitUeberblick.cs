@@ -127,8 +127,8 @@ namespace PelbeRen.ZeitmgmtBase.Pages
                     Height = i % 2 == 0 ? GridLength.Auto : 2 * CCommon.DefaultCtrlFontSize
                 });
             }
-           // Existing definitions are cleared, but children added by an earlier call are not
-           // removed here.
+           // Existing definitions and children added by an earlier call are removed here.
+           m_DataContent.Children.Clear();
            m_DataContent.ColumnDefinitions.Clear();
             for (int i = 0; i < 2 * iColumnCount + 1; i++)
             {
