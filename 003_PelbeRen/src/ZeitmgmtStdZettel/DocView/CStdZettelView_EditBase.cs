@@ -326,10 +326,10 @@ public abstract class CStdZettelView_EditBase : CTabbedDialogBaseView_AssistentM
     out string FehlerItemText)
   {
     FehlerItemText = string.Format("{0} {1}-{2}", (object) OtherItem.GetDatum().ToString(), (object) OtherItem.GetStartZeit().ToString(), (object) OtherItem.GetEndeZeit().ToString());
-    // No overlap on another date, or when the new entry has people in a list and none of them
-    // appears in the other entry's same list; an empty list on the new entry does not rule
-    // anything out.
-    if (NewItem.GetDatum().Compare(OtherItem.GetDatum()) != 0 || NewItem.m_XmlMitarbeiterIDArray.GetList().Count > 0 && !CStdZettelView_EditBase.HasReference(NewItem.m_XmlMitarbeiterIDArray, OtherItem.m_XmlMitarbeiterIDArray) || NewItem.m_XmlAngestelltenIDArray.GetList().Count > 0 && !CStdZettelView_EditBase.HasReference(NewItem.m_XmlAngestelltenIDArray, OtherItem.m_XmlAngestelltenIDArray))
+    // No overlap on another date, or when the new entry has people and none of them appears in
+    // the other entry's same list; a new entry with both lists empty does not rule anything
+    // out.
+    if (NewItem.GetDatum().Compare(OtherItem.GetDatum()) != 0 || NewItem.m_XmlMitarbeiterIDArray.GetList().Count + NewItem.m_XmlAngestelltenIDArray.GetList().Count > 0 && !CStdZettelView_EditBase.HasReference(NewItem.m_XmlMitarbeiterIDArray, OtherItem.m_XmlMitarbeiterIDArray) && !CStdZettelView_EditBase.HasReference(NewItem.m_XmlAngestelltenIDArray, OtherItem.m_XmlAngestelltenIDArray))
       return false;
     // Checked in both directions so that one entry lying fully inside the other is also found.
     return CStdZettelView_EditBase.UeberschneidetMit_H(NewItem, OtherItem) || CStdZettelView_EditBase.UeberschneidetMit_H(OtherItem, NewItem);
