@@ -161,6 +161,7 @@ namespace PelbeRen.ZeitmgmtStdZettel.Pages
                 this.m_bHasData = true;
                 this.m_Latitude = Item.m_XmlLatitude.Value;
                 this.m_Longitude = Item.m_XmlLongitude.Value;
+                UpdateLabel();
             }
         }
     }
