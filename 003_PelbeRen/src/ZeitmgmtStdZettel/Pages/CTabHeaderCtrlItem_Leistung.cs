@@ -173,7 +173,7 @@ namespace PelbeRen.ZeitmgmtStdZettel.Pages
 					bFound = true;
 				}
 			}
-			if (Item.m_ListItemChecked && (!bFound))
+			if (Item.m_ListItemChecked)
 			{
 				CCommon.AppendText(sbResult, Text, new string(m_MultiSelTrenner, 1));
 			}
