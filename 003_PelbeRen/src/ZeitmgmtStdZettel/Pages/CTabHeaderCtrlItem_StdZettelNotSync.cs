@@ -182,7 +182,7 @@ namespace PelbeRen.ZeitmgmtStdZettel.Pages
 				await m_StdZettelView.OnLoeschen_DataUpdateAtServer(Item.m_UpdateAtServerItem);
 				// Rebuild runs only after the delete finished, so the list never shows an entry
 				// already removed.
-				this.UpdateDataArray();
+				UpdateContent();
 			}
 			else
 			{
