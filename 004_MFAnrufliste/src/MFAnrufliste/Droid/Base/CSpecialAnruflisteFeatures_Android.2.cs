@@ -248,8 +248,8 @@ namespace MFAnrufliste.Droid.Base
             Fehlermeldung = CS.GetString(CS.GetColumnIndex(CKundensucheMitTelNrBase.ColErrorMessage));
             KundenNamen = CS.GetString(CS.GetColumnIndex(CKundensucheMitTelNrBase.ColKndNamen));
 
-            // The return value is true only when the provider sent back an error message.
-            return !string.IsNullOrEmpty(Fehlermeldung);
+            // The return value is true only when the provider sent back no error message.
+            return string.IsNullOrEmpty(Fehlermeldung);
         }
 
         public int GetWidgetCallTypeIcon(int Type)
