@@ -76,6 +76,7 @@ namespace PelbeRen.CalendarFromOS
             {
                 xaktI.SetCheck(Mode);
             }
+            m_OkCancelHelper.SetModified(true);
         }
 
         public PageBaseWithProgress GetParent()
