@@ -518,11 +518,14 @@ public abstract class CAssistentSchritt_DatenaktualisierungBase : CAssistentSchr
     {
       m_WatchDog_CancellationTokenSource = new CancellationTokenSource();
       m_TaskWatchDog = new Task(WatchDog, m_WatchDog_CancellationTokenSource.Token);
+      Task TaskWatchDog = m_TaskWatchDog;
+      CancellationTokenSource TokenSource = m_WatchDog_CancellationTokenSource;
       // The task is started through a one-shot main-thread timer 250 ms later; the returned false
       // stops the timer.
       Microsoft.Maui.Controls.Device.StartTimer(TimeSpan.FromMilliseconds(250), () => // braucht foreground, based on device time NOT THREAD SAFE
       {
-        m_TaskWatchDog.Start();
+        if (!TokenSource.IsCancellationRequested)
+          TaskWatchDog.Start();
         return false;
       });
     }
