@@ -73,6 +73,7 @@ namespace WebServerBase.Assistenten
         {
             // Takes the rest of the line as the value; an empty remainder yields an empty value
             // and still counts as a match.
+            if (Zeile == Title.TrimEnd()) { Value = ""; return true; }
             if (!Zeile.StartsWith(Title)) return false;
             Value = Zeile.Substring(Title.Length);
             return true;
