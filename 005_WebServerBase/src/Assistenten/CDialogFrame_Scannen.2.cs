@@ -26,9 +26,9 @@ namespace WebServerBase.Assistenten
             CLabel lblSimple = new CLabel();
             lblSimple.SetDefaultAttributes();
             lblSimple.Text = "Falls Sie die Zugangsdaten vom Hilfsprogramm auf dem Rechner bekommen haben, können Sie die Zugangsdaten auch einscannen.";
-            // NoWrap with a fixed height of two lines plus padding; longer text is not wrapped
-            // into extra lines.
-            lblSimple.LineBreakMode = LineBreakMode.NoWrap;
+            // WordWrap with a fixed height of two lines plus padding; longer text is wrapped
+            // into the second line.
+            lblSimple.LineBreakMode = LineBreakMode.WordWrap;
             lblSimple.VerticalOptions = LayoutOptions.Fill;
             // Example: a line height of 20 points gives 20 * 2 + 30 = 70 points.
             lblSimple.HeightRequest = MFGlobalResources.m_Sizes.m_CharHeightNormalPts * 2 + 15 * 2;
