@@ -192,10 +192,16 @@ namespace PelbeRen.Abwesenheiten.DocView
 		{
 			CMonatJahr AbMonatJahr = new CMonatJahr(m_SelectionStart.Jahr, m_SelectionStart.Monat);
 			CMonatJahr BisMonatJahr = new CMonatJahr(m_SelectionEnde.Jahr, m_SelectionEnde.Monat);
-			// Each end gets one neighbouring month; a selection spanning more than three months
-			// reaches months never loaded, and FindDoc then returns null.
+			// Each end gets one neighbouring month, and every month in between is loaded as well,
+			// so FindDoc finds each month of the selection.
 			await EnsureCache(AbMonatJahr,1);		
 			await EnsureCache(BisMonatJahr,1);		
+			CMonatJahr Monat = new CMonatJahr(AbMonatJahr);
+			while (Monat.Compare(BisMonatJahr) <= 0)
+			{
+				await EnsureCache(Monat,0);
+				Monat.Incr();
+			}
 
 
 
