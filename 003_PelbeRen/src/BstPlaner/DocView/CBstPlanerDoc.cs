@@ -20,6 +20,7 @@ namespace PelbeRen.BstPlaner.DocView
     public class CBstPlanerDoc : CBstPlanerMonatDoc
     {
         public CFeiertagVerwaltung m_FeiertagVerwaltung = null;
+        bool m_bFeiertageGeladen;
         public CBstPlanerView m_BstPlanerView = null;
         private IBstPlanerWidgetStartApplicationWithData m_StartData = null;
         public List<CBstPlanerMonatDoc> m_BstPlanerMonatCache = new List<CBstPlanerMonatDoc>();
@@ -65,6 +66,7 @@ namespace PelbeRen.BstPlaner.DocView
                 {
                     m_FeiertagVerwaltung.ClearCache();
                 }
+                m_bFeiertageGeladen = false;
                 m_BstPlanerMonatCache.Clear();
             }
         }
@@ -86,11 +88,13 @@ namespace PelbeRen.BstPlaner.DocView
                 // addresses are available before any month is read.
                 CSeriennummernHelper.Current.Update().Wait();
                 List<Task> taskList = new List<Task>();
-                if (null == m_FeiertagVerwaltung)
+                if (!m_bFeiertageGeladen)
                 {
-                    m_FeiertagVerwaltung = new CFeiertagVerwaltung();
-                    // Holidays are created once per document, for the year of the first month
-                    // requested.
+                    if (null == m_FeiertagVerwaltung)
+                        m_FeiertagVerwaltung = new CFeiertagVerwaltung();
+                    m_bFeiertageGeladen = true;
+                    // Holidays are loaded once after creation or ClearCache, for the year of the
+                    // first month requested.
                     Task t = m_FeiertagVerwaltung.EnsureCache(MonatJahr.m_Jahr, ZusaetzlicheMonate, bUseTasks);
                     if (!t.IsCompleted)
                     {

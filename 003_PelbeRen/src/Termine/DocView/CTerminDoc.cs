@@ -23,6 +23,7 @@ namespace PelbeRen.Termine.DocView
     public class CTerminDoc : CTerminMonatDoc
     {
         public CFeiertagVerwaltung m_FeiertagVerwaltung;
+        bool m_bFeiertageGeladen;
         internal Abwesenheiten.DocView.CAbwesenheitenDoc m_Abwesenheiten;
         public CalendarFromOS.CChoosenCalendarDoc m_ChoosenCalendarDoc;
         private CTerminDocPendingUpdateData TerminDocPendingUpdateData;
@@ -112,6 +113,7 @@ namespace PelbeRen.Termine.DocView
                 {
                     m_FeiertagVerwaltung.ClearCache();
                 }
+                m_bFeiertageGeladen = false;
                 m_TerminMonatCache.Clear();
                 m_OSTerminMonatCache.Clear();
 
@@ -143,11 +145,14 @@ namespace PelbeRen.Termine.DocView
 
 
                 List<Task> Tasks = new List<Task>();
-                // Holidays are only requested on the first call, for the year of the first month
-                // asked for. Later calls with other years rely on that first request.
-                if (m_FeiertagVerwaltung == null)
+                // Holidays are only requested on the first call after creation or ClearCache, for
+                // the year of the first month asked for. Later calls with other years rely on that
+                // request.
+                if (!m_bFeiertageGeladen)
                 {
-                    m_FeiertagVerwaltung = new CFeiertagVerwaltung();
+                    if (m_FeiertagVerwaltung == null)
+                        m_FeiertagVerwaltung = new CFeiertagVerwaltung();
+                    m_bFeiertageGeladen = true;
                     Tasks.Add(m_FeiertagVerwaltung.EnsureCache(MonatJahr.m_Jahr, ZusaetzlicheMonate, true));
                 }
 
