@@ -24,6 +24,10 @@ class CTerminView_TerminVerschieben : CTerminView_Edit
 	protected override CSuccessResult OnUpdateData(XmlElementTermin NewItem)
 	{
 		NewItem.CopyFrom(m_OldContent);
+		if (!HabeEingabeFuerBeliebigeMitarbeiter)
+		{
+			NewItem.m_XmlNutzerArray.GetList().Clear();
+		}
 
 		return base.OnUpdateData(NewItem);
 	}
