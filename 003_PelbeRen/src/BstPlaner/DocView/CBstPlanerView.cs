@@ -241,6 +241,9 @@ namespace PelbeRen.BstPlaner.DocView
             if (bFound)
             {
                 await GoTo(Datum);
+                // The list is rebuilt for the new day; it is searched once that rebuild has finished.
+                while (m_bListeWirdAktualisiert)
+                    await Task.Delay(50);
                 foreach (CSimpleListEntry Entry in m_BstPlanerDataListe)
                 {
                     if (Entry is CBstPlanerListEntry)
