@@ -14,7 +14,7 @@ public abstract class CDialogDecimalInputDirect : CDialogBaseCtrl
 	public string											m_OldValue;
 	protected CTastaturGridCtrl								m_TastaturGrid;
 	protected bool											m_bSupportVorzeichen;
-	private bool											m_bControlsAdded;
+	protected bool											m_bControlsAdded;
 
 	protected abstract int									AnzahlNachkommastellen();
 

@@ -32,7 +32,10 @@ public class CDialogDoubleInputDirectFormel : CDialogDoubleInputDirect
     {
 		// The sign toggle is forced off because "-" is offered as an operator key instead.
 		m_bSupportVorzeichen									= false;
+		bool bSchonAufgebaut									= m_bControlsAdded;
         base.OnShow();
+		if(bSchonAufgebaut)
+			return;
 
         int RowHeight											= 3 * CCommon.DefaultCtrlFontSize;
         CGrid ZusatzAuswahl										= new CGrid { VerticalOptions = LayoutOptions.Start , HorizontalOptions = LayoutOptions.FillAndExpand };
