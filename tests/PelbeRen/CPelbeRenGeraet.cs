@@ -15,7 +15,7 @@ namespace Tests.PelbeRen
 		public static readonly CAnruflisteGeraet.CAnruf[] Anruf = { new CAnruflisteGeraet.CAnruf(7, "0123 456781", "Frau Muster", 60, 1, DateTime.Today.AddHours(10)) };
 		public readonly string m_GeraetOrdner = CAnruflisteGeraet.Anlegen(Anruf, Anruf);
 		public readonly string m_Einrichtung;
-		readonly CServerLauf m_Server = new CServerLauf();
+		internal readonly CServerLauf m_Server = new CServerLauf();
 
 		public CPelbeRenGeraet()
 		{

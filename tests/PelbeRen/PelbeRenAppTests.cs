@@ -23,13 +23,14 @@ namespace Tests.PelbeRen
 		}
 
 		// "Scanne Login-QR-Code": a QR code with the access data, shown to the camera, fills the
-		// Zugangsdaten wizard, whose connection test then logs in at stubs/Server.
+		// Zugangsdaten wizard, whose connection test then logs in at stubs/Server. A field left empty
+		// (URL2) is a line the scan reads trimmed, and it is taken as empty.
 		[Fact]
 		public void LoginQRCodeFuelltDieZugangsdaten()
 		{
 			using var Server = new CServerLauf();
 			string Ordner = Directory.CreateTempSubdirectory().FullName, QRCode = Path.Combine(Ordner, "login.png");
-			var Punkte = new ZXing.QrCode.QRCodeWriter().encode($"MF Login\n001\nLogin: meier\nPasswort: geheim\nURL1: http://127.0.0.1:{Server.m_Port}/mf\n", ZXing.BarcodeFormat.QR_CODE, 300, 300);
+			var Punkte = new ZXing.QrCode.QRCodeWriter().encode($"MF Login\n001\nLogin: meier\nPasswort: geheim\nURL1: http://127.0.0.1:{Server.m_Port}/mf\nURL2: \n", ZXing.BarcodeFormat.QR_CODE, 300, 300);
 			using (var Bild = new SKBitmap(Punkte.Width, Punkte.Height))
 			{
 				for (int Y = 0; Y < Punkte.Height; Y++)

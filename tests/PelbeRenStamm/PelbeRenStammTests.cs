@@ -74,6 +74,29 @@ namespace Tests.PelbeRenStamm
 			Assert.Contains("1 / 1", Nach(Aus, "wait 1"));
 		}
 
+		// "vom Server laden" in a brochure folder: "alle herunterladen" stores a new file of the folder
+		// beside the folder's others, as a single download does.
+		[Fact]
+		public void ProspekteAlleHerunterladenImOrdner()
+		{
+			string Fenster = Path.Combine(m_Geraet.m_Server.m_Daten, "Prospekte", "Fenster");
+			string AmGeraet = Path.Combine(m_Geraet.m_GeraetOrdner, "apps", "de.belnera.PelbeRen", "files", "Prospekte", "Fenster", "Zubehoer.PDF");
+			File.Copy(Path.Combine(Fenster, "Kunststoff.pdf"), Path.Combine(Fenster, "Zubehoer.pdf"));
+			try
+			{
+				string Aus = App("tap Prospekte", "tap Fenster", "tap menu.png", "tap vom Server laden", "wait 2", "tap menu.png",
+					"tap alle herunterladen", "wait 3");
+
+				Assert.Contains("Heruntergeladen: 1/2 Dateien", Nach(Aus, "wait 3"));
+				Assert.True(File.Exists(AmGeraet));
+			}
+			finally
+			{
+				File.Delete(Path.Combine(Fenster, "Zubehoer.pdf"));
+				File.Delete(AmGeraet);
+			}
+		}
+
 		// The participant of an office call opens the customer found by the number; a number no
 		// customer has gives a notice and stays on the call.
 		[Fact]

@@ -115,6 +115,16 @@ namespace Tests.PelbeRenTermin
 			Assert.Contains("Familienfeier", Ausgabe.Substring(Ausgabe.LastIndexOf("(CAbwesenheitenView)")));
 		}
 
+		// The view's own "Aktualisieren" reads the holidays again: the day still shows its company holiday.
+		[Fact]
+		public void AbwesenheitenZeigenDenFeiertagAuchNachDemAktualisieren()
+		{
+			string Ausgabe = m_Geraet.Telefon("tap Abwesenheiten", "touch MonthGrid " + Tageszelle(m_Geraet.m_Tag), "tap menu.png",
+				"tap Aktualisieren", "tap #2", "wait 5");
+
+			Assert.Contains("Betriebsausflug", Nach(Ausgabe, "wait 5"));
+		}
+
 		// Adds an appointment (TI element) to this month's appointments in the server's data.
 		void TerminAmServer(string Termin)
 		{

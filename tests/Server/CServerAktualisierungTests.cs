@@ -101,9 +101,11 @@ namespace Tests.Server
 		/// <summary>
 		/// Stores the Zugangsdaten, runs Vorher (local data to upload) on the fresh app data folder,
 		/// opens the update page of the start page's "Jetzt Aktualisieren" and pumps the UI thread
-		/// until no job runs or waits. Returns the jobs and the texts the page shows.
+		/// until no job runs or waits. Returns the jobs and the texts the page shows. Gleich runs on the
+		/// step as soon as it has built its jobs.
 		/// </summary>
-		static List<CDatenaktualisierungBase> Aktualisieren(CServerLauf Server, string Passwort, string AppOrdner, Func<Task> Vorher, out List<string> Texte)
+		static List<CDatenaktualisierungBase> Aktualisieren(CServerLauf Server, string Passwort, string AppOrdner, Func<Task> Vorher, out List<string> Texte,
+			Action<CSchritt> Gleich = null)
 		{
 			var Ui = new CUiThread();
 			CEssentials.Einstecken(new CHostApp { m_Name = "PelbeRen", m_Paket = "pelberen" }, AppOrdner, AppOrdner);
@@ -130,6 +132,9 @@ namespace Tests.Server
 			Seite.Handler = new CLeerViewHandler(Kontext);
 			((IWindow)Fenster).Created();
 			((IWindow)Fenster).Activated();
+			while (Gleich != null && (Schritt == null || Schritt.Jobs.Count == 0))
+				Ui.EinenAusfuehren(TimeSpan.FromSeconds(5));
+			Gleich?.Invoke(Schritt);
 
 			DateTime Ende = DateTime.UtcNow.AddMinutes(2);
 			do
@@ -181,6 +186,8 @@ namespace Tests.Server
 				&& j.m_Status != T_DatenaktualisierungStatus.ZugangsRechtFehlt);
 			Assert.True(!Offen.Any(), string.Join("\n", Offen.Select(j => j.GetBezeichnung() + ": " + j.GetStatus())));
 			Assert.Contains("erfolgreich beendet.", Texte);
+			// one document of each type: one batch, and no empty ones
+			Assert.Single(Jobs, j => j.GetBezeichnung().StartsWith("Dokument (ANG) Teil"));
 			Assert.True(global::ObbeNex.Base.CSuccessResult.Success(CZugangsrecht.IstInitialisiert()));
 			Assert.Equal("MEI", CZugangsrecht.Current.ZugangsInformation_BearbeiterInfos.m_Bearbeiter);
 			Assert.True(CInfoUeberDatenstand.GetLastSuccessfulConnectionTime() >= Start);
@@ -208,6 +215,27 @@ namespace Tests.Server
 			Assert.Contains("Login fehlgeschlagen: Benutzer oder Passwort falsch.", Jobs.OfType<CDatenaktualisierung_VerbindungstestBase_NurUrl1>().Single().GetStatus());
 			Assert.Contains("Verbindung zum Server fehlgeschlagen.", Texte);
 			Assert.False(Directory.Exists(Path.Combine(App, "files", "Kunden")));
+		}
+
+		// "Abbrechen" before the step's watchdog has started (a one-shot timer 250 ms after the
+		// start): the timer then leaves the cancelled watchdog alone.
+		[Fact]
+		public void AbbrechenGleichNachDemStartWirftNichtAufDemUiThread()
+		{
+			using var Server = new CServerLauf();
+			var Ausgabe = new StringWriter();
+			var Vorher = Console.Out;
+			Console.SetOut(Ausgabe);
+			try
+			{
+				Aktualisieren(Server, "geheim", Directory.CreateTempSubdirectory("pelberen").FullName, null, out _, Schritt => Schritt.DoCancelNow());
+			}
+			finally
+			{
+				Console.SetOut(Vorher);
+			}
+
+			Assert.DoesNotContain("exception on the UI thread", Ausgabe.ToString());
 		}
 	}
 }
