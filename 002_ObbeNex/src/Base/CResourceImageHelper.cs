@@ -46,12 +46,12 @@ namespace ObbeNex.Base
         {
             CTypeHelper C = new CTypeHelper();
             Assembly assembly = IntrospectionExtensions.GetTypeInfo(C.GetType()).Assembly;
-            string[] tst3 = assembly.GetManifestResourceNames();
+            string[] ResourceNamen = assembly.GetManifestResourceNames();
 
             // The manifest name is the assembly's Images folder plus the file name; a missing
             // resource yields no file.
             string strResName = "ObbeNex.Images." + strResIcon;
-            if (System.Array.IndexOf(tst3, strResName) < 0)
+            if (System.Array.IndexOf(ResourceNamen, strResName) < 0)
             {
                 return null;
             }
