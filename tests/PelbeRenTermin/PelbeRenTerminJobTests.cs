@@ -79,14 +79,14 @@ namespace Tests.PelbeRenTermin
 			Assert.Contains("Probetermin 4711", File.ReadAllText(Path.Combine(m_Geraet.m_Server.m_Daten, "Termine", DateTime.Today.ToString("'Termine_'yyyy_MM'.xml'"))));
 		}
 
-		// The middle of a day's cell in the month grid as drawn on the phone stand-in's screen (391 x 399
-		// pixels: title and weekday rows, then six weeks from the Monday on or before the 1st; the week
-		// number column is 58 pixels wide).
-		static string Tageszelle(DateTime Tag)
+		// The middle of a day's cell in the month grid as drawn on the phone stand-in's screen (the
+		// planner's 391 x 399 pixels, the date picker's 329 x 682: title and weekday rows, then six weeks
+		// from the Monday on or before the 1st, after the week number column).
+		static string Tageszelle(DateTime Tag, int Breite = 391, int Hoehe = 399, int KW = 58)
 		{
 			int Versatz = ((int)new DateTime(Tag.Year, Tag.Month, 1).DayOfWeek + 6) % 7;
 			int Zeile = (Tag.Day - 1 + Versatz) / 7, Spalte = ((int)Tag.DayOfWeek + 6) % 7;
-			return $"{58 + (Spalte + 0.5) * 333 / 7:0} {(Zeile + 2.5) * 399 / 8:0}";
+			return $"{KW + (Spalte + 0.5) * (Breite - KW) / 7:0} {(Zeile + 2.5) * Hoehe / 8:0}";
 		}
 
 		// A day tapped in the planner's month grid lists that day, with the server's company holiday
@@ -259,6 +259,22 @@ namespace Tests.PelbeRenTermin
 			Assert.Contains("system: calendar content://com.android.calendar/time/", Ausgabe.Substring(Ausgabe.LastIndexOf("> tap starten")));
 		}
 
+		// Without the right for other staff's appointments (own server and phone), a status change saves the participant once.
+		[Fact]
+		public void StatusAendernOhneRechtFuerAndereSpeichertTeilnehmerEinmal()
+		{
+			using var Geraet = new CTerminGeraet();
+			string Nutzer = Path.Combine(Geraet.m_Server.m_Daten, "Nutzer.xml");
+			File.WriteAllText(Nutzer, File.ReadAllText(Nutzer).Replace("<AndererNutzer>y</AndererNutzer>", "<AndererNutzer>n</AndererNutzer>"));
+
+			Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "tap Terminplaner", "tap suchen.png", "wait 1", "tap Montage Haustür", "wait 1",
+				"tap menu.png", "tap Status ändern", "wait 1", "tap erledigt", "tap rechts.png", "wait 4");
+
+			var Termin = System.Xml.Linq.XDocument.Load(Path.Combine(Geraet.m_Server.m_Daten, "Termine", "Termine_2026_12.xml")).Root.Elements("TI").Single(t => (string)t.Element("TA") == "Montage Haustür");
+			Assert.Equal("3", (string)Termin.Element("TS"));
+			Assert.Single(Termin.Element("NUAR").Elements("IT"));
+		}
+
 		// Zeiterfassung (07:xx to 16:xx chosen on the wheels): without a site the step refuses; the entry then waits as "noch nicht synch."
 		// until "Jetzt Aktualisieren" uploads it (XamStdZettelUpdate) into the server's Stundenzettel.
 		[Fact]
@@ -284,6 +300,21 @@ namespace Tests.PelbeRenTermin
 			string Eintrag = "Baustelle Ringstraße | Meier | Montage | 07:00 - 15:00 7,50 h (N) Pause: 0,50 h";
 			Assert.Contains(Eintrag, Ausgabe.Substring(Ausgabe.LastIndexOf("(CZeitlisteView)")));
 			Assert.Contains(Eintrag, Ausgabe.Substring(Ausgabe.LastIndexOf("(CStdZettelGesView)")));
+		}
+
+		// A sheet entry sharing the worker Huber with one of that day is refused though their employees (Meier, Schulz) differ.
+		[Fact]
+		public void ZeiterfassungMitGleichemMitarbeiterUeberschneidetSich()
+		{
+			string Nutzer = Path.Combine(m_Geraet.m_Server.m_Daten, "Zeit", "Nutzer.xml"), Zettel = Path.Combine(m_Geraet.m_Server.m_Daten, "StdZettel", "meier.xml");
+			File.WriteAllText(Nutzer, File.ReadAllText(Nutzer).Replace("</NUAR>", "<IT><N>Huber</N><EA>20200101</EA><NA>0</NA><NB>1</NB><NP>0</NP><ID>3</ID></IT></NUAR>"));
+			File.WriteAllText(Zettel, File.ReadAllText(Zettel).Replace("</SZA>", $"<IT><TS>{m_Geraet.m_Tag:yyyyMMdd}060000</TS><Z>12</Z><P>0</P><L>Montage</L><B>Baustelle Ringstraße</B><M><IT>3</IT></M><A><IT>2</IT></A></IT></SZA>"));
+
+			string Ausgabe = m_Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "tap Zeiterfassung", "wait 1", "tap #4", "touch #2 " + Tageszelle(m_Geraet.m_Tag, 329, 682, 45),
+				"tap #6", "tap 23", "tap ok.png", "tap #5", "tap 07", "tap ok.png", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1", "tap Wartung Türen",
+				"tap rechts.png", "wait 1", "tap Montage", "tap rechts.png", "wait 1", "tap Huber", "tap rechts.png", "wait 1");
+
+			Assert.Contains($"Überschneidung mit anderem Eintrag ({m_Geraet.m_Tag:dd.MM.yyyy} 06:00-18:00) gefunden!", Ausgabe);
 		}
 			// iMail: "next" without a recipient is refused; opening the office's mail marks it read and a
 		// new mail is uploaded (XamIMailUpdateAtServer): the server records both.
