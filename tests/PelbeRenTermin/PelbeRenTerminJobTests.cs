@@ -125,6 +125,12 @@ namespace Tests.PelbeRenTermin
 			Assert.Contains("Betriebsausflug", Nach(Ausgabe, "wait 5"));
 		}
 
+		// The appointment (TI element) with that occasion in the server's December 2026 appointments.
+		static System.Xml.Linq.XElement DezemberTermin(CTerminGeraet Geraet, string Anlass)
+		{
+			return System.Xml.Linq.XDocument.Load(Path.Combine(Geraet.m_Server.m_Daten, "Termine", "Termine_2026_12.xml")).Root.Elements("TI").Single(t => (string)t.Element("TA") == Anlass);
+		}
+
 		// Adds an appointment (TI element) to this month's appointments in the server's data.
 		void TerminAmServer(string Termin)
 		{
@@ -238,7 +244,7 @@ namespace Tests.PelbeRenTermin
 				"tap rechts.png", "wait 1", "type #4 = Montage Haustür mit Zarge", "tap rechts.png", "wait 1", "tap rechts.png", "wait 1", "tap rechts.png", "wait 4");
 
 			Assert.Contains("07:30 - 16:00 Meier mit Schmidt, Peter\nMontage Haustür mit Zarge", Ausgabe.Substring(Ausgabe.LastIndexOf("(CTerminView_JahresListe)")));
-			var Termin = System.Xml.Linq.XDocument.Load(Path.Combine(m_Geraet.m_Server.m_Daten, "Termine", "Termine_2026_12.xml")).Root.Elements("TI").Single(t => (string)t.Element("TA") == "Montage Haustür mit Zarge");
+			var Termin = DezemberTermin(m_Geraet, "Montage Haustür mit Zarge");
 			Assert.Equal("160000", (string)Termin.Element("TEZ"));
 		}
 
@@ -270,7 +276,7 @@ namespace Tests.PelbeRenTermin
 			Geraet.Telefon("tap menu.png", "tap Jetzt Aktualisieren", "wait 8", "tap Terminplaner", "tap suchen.png", "wait 1", "tap Montage Haustür", "wait 1",
 				"tap menu.png", "tap Status ändern", "wait 1", "tap erledigt", "tap rechts.png", "wait 4");
 
-			var Termin = System.Xml.Linq.XDocument.Load(Path.Combine(Geraet.m_Server.m_Daten, "Termine", "Termine_2026_12.xml")).Root.Elements("TI").Single(t => (string)t.Element("TA") == "Montage Haustür");
+			var Termin = DezemberTermin(Geraet, "Montage Haustür");
 			Assert.Equal("3", (string)Termin.Element("TS"));
 			Assert.Single(Termin.Element("NUAR").Elements("IT"));
 		}

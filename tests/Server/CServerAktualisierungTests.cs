@@ -102,7 +102,7 @@ namespace Tests.Server
 		/// Stores the Zugangsdaten, runs Vorher (local data to upload) on the fresh app data folder,
 		/// opens the update page of the start page's "Jetzt Aktualisieren" and pumps the UI thread
 		/// until no job runs or waits. Returns the jobs and the texts the page shows. Gleich runs on the
-		/// step as soon as it has built its jobs.
+		/// step as soon as it has built its jobs (it cancels them: the jobs are then not waited for).
 		/// </summary>
 		static List<CDatenaktualisierungBase> Aktualisieren(CServerLauf Server, string Passwort, string AppOrdner, Func<Task> Vorher, out List<string> Texte,
 			Action<CSchritt> Gleich = null)
@@ -139,7 +139,7 @@ namespace Tests.Server
 			DateTime Ende = DateTime.UtcNow.AddMinutes(2);
 			do
 				Ui.BisRuhig(TimeSpan.FromMilliseconds(300), TimeSpan.FromSeconds(2));
-			while (DateTime.UtcNow < Ende && (Schritt.Jobs.Count == 0 || Schritt.Jobs.ToList().Any(j => j.IstRunningOderWartestellung())));
+			while (Gleich == null && DateTime.UtcNow < Ende && (Schritt.Jobs.Count == 0 || Schritt.Jobs.ToList().Any(j => j.IstRunningOderWartestellung())));
 			Ui.BisRuhig(TimeSpan.FromMilliseconds(600), TimeSpan.FromSeconds(5));
 			Texte = ((IVisualTreeElement)Seite).GetVisualTreeDescendants().OfType<Label>().Select(l => l.Text).ToList();
 			return Schritt.Jobs.ToList();
