@@ -106,9 +106,8 @@ namespace ObbeNex.Base
             { 
                 Semaphore OSemaphore = GetSemaphore(Key);
                 OSemaphore.Release();
-                // Removed after release so the map does not grow; the next acquire of this key
-                // creates a fresh semaphore.
-                RemoveSemaphore(Key);
+                // The semaphore stays in the map: a thread that waits on it gets the lock, and a
+                // later request of this key must wait on the same semaphore.
             }
             catch(Exception ee)
             {
