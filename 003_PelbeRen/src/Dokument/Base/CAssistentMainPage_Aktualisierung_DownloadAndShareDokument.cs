@@ -20,11 +20,11 @@ namespace PelbeRen.Dokument.Base
 
         protected override async Task CloseNow()
         {
-            // This class mirrors the download-and-execute page. It also calls ExecuteFile rather
-            // than a share call, so the share flow currently ends in the same open action.
+            // This class mirrors the download-and-execute page, but offers the file through the
+            // system share sheet.
             if (m_AssistentSchritt.m_bCanCallExecute)
             {
-                await CDokumentAnhangDateienverwaltung.ExecuteFile(this, m_DocumentTyp, m_AssistentSchritt.m_LokalFile);
+                await WebServerBase.Base.CSonstigeDateienverwaltung.ShareFile(this, m_AssistentSchritt.m_LokalFile);
 
                 Navigation.RemovePage(this);
 
