@@ -66,13 +66,6 @@ namespace ObbeNex.Base
                 return OSemaphore;
             }
         }
-        private void RemoveSemaphore(string Key)
-        {
-            lock (m_Semaphoren)
-            {
-                m_Semaphoren.Remove(Key);
-            }
-        }
         public virtual bool TryAquireLock(string Key)
         {
             Semaphore OSemaphore = GetSemaphore(Key);

@@ -7,14 +7,12 @@ namespace PelbeRen.Dokument.Base
     {
         private string m_Filename;
         CAssistentSchritt_Datenaktualisierung_UpdateCachedFileAndExecuteDokument m_AssistentSchritt;
-        CDocumentTyp m_DocumentTyp;
 
         public CAssistentMainPage_Aktualisierung_DownloadAndShareDokument(CDocumentTyp _DocumentTyp, string _Filename)
             : base(null, false, false)
         {
             m_AssistentSchritt = new CAssistentSchritt_Datenaktualisierung_UpdateCachedFileAndExecuteDokument(_DocumentTyp, _Filename, this);
             SetDatenaktualisierung(m_AssistentSchritt, false, false);
-            m_DocumentTyp = _DocumentTyp;
             m_Filename = _Filename;
         }
 
